@@ -1,0 +1,33 @@
+using UnityEngine;
+using System.Net;
+
+public class ConnectionStatus
+{
+    /// <summary>
+    /// 電波チェック
+    /// </summary>
+    /// <returns></returns>
+    public static bool IsConnect()
+    {
+        // 対象のサイトはどこでもいいのですが、
+        // 今回はGoogleの"http://www.google.com"にしました。(テスト用やURL自体使われなくなる可能性も考えて。)            
+        string url = "http://www.google.com";
+        // 「WebRequest」オブジェクトを作成して、サイトにアクセスします。
+        HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(url); 
+        // GetResponse blocks the calling thread. Any exception, including a timeout, counts as no
+        // connection.
+        try
+        {
+            using (HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse())
+            {                                              
+                // HTTPステータスを確認して、httpのステータスコードが200～299であれば接続ありとする
+                bool isResult = ((int)webResponse.StatusCode < 299 && (int)webResponse.StatusCode >= 200) ? true : false;
+                return isResult;
+            }
+        }
+        catch
+        {
+            return false;
+        }      
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ItemEnemyMoneyRate : ItemSkill
+{
+    public ItemEnemyMoneyRate(int key, string itemName, string itemInfo) : base(key, itemName, itemInfo)
+    {
+    }
+
+    public override int GetItemLevelUpCost()
+    {
+        // The cost for the next level comes from the attribute table row of the current level.
+        IAttrFactory attrFactory = FactoryManager.GetAttrFactory();
+        return attrFactory.GetEnemyMoneyRateAttr(GetCurrentLevel()).GetLevelUpExp();
+    }
+}
