@@ -11,7 +11,7 @@ public class ConnectionStatus
     {
         // 対象のサイトはどこでもいいのですが、
         // 今回はGoogleの"http://www.google.com"にしました。(テスト用やURL自体使われなくなる可能性も考えて。)            
-        string url = "http://www.google.com";
+        string url = System.Environment.GetEnvironmentVariable("GAME_CONNECT_URL") ?? "http://www.google.com";
         // 「WebRequest」オブジェクトを作成して、サイトにアクセスします。
         HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(url); 
         // GetResponse blocks the calling thread. Any exception, including a timeout, counts as no

@@ -53,7 +53,7 @@ public class DateTimeFromNet
         {
             // モバイルのネットワークを通して、指定のサーバーに接続する.
             // time.nist.govは NIST (米国標準局) のジリ配信用サーバー。
-            TcpClient client = new TcpClient("time.nist.gov", 13);            
+            TcpClient client = new TcpClient(Environment.GetEnvironmentVariable("GAME_TIME_HOST") ?? "time.nist.gov", int.Parse(Environment.GetEnvironmentVariable("GAME_TIME_PORT") ?? "13"));            
             // TcpClient から stream 取得.
             using (StreamReader sr = new StreamReader(client.GetStream() ) )
             {
@@ -111,7 +111,7 @@ public class DateTimeFromNet
     public static bool CheckIsConnect() {
         // 対象のサイトはどこでもいいのですが、
         // 今回はGoogleの"http://www.google.com"にしました。(テスト用やURL自体使われなくなる可能性も考えて。)            
-        string url = "http://www.google.com";
+        string url = Environment.GetEnvironmentVariable("GAME_CONNECT_URL") ?? "http://www.google.com";
         // 「WebRequest」オブジェクトを作成して、サイトにアクセスします。
         HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(url);
 
