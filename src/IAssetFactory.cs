@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameDefinition;
+using static GameDefinition;
 
 /// <summary>
 /// Every member is abstract, so a concrete factory must implement the whole contract for prefabs,

@@ -2,7 +2,7 @@ namespace IgaworksUnityAOS
 {
 	using UnityEngine;
 	using System.Runtime.CompilerServices;
-	using IgaworksUnityAOS.IgaworksUnityAOS.IgawLiveOpsPopupEventManager;
+	using global::IgaworksUnityAOS.IgaworksUnityAOS.IgawLiveOpsPopupEventManager;
 	using CallbackTypeList = global::IgaworksUnityAOS.IgawCommon.CallbackTypeList;
 	using IgawAdPopcornBuilder = global::IgaworksUnityAOS.IgawAdPopcorn.IgawAdPopcornBuilder;
 	using IgawAdRPBuilder = global::IgaworksUnityAOS.IgawAdRP.IgawAdRPBuilder;

@@ -1,0 +1,319 @@
+// Stand-in for the Unity player loop (not the engine): frames, life cycle messages, scenes, and the host's input (tap, drag, type, swipe, pinch, pause).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace UnityEngine
+{
+    public static class Host
+    {
+        public const float FrameTime = 1f / 30f;
+        public static readonly List<string> Errors = new List<string>();
+        public static event Action OnFrame;
+        public static event Action OnReset;
+
+        internal static double time, unscaledTime;
+        internal static int frame, suspend, activeScene = -1;
+        internal static int? pendingScene;
+        internal static GameObject pointerOver;
+        internal static readonly List<GameObject> roots = new List<GameObject>(), assets = new List<GameObject>();
+        internal static readonly List<(Object obj, double due)> destroyQueue = new List<(Object, double)>();
+        internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        internal static readonly List<Invocation> invokes = new List<Invocation>();
+        internal class Invocation { public MonoBehaviour owner; public string method; public double due; }
+        internal static readonly Dictionary<int, (string name, Action build)> scenes = new Dictionary<int, (string, Action)>();
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+
+        public static void RegisterScene(int buildIndex, string name, Action build) => scenes[buildIndex] = (name, build);
+
+        public static void Start(int scene = 0)
+        {
+            OnReset?.Invoke();
+            foreach (var g in roots.Concat(assets).ToList()) foreach (var t in Tree(g)) { t.destroyed = true; foreach (var c in t.comps) c.destroyed = true; }
+            roots.Clear(); assets.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear();
+            pendingScene = null; pointerOver = null; suspend = 0; activeScene = -1;
+            time = unscaledTime = 0; frame = 0; Time.timeScale = 1f;
+            Input.Clear(); Errors.Clear(); EventSystem.current = null; Resources.cache.Clear();
+            PlayerPrefs.Load();
+            LoadNow(scene);
+            Frame();
+        }
+
+        public static void Frame()
+        {
+            frame++; time += FrameTime * Time.timeScale; unscaledTime += FrameTime;
+            var live = Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.comps).ToList();
+            var behaviours = live.OfType<MonoBehaviour>().ToList();
+            foreach (var b in behaviours) if (!b.destroyed && b.onEnabled && !b.started) { b.started = true; Send(b, "Start"); }
+            foreach (var b in behaviours) if (!b.destroyed && b.onEnabled && b.started && b.gameObject.activeInHierarchy) Send(b, "Update");
+            foreach (var co in coroutines.ToList()) if (!co.done && co.stepFrame != frame && (co.wait == null || co.wait())) Step(co);
+            foreach (var inv in invokes.Where(i => i.due <= time + 1e-6).ToList())
+            {
+                invokes.Remove(inv);
+                if (!inv.owner.destroyed) Call(inv.owner, Method(inv.owner.GetType(), inv.method), null);
+            }
+            Guard(OnFrame);
+            foreach (var a in live.OfType<Animator>()) if (!a.destroyed && a.onEnabled) Guard(() => a.Tick(Time.deltaTime));
+            Input.NextFrame();
+            foreach (var d in destroyQueue.Where(d => d.due <= time + 1e-6).ToList()) { destroyQueue.Remove(d); DestroyNow(d.obj); }
+            if (pendingScene is int s) { pendingScene = null; LoadNow(s); }
+        }
+
+        public static void Wait(float seconds) { for (int i = (int)Math.Ceiling(seconds / FrameTime - 1e-4); i > 0; i--) Frame(); }
+
+        public static bool Tap(string name)
+        {
+            var sel = Objects().Where(g => g.activeInHierarchy && g.name == name).SelectMany(g => g.comps)
+                .FirstOrDefault(c => c is Button || c is Toggle) as Selectable;
+            if (sel == null || !sel.IsInteractable()) return false;
+            var go = sel.gameObject;
+            var ev = new PointerEventData(EventSystem.current) { position = go.transform.position, pressPosition = go.transform.position, pointerPress = go, pointerEnter = go, clickCount = 1 };
+            pointerOver = go;
+            Bubble<IPointerDownHandler>(go, h => h.OnPointerDown(ev));
+            Bubble<IPointerUpHandler>(go, h => h.OnPointerUp(ev));
+            Bubble<IPointerClickHandler>(go, h => h.OnPointerClick(ev));
+            pointerOver = null;
+            Frame();
+            return true;
+        }
+
+        public static bool Drag(string from, string to)
+        {
+            var a = Find(from); var b = Find(to);
+            if (a == null || b == null) return false;
+            Vector2 pa = a.transform.position, pb = b.transform.position;
+            var ev = new PointerEventData(EventSystem.current) { position = pa, pressPosition = pa, pointerPress = a, pointerEnter = a };
+            pointerOver = a;
+            Input.Press(pa);
+            Bubble<IPointerDownHandler>(a, h => h.OnPointerDown(ev));
+            Frame();
+            var dragGo = Handler<IDragHandler>(a) ?? a;
+            ev.pointerDrag = dragGo; ev.dragging = true;
+            Bubble<IBeginDragHandler>(dragGo, h => h.OnBeginDrag(ev));
+            Frame();
+            for (int i = 1; i <= 5; i++)
+            {
+                var p = Vector2.Lerp(pa, pb, i / 5f);
+                ev.delta = p - ev.position; ev.position = p;
+                Input.Move(p);
+                if (i == 5) { pointerOver = b; ev.pointerEnter = b; }
+                Bubble<IDragHandler>(dragGo, h => h.OnDrag(ev));
+                Frame();
+            }
+            ev.delta = Vector2.zero;
+            Bubble<IDropHandler>(b, h => h.OnDrop(ev));
+            ev.dragging = false;
+            Bubble<IEndDragHandler>(dragGo, h => h.OnEndDrag(ev));
+            Bubble<IPointerUpHandler>(a, h => h.OnPointerUp(ev));
+            Input.Release();
+            pointerOver = null;
+            Frame();
+            return true;
+        }
+
+        public static bool Type(string name, string text)
+        {
+            var f = Objects().Where(g => g.activeInHierarchy && g.name == name).Select(g => g.GetComponent<InputField>()).FirstOrDefault(x => x != null);
+            if (f == null) return false;
+            f.text = text;
+            f.onEndEdit.Invoke(text);
+            Frame();
+            return true;
+        }
+
+        public static void Swipe(float dx, float dy) => Gesture(new[] { new Vector2(960, 540) }, new[] { new Vector2(dx, dy) });
+
+        public static void Pinch(float scale)
+        {
+            float d = 200f, e = 200f * scale - d;
+            Gesture(new[] { new Vector2(960 - d, 540), new Vector2(960 + d, 540) }, new[] { new Vector2(-e, 0), new Vector2(e, 0) });
+        }
+
+        static void Gesture(Vector2[] start, Vector2[] move)
+        {
+            Input.Touches(start, TouchPhase.Began, start.Select(_ => Vector2.zero).ToArray());
+            Frame();
+            for (int i = 1; i <= 5; i++)
+            {
+                Input.Touches(start.Select((s, k) => s + move[k] * (i / 5f)).ToArray(), TouchPhase.Moved, move.Select(m => m / 5f).ToArray());
+                Frame();
+            }
+            Input.Touches(start.Select((s, k) => s + move[k]).ToArray(), TouchPhase.Ended, start.Select(_ => Vector2.zero).ToArray());
+            Frame();
+            Input.Clear();
+        }
+
+        public static void Pause() { Broadcast("OnApplicationFocus", false); Broadcast("OnApplicationPause", true); Frame(); }
+        public static void Resume() { Broadcast("OnApplicationPause", false); Broadcast("OnApplicationFocus", true); Frame(); }
+        static void Broadcast(string msg, object arg)
+        {
+            foreach (var b in Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.comps).OfType<MonoBehaviour>().ToList())
+                if (!b.destroyed) Send(b, msg, arg);
+        }
+
+        public static List<string> Show()
+        {
+            var list = new List<string>();
+            foreach (var g in Objects())
+                if (g.activeInHierarchy)
+                    foreach (var c in g.comps)
+                        if (c is Button b) list.Add("button " + g.name + (b.IsInteractable() ? "" : " (off)"));
+                        else if (c is Toggle t) list.Add("toggle " + g.name + (t.isOn ? " on" : " off"));
+                        else if (c is Text x && x.enabled) list.Add("text " + g.name + ": " + x.text);
+            return list;
+        }
+
+        public static GameObject MakePrefab(GameObject go)
+        {
+            go.asset = true;
+            if (roots.Remove(go)) assets.Add(go);
+            return go;
+        }
+
+        // ---- internals ----
+        static GameObject Find(string name) => Objects().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
+
+        static GameObject Handler<T>(GameObject go)
+        {
+            for (var t = go.transform; t != null; t = t.m_Parent)
+                if (t.gameObject.comps.Any(c => c is T && (!(c is Behaviour b) || b.isActiveAndEnabled))) return t.gameObject;
+            return null;
+        }
+
+        internal static void Bubble<T>(GameObject go, Action<T> send)
+        {
+            var h = Handler<T>(go);
+            if (h == null) return;
+            foreach (var c in h.comps.OfType<T>().ToList())
+                if (!(c is Behaviour b) || b.isActiveAndEnabled) Guard(() => send(c));
+        }
+
+        internal static void Guard(Action a)
+        {
+            try { a?.Invoke(); }
+            catch (Exception e) { Debug.LogException(e is TargetInvocationException t && t.InnerException != null ? t.InnerException : e); }
+        }
+
+        internal static List<GameObject> Objects()
+        {
+            var list = new List<GameObject>();
+            foreach (var r in roots.Where(r => !r.kept).Concat(roots.Where(r => r.kept)).ToList()) list.AddRange(Tree(r));
+            return list;
+        }
+
+        internal static List<GameObject> Tree(GameObject go)
+        {
+            var list = new List<GameObject>();
+            void Walk(Transform t) { list.Add(t.gameObject); foreach (var c in t.children) Walk(c); }
+            Walk(go.transform);
+            return list;
+        }
+
+        internal static void Wake(Component c)
+        {
+            if (suspend > 0 || c.destroyed || !(c is Behaviour b) || c.gameObject.IsAsset || !c.gameObject.activeInHierarchy) return;
+            b.Activate();
+        }
+
+        internal static void WakeTree(GameObject go)
+        {
+            if (suspend > 0) return;
+            foreach (var g in Tree(go)) if (g.activeInHierarchy) foreach (var c in g.comps.ToList()) Wake(c);
+        }
+
+        internal static void ActiveChanged(GameObject go, bool active)
+        {
+            if (suspend > 0 || go.IsAsset || go.destroyed) return;
+            if (active) { foreach (var c in go.comps.ToList()) Wake(c); return; }
+            foreach (var b in go.comps.OfType<Behaviour>().ToList()) b.Disable();
+            foreach (var co in coroutines.Where(co => co.owner.gameObject == go).ToList()) co.Stop();
+        }
+
+        internal static void DestroyNow(Object o)
+        {
+            if (o == null) return;
+            if (o is GameObject g)
+            {
+                var tree = Tree(g);
+                if (!g.IsAsset) foreach (var t in tree) foreach (var b in t.comps.OfType<Behaviour>().ToList()) b.Disable();
+                foreach (var t in tree) { t.destroyed = true; foreach (var c in t.comps) c.destroyed = true; }
+                var p = g.transform.m_Parent;
+                if (p != null) p.children.Remove(g.transform); else { roots.Remove(g); assets.Remove(g); }
+                foreach (var co in coroutines.Where(co => co.owner.destroyed).ToList()) co.Stop();
+            }
+            else if (o is Component c && !(c is Transform))
+            {
+                (c as Behaviour)?.Disable();
+                c.destroyed = true;
+                c.gameObject.comps.Remove(c);
+                foreach (var co in coroutines.Where(co => co.owner == (object)c).ToList()) co.Stop();
+            }
+            else if (!(o is Component)) o.destroyed = true;
+        }
+
+        internal static void Step(Coroutine co)
+        {
+            co.stepFrame = frame; co.wait = null; co.waitingOn = null;
+            bool more = false;
+            Guard(() => more = co.routine.MoveNext());
+            if (co.done) return;
+            if (!more)
+            {
+                co.Stop();
+                var w = coroutines.FirstOrDefault(c => c.waitingOn == co);
+                if (w != null && w.stepFrame != frame) Step(w);
+                return;
+            }
+            switch (co.routine.Current)
+            {
+                case WaitForSeconds s: var due = time + s.seconds; co.wait = () => time + 1e-6 >= due; break;
+                case CustomYieldInstruction y: co.wait = () => !y.keepWaiting; break;
+                case Coroutine c: co.waitingOn = c; co.wait = () => c.done; break;
+                case System.Collections.IEnumerator e:
+                    var inner = co.owner.StartCoroutine(e);
+                    co.waitingOn = inner; co.wait = () => inner == null || inner.done;
+                    break;
+            }
+        }
+
+        internal static void LoadNow(int index)
+        {
+            foreach (var r in roots.ToList()) if (!r.kept) DestroyNow(r);
+            destroyQueue.RemoveAll(d => d.obj.destroyed);
+            activeScene = index;
+            suspend++;
+            try { scenes[index].build?.Invoke(); }
+            catch (Exception e) { Debug.LogException(e); }
+            finally { suspend--; }
+            foreach (var g in Objects()) if (g.activeInHierarchy) foreach (var c in g.comps.ToList()) Wake(c);
+        }
+
+        internal static MethodInfo Method(Type type, string name)
+        {
+            if (methods.TryGetValue((type, name), out var m)) return m;
+            for (var t = type; t != null && t.Assembly != typeof(Host).Assembly && m == null; t = t.BaseType)
+                m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= 1);
+            return methods[(type, name)] = m;
+        }
+
+        internal static bool Send(Component c, string msg, object arg = null)
+        {
+            var m = Method(c.GetType(), msg);
+            if (m == null) return false;
+            Call(c, m, arg);
+            return true;
+        }
+
+        static void Call(object target, MethodInfo m, object arg)
+        {
+            if (m == null) return;
+            var ps = m.GetParameters();
+            object[] args = ps.Length == 0 ? null : new[] { arg == null || ps[0].ParameterType.IsInstanceOfType(arg) ? arg : Convert.ChangeType(arg, ps[0].ParameterType) };
+            Guard(() => m.Invoke(target, args));
+        }
+    }
+}
