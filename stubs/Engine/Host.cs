@@ -68,14 +68,16 @@ namespace UnityEngine
         {
             var sel = Objects().Where(g => g.activeInHierarchy && g.name == name).SelectMany(g => g.comps)
                 .FirstOrDefault(c => c is Button || c is Toggle) as Selectable;
-            if (sel == null || !sel.IsInteractable()) return false;
+            if (sel == null || !sel.isActiveAndEnabled || !sel.IsInteractable() || InputOff()) return false;
             var go = sel.gameObject;
-            var ev = new PointerEventData(EventSystem.current) { position = go.transform.position, pressPosition = go.transform.position, pointerPress = go, pointerEnter = go, clickCount = 1 };
-            pointerOver = go;
+            Vector2 p = go.transform.position;
+            var ev = new PointerEventData(EventSystem.current) { position = p, pressPosition = p, pointerPress = go, clickCount = 1 };
+            Hover(null, go, ev);
             Bubble<IPointerDownHandler>(go, h => h.OnPointerDown(ev));
             Bubble<IPointerUpHandler>(go, h => h.OnPointerUp(ev));
             Bubble<IPointerClickHandler>(go, h => h.OnPointerClick(ev));
-            pointerOver = null;
+            Hover(go, null, ev);
+            Input.Move(p); Input.Release();
             Frame();
             return true;
         }
@@ -83,35 +85,48 @@ namespace UnityEngine
         public static bool Drag(string from, string to)
         {
             var a = Find(from); var b = Find(to);
-            if (a == null || b == null) return false;
+            if (a == null || b == null || InputOff()) return false;
             Vector2 pa = a.transform.position, pb = b.transform.position;
-            var ev = new PointerEventData(EventSystem.current) { position = pa, pressPosition = pa, pointerPress = a, pointerEnter = a };
-            pointerOver = a;
+            var ev = new PointerEventData(EventSystem.current) { position = pa, pressPosition = pa, pointerPress = a };
+            Hover(null, a, ev);
             Input.Press(pa);
             Bubble<IPointerDownHandler>(a, h => h.OnPointerDown(ev));
             Frame();
-            var dragGo = Handler<IDragHandler>(a) ?? a;
+            var dragGo = Handler<IDragHandler>(a);
             ev.pointerDrag = dragGo; ev.dragging = true;
-            Bubble<IBeginDragHandler>(dragGo, h => h.OnBeginDrag(ev));
+            if (dragGo != null) Bubble<IBeginDragHandler>(dragGo, h => h.OnBeginDrag(ev));
             Frame();
             for (int i = 1; i <= 5; i++)
             {
                 var p = Vector2.Lerp(pa, pb, i / 5f);
                 ev.delta = p - ev.position; ev.position = p;
                 Input.Move(p);
-                if (i == 5) { pointerOver = b; ev.pointerEnter = b; }
-                Bubble<IDragHandler>(dragGo, h => h.OnDrag(ev));
+                if (i == 5) Hover(a, b, ev);
+                if (dragGo != null) Bubble<IDragHandler>(dragGo, h => h.OnDrag(ev));
                 Frame();
             }
             ev.delta = Vector2.zero;
+            Bubble<IPointerUpHandler>(a, h => h.OnPointerUp(ev));
             Bubble<IDropHandler>(b, h => h.OnDrop(ev));
             ev.dragging = false;
-            Bubble<IEndDragHandler>(dragGo, h => h.OnEndDrag(ev));
-            Bubble<IPointerUpHandler>(a, h => h.OnPointerUp(ev));
+            if (dragGo != null) Bubble<IEndDragHandler>(dragGo, h => h.OnEndDrag(ev));
+            Hover(b, null, ev);
             Input.Release();
-            pointerOver = null;
             Frame();
             return true;
+        }
+
+        // Unity answers no input while the scene's EventSystem is disabled.
+        static bool InputOff() => EventSystem.current == null && Objects().Any(g => g.GetComponent<EventSystem>() != null);
+
+        // Pointer exit on the old object and its parents, enter on the new one and its parents (up to their common parent); RaycastAll answers the new one.
+        static void Hover(GameObject from, GameObject to, PointerEventData ev)
+        {
+            var up = new Func<GameObject, List<GameObject>>(g => { var l = new List<GameObject>(); for (var t = g?.transform; t != null; t = t.m_Parent) l.Add(t.gameObject); return l; });
+            List<GameObject> f = up(from), t2 = up(to);
+            foreach (var g in f.Except(t2)) foreach (var h in g.comps.OfType<IPointerExitHandler>().Where(Live).ToList()) Guard(() => h.OnPointerExit(ev));
+            pointerOver = to; ev.pointerEnter = to;
+            foreach (var g in t2.Except(f)) foreach (var h in g.comps.OfType<IPointerEnterHandler>().Where(Live).ToList()) Guard(() => h.OnPointerEnter(ev));
         }
 
         public static bool Type(string name, string text)
@@ -176,10 +191,11 @@ namespace UnityEngine
         // ---- internals ----
         static GameObject Find(string name) => Objects().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
 
+        static bool Live(object c) => !(c is Behaviour b) || b.isActiveAndEnabled;
         static GameObject Handler<T>(GameObject go)
         {
             for (var t = go.transform; t != null; t = t.m_Parent)
-                if (t.gameObject.comps.Any(c => c is T && (!(c is Behaviour b) || b.isActiveAndEnabled))) return t.gameObject;
+                if (t.gameObject.comps.Any(c => c is T && Live(c))) return t.gameObject;
             return null;
         }
 
@@ -187,8 +203,7 @@ namespace UnityEngine
         {
             var h = Handler<T>(go);
             if (h == null) return;
-            foreach (var c in h.comps.OfType<T>().ToList())
-                if (!(c is Behaviour b) || b.isActiveAndEnabled) Guard(() => send(c));
+            foreach (var c in h.comps.OfType<T>().Where(c => Live(c)).ToList()) Guard(() => send(c));
         }
 
         internal static void Guard(Action a)

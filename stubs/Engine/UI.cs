@@ -156,12 +156,7 @@ namespace UnityEngine.UI
         public float verticalNormalizedPosition { get => m_Vertical; set { if (m_Vertical == value) return; m_Vertical = value; onValueChanged.Invoke(normalizedPosition); } }
         public void StopMovement() => velocity = Vector2.zero;
 
-        float Range(bool x)
-        {
-            var view = (transform as RectTransform)?.sizeDelta ?? Vector2.zero;
-            var size = content != null ? content.sizeDelta : view;
-            return x ? size.x - view.x : size.y - view.y;
-        }
+        float Width(bool x) => content == null ? 0f : x ? content.sizeDelta.x : content.sizeDelta.y;
         public virtual void OnBeginDrag(PointerEventData eventData) => velocity = Vector2.zero;
         public virtual void OnDrag(PointerEventData eventData) => Move(eventData.delta);
         public virtual void OnEndDrag(PointerEventData eventData) => velocity = Vector2.zero;
@@ -169,8 +164,8 @@ namespace UnityEngine.UI
         void Move(Vector2 d)
         {
             velocity = d / Time.unscaledDeltaTime;
-            if (horizontal && Range(true) > 0) horizontalNormalizedPosition = Mathf.Clamp01(m_Horizontal - d.x / Range(true));
-            if (vertical && Range(false) > 0) verticalNormalizedPosition = Mathf.Clamp01(m_Vertical - d.y / Range(false));
+            if (horizontal && Width(true) > 0) horizontalNormalizedPosition = Mathf.Clamp01(m_Horizontal - d.x / Width(true));
+            if (vertical && Width(false) > 0) verticalNormalizedPosition = Mathf.Clamp01(m_Vertical - d.y / Width(false));
         }
     }
 
