@@ -1,0 +1,84 @@
+// Stand-in for the Unity player: registers the scenes, loads scene 0 and plays the host's part, one command a line from standard input.
+using System;
+using System.Globalization;
+using UnityEngine;
+
+public static class Program
+{
+    public static void RegisterScenes()
+    {
+        Host.RegisterScene(0, "Init", InitScene.Build);
+        Host.RegisterScene(1, "Index", IndexScene.Build);
+        Host.RegisterScene(2, "Main", MainScene.Build);
+        Host.RegisterScene(3, "Battle", BattleScene.Build);
+    }
+
+    public static void Main()
+    {
+        RegisterScenes();
+        Host.Start(0);
+        string line;
+        while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+        {
+            Run(line);
+        }
+    }
+
+    // Performs one command: tap NAME, drag FROM TO, type NAME TEXT, swipe DX DY, pinch SCALE, wait SECONDS, pause, resume, show, quit.
+    public static void Run(string line)
+    {
+        var a = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        if (a.Length == 0)
+        {
+            return;
+        }
+        bool found = true;
+        switch (a[0])
+        {
+            case "tap":
+                found = Host.Tap(a[1]);
+                break;
+            case "drag":
+                found = Host.Drag(a[1], a[2]);
+                break;
+            case "type":
+                found = Host.Type(a[1], a.Length > 2 ? a[2] : "");
+                break;
+            case "swipe":
+                Host.Swipe(Num(a[1]), Num(a[2]));
+                break;
+            case "pinch":
+                Host.Pinch(Num(a[1]));
+                break;
+            case "wait":
+                Host.Wait(Num(a[1]));
+                break;
+            case "pause":
+                Host.Pause();
+                break;
+            case "resume":
+                Host.Resume();
+                break;
+            case "show":
+                foreach (var s in Host.Show())
+                {
+                    Console.WriteLine(s);
+                }
+                break;
+            case "quit":
+                break;
+            default:
+                Console.WriteLine("unknown command: " + line);
+                break;
+        }
+        if (!found)
+        {
+            Console.WriteLine("no active " + (a[0] == "drag" ? a[1] + " or " + a[2] : a[1]));
+        }
+    }
+
+    static float Num(string s)
+    {
+        return float.Parse(s, CultureInfo.InvariantCulture);
+    }
+}

@@ -1,0 +1,101 @@
+// Stand-in for the Unity editor's scene and prefab authoring: the short helpers the scene builders share.
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static class SceneKit
+{
+    static readonly Assembly Engine = typeof(UnityEngine.Object).Assembly;
+
+    // A new object named name under parent (a GameObject, a Component or null for a root), with the given components.
+    public static GameObject Make(string name, UnityEngine.Object parent, params Type[] components)
+    {
+        var go = new GameObject(name, components);
+        var p = parent as Transform ?? (parent as Component)?.transform ?? (parent as GameObject)?.transform;
+        if (p != null)
+        {
+            go.transform.SetParent(p, false);
+        }
+        return go;
+    }
+
+    public static T Make<T>(string name, UnityEngine.Object parent) where T : Component
+    {
+        return Make(name, parent, typeof(T)).GetComponent<T>();
+    }
+
+    // A prefab asset (never woken, not in the scene) named name with the given components; add children with Make(name, prefab, ...).
+    public static GameObject Prefab(string name, params Type[] components)
+    {
+        var go = Host.MakePrefab(new GameObject(name));
+        foreach (var t in components)
+        {
+            go.AddComponent(t);
+        }
+        return go;
+    }
+
+    // Each empty serialized field of an engine type gets a blank child named after the field (assets: a blank placeholder); arrays are left to the builder.
+    public static T Fill<T>(T component) where T : Component
+    {
+        for (var t = component.GetType(); t != null && t.Assembly != Engine; t = t.BaseType)
+        {
+            foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                var ft = f.FieldType;
+                if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true)) || ft.Assembly != Engine
+                    || ft.IsAbstract || !typeof(UnityEngine.Object).IsAssignableFrom(ft) || f.GetValue(component) as UnityEngine.Object != null)
+                {
+                    continue;
+                }
+                object v;
+                if (ft == typeof(GameObject))
+                {
+                    v = Make(f.Name, component);
+                }
+                else if (ft == typeof(Transform))
+                {
+                    v = Make(f.Name, component).transform;
+                }
+                else if (typeof(Component).IsAssignableFrom(ft))
+                {
+                    v = Make(f.Name, component, ft).GetComponent(ft);
+                }
+                else
+                {
+                    var o = (UnityEngine.Object)Activator.CreateInstance(ft, true);
+                    o.name = f.Name;
+                    v = o;
+                }
+                f.SetValue(component, v);
+            }
+        }
+        return component;
+    }
+
+    public static Button Click(Button button, UnityAction action)
+    {
+        button.onClick.AddListener(action);
+        return button;
+    }
+
+    // An animator on go whose one clip (entered when go becomes active) sends method to go's components at its end.
+    public static Animator EndsIn(GameObject go, string method, float length = 1f)
+    {
+        var a = go.GetComponent<Animator>() ?? go.AddComponent<Animator>();
+        a.AddState("Show", length).Event(length, method);
+        return a;
+    }
+
+    // The EventSystem and the MainCamera-tagged orthographic camera each scene holds; the camera under cameraParent if given.
+    public static Camera Basics(UnityEngine.Object cameraParent = null)
+    {
+        Make("EventSystem", null, typeof(EventSystem));
+        var cam = Make<Camera>("Main Camera", cameraParent);
+        cam.tag = "MainCamera";
+        return cam;
+    }
+}

@@ -1,0 +1,66 @@
+// Starts the game in the test's process the way Program does, and runs the player's commands.
+using System;
+using System.IO;
+using System.Linq;
+using NetServer;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[CollectionDefinition("Game", DisableParallelization = true)]
+public class GameCollection
+{
+}
+
+public static class GameRun
+{
+    static ReplacementServer s_Server;
+
+    // A fresh player (own PlayerPrefs file), the game started at scene 0 and run until the Index scene is up.
+    public static void Start()
+    {
+        Environment.SetEnvironmentVariable("GAME_PREFS_PATH", Path.Combine(Path.GetTempPath(), "game-prefs-" + Guid.NewGuid().ToString("N") + ".json"));
+        Restart();
+    }
+
+    // The app killed and opened again: same PlayerPrefs file, scene 0, run until the Index scene is up.
+    public static void Restart()
+    {
+        if (s_Server == null)
+        {
+            s_Server = ReplacementServer.Start();
+            Environment.SetEnvironmentVariable("GAME_TIME_HOST", "127.0.0.1");
+            Environment.SetEnvironmentVariable("GAME_TIME_PORT", s_Server.DaytimePort.ToString());
+            Environment.SetEnvironmentVariable("GAME_CONNECT_URL", "http://127.0.0.1:" + s_Server.HttpPort + "/");
+            Program.RegisterScenes();
+        }
+        Host.Start(0);
+        for (int i = 0; i < 300 && Scene != "Index"; i++)
+        {
+            Host.Frame();
+        }
+        Assert.True(Scene == "Index", "Index scene not reached; errors: " + string.Join(" | ", Host.Errors));
+    }
+
+    public static void Do(params string[] commands)
+    {
+        foreach (var c in commands)
+        {
+            Program.Run(c);
+        }
+    }
+
+    public static string Scene => SceneManager.GetActiveScene().name;
+
+    // The component T on the object named name, active or not (the first found in hierarchy order).
+    public static T Find<T>(string name) where T : Component
+    {
+        return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null)
+            .SelectMany(t => t.GetComponentsInChildren<T>(true)).FirstOrDefault(c => c.name == name);
+    }
+
+    public static void AssertNoErrors()
+    {
+        Assert.True(Host.Errors.Count == 0, "errors logged: " + string.Join(" | ", Host.Errors));
+    }
+}
