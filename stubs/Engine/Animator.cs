@@ -66,27 +66,35 @@ namespace UnityEngine
             return (int)h;
         }
 
-        public void SetTrigger(string name) => SetTrigger(StringToHash(name));
-        public void SetTrigger(int id) => m_Params[id] = Trigger.Set;
-        public void ResetTrigger(string name) => ResetTrigger(StringToHash(name));
-        public void ResetTrigger(int id) => m_Params.Remove(id);
-        public void SetBool(string name, bool value) => m_Params[StringToHash(name)] = value;
-        public void SetBool(int id, bool value) => m_Params[id] = value;
+        public void SetTrigger(string name) => Set(StringToHash(name), Trigger.Set);
+        public void SetTrigger(int id) => Set(id, Trigger.Set);
+        public void ResetTrigger(string name) => m_Params.Remove(StringToHash(name));
+        public void SetBool(string name, bool value) => Set(StringToHash(name), value);
+        public void SetBool(int id, bool value) => Set(id, value);
         public bool GetBool(string name) => m_Params.TryGetValue(StringToHash(name), out var v) && v is bool b && b;
-        public void SetInteger(string name, int value) => m_Params[StringToHash(name)] = value;
-        public void SetInteger(int id, int value) => m_Params[id] = value;
+        public void SetInteger(string name, int value) => Set(StringToHash(name), value);
+        public void SetInteger(int id, int value) => Set(id, value);
         public int GetInteger(string name) => m_Params.TryGetValue(StringToHash(name), out var v) && v is int i ? i : 0;
-        public void SetFloat(string name, float value) => m_Params[StringToHash(name)] = value;
-        public void SetFloat(int id, float value) => m_Params[id] = value;
+        public void SetFloat(string name, float value) => Set(StringToHash(name), value);
+        // An animator whose object is inactive ignores its parameters, as in Unity.
+        void Set(int id, object value) { if (Playing()) m_Params[id] = value; }
+        bool Playing()
+        {
+            if (gameObject.activeInHierarchy) return true;
+            Debug.LogWarning("Animator is not playing an AnimatorController");
+            return false;
+        }
         enum Trigger { Set }
 
-        public void Play(string stateName) => Play(stateName, 0, 0f);
-        public void Play(string stateName, int layer, float normalizedTime) => Play(StringToHash(stateName), layer, normalizedTime);
+        // Without a normalizedTime, Play leaves a state that is already playing as it is (as Unity does).
+        public void Play(string stateName) => Play(StringToHash(stateName));
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
             var s = m_States.FirstOrDefault(x => StringToHash(x.name) == stateNameHash || StringToHash("Base Layer." + x.name) == stateNameHash);
             if (s == null) { Debug.LogWarning("Animator.GotoState: State could not be found"); return; }
-            Enter(s, float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime * s.length);
+            if (!Playing()) return;
+            if (float.IsNegativeInfinity(normalizedTime)) { if (s != m_Current) Enter(s, 0f); }
+            else Enter(s, normalizedTime * s.length);
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => Info(m_Current);

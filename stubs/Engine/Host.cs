@@ -311,7 +311,7 @@ namespace UnityEngine
             if (methods.TryGetValue((type, name), out var m)) return m;
             for (var t = type; t != null && t.Assembly != typeof(Host).Assembly && m == null; t = t.BaseType)
                 m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= 1);
+                    .Where(x => x.Name == name && x.GetParameters().Length <= 1).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
             return methods[(type, name)] = m;
         }
 
@@ -327,7 +327,8 @@ namespace UnityEngine
         {
             if (m == null) return;
             var ps = m.GetParameters();
-            object[] args = ps.Length == 0 ? null : new[] { arg == null || ps[0].ParameterType.IsInstanceOfType(arg) ? arg : Convert.ChangeType(arg, ps[0].ParameterType) };
+            var pt = ps.Length == 0 ? null : ps[0].ParameterType;
+            object[] args = pt == null ? null : new[] { arg == null ? (pt.IsValueType ? Activator.CreateInstance(pt) : null) : pt.IsInstanceOfType(arg) ? arg : Convert.ChangeType(arg, pt) };
             Guard(() => m.Invoke(target, args));
         }
     }
