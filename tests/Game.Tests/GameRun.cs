@@ -1,5 +1,6 @@
 // Starts the game in the test's process the way Program does, and runs the player's commands.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using NetServer;
@@ -16,14 +17,15 @@ public static class GameRun
 {
     static ReplacementServer s_Server;
 
-    // A fresh player (own PlayerPrefs file), the game started at scene 0 and run until the Index scene is up.
+    // A fresh player (own PlayerPrefs file) on an English device, the game started at scene 0 and run until the Index scene is up (its Start has run).
     public static void Start()
     {
+        CultureInfo.CurrentUICulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("en-US");
         Environment.SetEnvironmentVariable("GAME_PREFS_PATH", Path.Combine(Path.GetTempPath(), "game-prefs-" + Guid.NewGuid().ToString("N") + ".json"));
         Restart();
     }
 
-    // The app killed and opened again: same PlayerPrefs file, scene 0, run until the Index scene is up.
+    // The app killed and opened again: same PlayerPrefs file, scene 0, run until the Index scene is up (its Start has run).
     public static void Restart()
     {
         if (s_Server == null)
@@ -40,6 +42,7 @@ public static class GameRun
             Host.Frame();
         }
         Assert.True(Scene == "Index", "Index scene not reached; errors: " + string.Join(" | ", Host.Errors));
+        Host.Frame();
     }
 
     public static void Do(params string[] commands)
