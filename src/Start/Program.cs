@@ -32,6 +32,7 @@ public static class Program
         {
             return;
         }
+        Array.Resize(ref a, 3);
         bool found = true;
         switch (a[0])
         {
@@ -42,7 +43,7 @@ public static class Program
                 found = Host.Drag(a[1], a[2]);
                 break;
             case "type":
-                found = Host.Type(a[1], a.Length > 2 ? a[2] : "");
+                found = Host.Type(a[1], a[2] ?? "");
                 break;
             case "swipe":
                 Host.Swipe(Num(a[1]), Num(a[2]));
@@ -79,6 +80,7 @@ public static class Program
 
     static float Num(string s)
     {
-        return float.Parse(s, CultureInfo.InvariantCulture);
+        float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float value);
+        return value;
     }
 }
