@@ -17,6 +17,15 @@ public class StartTests
         return value;
     }
 
+    static int Rewards()
+    {
+        int count = 0;
+        IronSourceManager.OnGetRewardedCallback = () => count++;
+        IronSourceManager.ShowRewardedVideo();
+        GameRun.Do("wait 0.1");
+        return count;
+    }
+
     [Fact]
     public void A1_BootLoadsSaveLanguageAndTitleMusic()
     {
@@ -28,6 +37,7 @@ public class StartTests
         Assert.Equal(0, PlayerPrefs.GetInt("MLLoadLanguageRecord", -1));
         Assert.Equal(100, PlayerPrefs.GetInt(GameDefinition.PPREFS_PLAYER_CURRENT_STAMINA));
         Assert.Equal(new[] { 1 }, SaveManager.GetUserTeamData());
+        Assert.Equal(1, Rewards());
         GameRun.AssertNoErrors();
     }
 
@@ -144,6 +154,7 @@ public class StartTests
         Assert.Single(UnityEngine.Object.FindObjectsOfType<LocalNotificationActivity>());
         Assert.Single(UnityEngine.Object.FindObjectsOfType<LocalNotificationDemo>());
         Assert.True(CommonManager.m_AmbientBGM.GetComponent<AudioSource>().isPlaying);
+        Assert.Equal(1, Rewards());
         GameRun.AssertNoErrors();
     }
 
