@@ -66,8 +66,8 @@ public class TeamDragItem : MonoBehaviour, IPointerEnterHandler, IPointerDownHan
 
     public void OnEndDrag (PointerEventData eventData) {
         ScaleNFadeInItemUI ();
-        if (OnPointerUpHandler != null) {
-            OnPointerUpHandler (gameObject);
+        if (OnEndDragHandler != null) {
+            OnEndDragHandler (gameObject);
         }
         m_SelfImage.raycastTarget = true;
     }
