@@ -13,11 +13,15 @@ public static class SceneKit
     // A new object named name under parent (a GameObject, a Component or null for a root), with the given components.
     public static GameObject Make(string name, UnityEngine.Object parent, params Type[] components)
     {
-        var go = new GameObject(name, components);
+        var go = new GameObject(name);
         var p = parent as Transform ?? (parent as Component)?.transform ?? (parent as GameObject)?.transform;
         if (p != null)
         {
             go.transform.SetParent(p, false);
+        }
+        foreach (var t in components)
+        {
+            go.AddComponent(t);
         }
         return go;
     }
