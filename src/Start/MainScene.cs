@@ -188,7 +188,7 @@ public static partial class MainScene
         tutorial._buttonToMoneyShop = mainView._buttonToMoneyShop;
         tutorial._buttonBack = mainView._buttonReturn;
         tutorial._buttonItemUpgrade = manager._powerUpView._buttonUpgrage;
-        tutorial._buttonDrawGacha1 = manager._gachaView._btnGacha1;
+        tutorial._buttonDrawGacha1 = manager._gachaView._btnGachaByTicket;
         tutorial._buttonBattleStart = manager._mapView._buttonBattleStart;
         var teamScroll = manager._teamView.horizontalScrollController;
         var powerUpPage = manager._powerUpController._page1;
