@@ -24,6 +24,23 @@ public class HubTests
         return GameRun.Find<Text>(name).text;
     }
 
+    // What the game printed while the commands ran.
+    static string Output(params string[] commands)
+    {
+        var before = Console.Out;
+        var output = new System.IO.StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            GameRun.Do(commands);
+        }
+        finally
+        {
+            Console.SetOut(before);
+        }
+        return output.ToString();
+    }
+
     static ShopItemView Shop => GameRun.Find<ShopItemView>("ShopItemFrame");
 
     static bool Limit => GameRun.Find<PanelGameLimit>("PanelGameLimit")._panel.activeSelf;
@@ -137,11 +154,13 @@ public class HubTests
         Assert.Equal("¥120", Text("_textBuyMoney0"));
         Assert.Equal("¥960", Text("_textBuyMoney7"));
 
-        GameRun.Do("tap ButtonPurchaseMoney1", "wait 0.2");
+        Assert.Contains("IAP purchase failed: money90", Output("tap ButtonPurchaseMoney1", "wait 0.2"));
         Assert.Equal(0, SaveManager.GetMoney());
 
         StandInStore.ApproveNextPurchase();
-        GameRun.Do("tap ButtonPurchaseMoney1", "wait 0.2");
+        var log = Output("tap ButtonPurchaseMoney1", "wait 0.2");
+        Assert.Contains("trackRichEvent af_purchasezMoney90", log);
+        Assert.Contains("Transaction money90", log);
         Assert.Equal(90, SaveManager.GetMoney());
         Assert.Equal("90", Text("_textPlayerMoney"));
         GameRun.Do("tap CloseSelfAtMain");
