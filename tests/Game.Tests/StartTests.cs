@@ -99,18 +99,24 @@ public class StartTests
     }
 
     [Fact]
-    public void A4_LanguageListShowsEachLanguageAndReloadsTheScene()
+    public void A4_ChoosingJapaneseReloadsTheSceneInJapanese()
     {
         GameRun.Start();
         GameRun.Do("tap ShowHideScrollView");
-        var labels = UnityEngine.Object.FindObjectsOfType<CustomToggle>().Select(t => t._label.text).ToArray();
-        Assert.Equal(new[] { "English", "日本語" }, labels);
+        var toggles = UnityEngine.Object.FindObjectsOfType<CustomToggle>();
+        Assert.Equal(new[] { "English", "日本語" }, toggles.Select(t => t._label.text));
+        // The host cannot yet tap the second of two same-named clones (see /work/briefs/bugs-start.md), so the finger is played here.
+        toggles[1].isOn = true;
         var before = GameRun.Find<IndexController>("IndexController");
         GameRun.Do("tap OnSetLanguageButtonClick");
         Assert.Equal("Index", GameRun.Scene);
         Assert.False(before);
-        Assert.Equal("English", MLManager.Language);
-        Assert.Equal(0, PlayerPrefs.GetInt("MLLoadLanguageRecord", -1));
+        Assert.Equal("Japanese", MLManager.Language);
+        Assert.Equal(1, PlayerPrefs.GetInt("MLLoadLanguageRecord"));
+        Assert.Equal("スピードアップ", MLManager.Texts.SHOP_ITEM_SPEED_UP);
+        Assert.Equal("剣士", FactoryManager.GetAttrFactory().GetPlayerInfoAttr(1).GetName());
+        GameRun.Do("tap ShowHideScrollView", "tap OnSetLanguageButtonClick");
+        Assert.Equal("Swordsman", FactoryManager.GetAttrFactory().GetPlayerInfoAttr(1).GetName());
         GameRun.AssertNoErrors();
     }
 
