@@ -1,0 +1,167 @@
+// Jobs C1-C3: team editing, power-up and gacha in the Main scene, and the rules they rest on.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[Collection("Game")]
+public class ArmyTests
+{
+    // A new player past the tutorial, after the given developer buttons, in the hub.
+    static void ToHub(params string[] setup)
+    {
+        GameRun.Start();
+        GameRun.Do("tap OnButtonSkipTutorialClick");
+        GameRun.Do(setup);
+        GameRun.Do("tap _objStartButton", "wait 1.5");
+        Assert.Equal("Main", GameRun.Scene);
+    }
+
+    static string Text(string name)
+    {
+        return GameRun.Find<Text>(name).text;
+    }
+
+    static bool Active(string name)
+    {
+        return GameRun.Find<Transform>(name).gameObject.activeInHierarchy;
+    }
+
+    [Fact(Skip = "Host.Drag holds too briefly for the roster's long press, and same-named pages cannot be told apart: /work/briefs/bugs-army.md")]
+    public void C1_TeamRosterInfoRemoveAndBackSaves()
+    {
+        ToHub("tap OnButtonGetAllCharacter");
+        GameRun.Do("tap _buttonToTeam", "wait 0.5");
+        var roster = Object.FindObjectsOfType<TeamDragCharacter>().Select(c => c.m_ID);
+        Assert.Equal(SaveManager.GetUserCharacterData().Keys, roster);
+
+        GameRun.Do("tap _objNextPageArrow", "tap m_btnCharacterInstruction");
+        Assert.True(Active("m_IstructionWindow"));
+        Assert.Equal(FactoryManager.GetAttrFactory().GetPlayerInfoAttr(4).GetNote(), Text("m_IstructionWindowText"));
+        GameRun.Do("tap m_btnCloseInstruction", "drag RosterCharacter#2 m_CharacterSettingArea", "wait 0.5");
+        Assert.Equal(new[] { 1, 4 }, MainManager._manager._teamView.m_CharacterIdArrangeList);
+
+        GameRun.Do("tap _buttonReturn", "wait 1");
+        Assert.Equal("Main", GameRun.Scene);
+        Assert.Equal(new[] { 1, 4 }, SaveManager.GetUserTeamData());
+        SaveManager.LoadData();
+        Assert.Equal(new[] { 1, 4 }, SaveManager.GetUserTeamData());
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void C1_EmptyLineupShowsHintAndStays()
+    {
+        ToHub();
+        GameRun.Do("tap _buttonToTeam", "wait 0.5", "drag m_CharacterIcon(Clone) m_CharacterThrowArea", "wait 0.5");
+        Assert.Empty(MainManager._manager._teamView.m_CharacterIdArrangeList);
+        GameRun.Do("tap _buttonReturn", "wait 1");
+        Assert.True(Active("HintWindow"));
+        Assert.Equal("Put at least one unit in your team.", Text("HintText"));
+        Assert.Equal("TEAM", Text("_textMainTitle"));
+        Assert.Equal(new[] { 1 }, SaveManager.GetUserTeamData());
+        GameRun.Do("tap HintWindow", "tap HintWindow");
+        Assert.False(Active("HintWindow"));
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void C2_LevelUpSpendsExpAndRaisesLevel()
+    {
+        ToHub("tap OnButtonMoneyMax");
+        GameRun.Do("tap _buttonToCustom", "wait 0.5", "tap _buttonToExpShop", "wait 0.5", "tap _buttonBuy", "tap _buttonReturn", "wait 1.5");
+        Assert.Equal(50000, SaveManager.GetExp());
+        Assert.Equal("LEVEL UP", Text("_textMainTitle"));
+        Assert.Equal("Swordsman", Text("_textItemTitle"));
+        int cost = FactoryManager.GetAttrFactory().GetPlayerAttr(1, 1).GetLevelUpExp();
+        GameRun.Do("tap _buttonUpgrage");
+        Assert.Equal(2, SaveManager.GetUserCharacterLv(1));
+        Assert.Equal(50000 - cost, SaveManager.GetExp());
+        Assert.Equal((50000 - cost).ToString(), Text("_textPlayerExp"));
+
+        // The max-stamina skill (key 9), 10 pages on: level 1 to 2 for 1000 exp.
+        for (int i = 0; i < 10; i++)
+        {
+            GameRun.Do("tap _objNextPageArrow");
+        }
+        GameRun.Do("wait 0.5", "tap _buttonUpgrage");
+        Assert.Equal(2, SaveManager.GetSkillLevel((int)GameDefinition.SkillLevelKey.PLAYER_MAX_STAMINA));
+        Assert.Equal(50000 - cost - 1000, SaveManager.GetExp());
+        Assert.Equal("LV2", MainManager._manager._powerUpView._powerItemView[10]._level.text);
+        SaveManager.LoadData();
+        Assert.Equal(2, SaveManager.GetUserCharacterLv(1));
+        Assert.Equal(2, SaveManager.GetSkillLevel((int)GameDefinition.SkillLevelKey.PLAYER_MAX_STAMINA));
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void C2_TooLittleExpShowsHintAndChangesNothing()
+    {
+        ToHub();
+        GameRun.Do("tap _buttonToCustom", "wait 0.5", "tap _buttonUpgrage");
+        Assert.True(Active("_buyHineFrame"));
+        Assert.Equal("Not enough EXP.", Text("_textEXP_Shortage"));
+        Assert.Equal(1, SaveManager.GetUserCharacterLv(1));
+        Assert.Equal(0, SaveManager.GetExp());
+        GameRun.Do("tap _buyHineFrameClose");
+        Assert.False(Active("_buyHineFrame"));
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void C3_OneDrawForCoinsAddsOrLevelsAndSaves()
+    {
+        ToHub("tap OnButtonMoneyMax");
+        GameRun.Do("tap _buttonToGacha", "wait 0.5", "tap _btnGacha1");
+        var owned = SaveManager.GetUserCharacterData();
+        Assert.True(owned.Count == 2 || owned[1] == 2);
+        Assert.Equal(900000 - 150, SaveManager.GetMoney());
+        SaveManager.LoadData();
+        Assert.Equal(900000 - 150, SaveManager.GetMoney());
+        Assert.Equal(owned, SaveManager.GetUserCharacterData());
+
+        GameRun.Do("wait 2.5");
+        Assert.True(Active("_btnOkGacha"));
+        Assert.NotEqual("", Text("_textGachaResultName"));
+        GameRun.Do("tap _btnOkGacha");
+        Assert.False(Active("_btnOkGacha"));
+        Assert.True(Active("_btnGacha1"));
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void C3_ElevenDrawsStepThroughResultsWithOk()
+    {
+        ToHub("tap OnButtonMoneyMax", "tap OnButtonGetAllCharacter");
+        GameRun.Do("tap _buttonToGacha", "wait 0.5", "tap _btnGacha11");
+        Assert.Equal(900000 - 1500, SaveManager.GetMoney());
+        // Three level-3-max characters at level 1: at most 6 of the 11 draws level one up, the rest turn into exp.
+        Assert.InRange(SaveManager.GetUserCharacterData().Values.Sum(), 3 + 1, 3 + 6);
+        Assert.True(SaveManager.GetExp() >= 5 * 100);
+        GameRun.Do("wait 3.5");
+        for (int i = 1; i < 11; i++)
+        {
+            Assert.True(Active("_btnOkGacha"), "result " + i);
+            GameRun.Do("tap _btnOkGacha");
+            Assert.False(Active("_btnOkGacha"));
+            GameRun.Do("wait 1.5");
+        }
+        GameRun.Do("tap _btnOkGacha");
+        Assert.False(Active("_btnOkGacha"));
+        Assert.True(Active("_btnGacha11"));
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void C3_TooFewCoinsShowsShortfallAndDrawsNothing()
+    {
+        ToHub();
+        GameRun.Do("tap _buttonToGacha", "wait 0.5", "tap _btnGacha1");
+        Assert.True(Active("_buyHintFrame"));
+        Assert.Equal("You need 150 more coins.", Text("_textBuyHint"));
+        Assert.Single(SaveManager.GetUserCharacterData());
+        Assert.Equal(0, SaveManager.GetMoney());
+        Assert.False(Active("_btnOkGacha"));
+        GameRun.AssertNoErrors();
+    }
+}
