@@ -148,15 +148,14 @@ public class ResourceAssetProxyFactory : IAssetFactory
 
     public override StageDatas LoadStageData(string storyName, string chapter, string assetName)
     {
-        // Keyed by asset name alone: the same asset name under another story or chapter returns
-        // whatever was cached first.
-        if(!m_Stages.ContainsKey(assetName))
+        // Keyed by story, chapter and asset name, so each chapter's Stage_001 is its own entry.
+        if(!m_Stages.ContainsKey(storyName + chapter + assetName))
         {
             StageDatas data = m_Factory.LoadStageData(storyName, chapter, assetName);
-            m_Stages.Add(assetName, data);
+            m_Stages.Add(storyName + chapter + assetName, data);
         }
 
-        return m_Stages[assetName];
+        return m_Stages[storyName + chapter + assetName];
     }
 
     public override Sprite LoadSprite(string spriteName, string multiSpriteName = null)
