@@ -65,8 +65,11 @@ public static partial class MainScene
         controller._pageBackPrefab = PowerUpPage("_pageBackPrefab", "OnButtonChangeToNormal_Click");
         controller._page1 = Carousel<HorizontalScrollControllerType2, HorizontalScrollViewType2>("_page1", view);
         controller._page2 = Carousel<HorizontalScrollControllerType2, HorizontalScrollViewType2>("_page2", view);
-        controller._page1._scrollController._isAutoInit = false;
-        controller._page2._scrollController._isAutoInit = false;
+        foreach (var page in new[] { controller._page1, controller._page2 })
+        {
+            page._scrollController._isAutoInit = false;
+            page._scrollController._scrollRect.onValueChanged.AddListener(v => view.RefreshCurrentItemTitleAndInfo());
+        }
 
         view._buyHineFrame = Make("_buyHineFrame", view);
         controller._textEXP_Shortage = Make<Text>("_textEXP_Shortage", view._buyHineFrame);

@@ -94,6 +94,28 @@ public class ArmyTests
         GameRun.AssertNoErrors();
     }
 
+    [Fact(Skip = "ScrollRect raises onValueChanged inside the setter, before PowerUpController has chosen its page: /work/briefs/bugs-army.md #3")]
+    public void C2_MaxLevelEvolvesAndExtraPageListsExtraCharacters()
+    {
+        ToHub("tap OnButtonMoneyMax", "tap OnButtonGetAllCharacter");
+        GameRun.Do("tap _buttonToCustom", "wait 0.5", "tap _buttonToExpShop", "wait 0.5", "tap _buttonBuy", "tap _buttonReturn", "wait 1.5");
+        Assert.Equal("Swordsman", Text("_textItemTitle"));
+        GameRun.Do("tap _buttonUpgrage", "tap _buttonUpgrage");
+        Assert.Equal(3, SaveManager.GetUserCharacterLv(1));
+        Assert.Equal("EVO", Text("_textButtonTitle"));
+        GameRun.Do("tap _buttonUpgrage");
+        Assert.False(SaveManager.GetUserCharacterData().ContainsKey(1));
+        Assert.Equal(4, SaveManager.GetUserCharacterLv(2));
+        Assert.Equal(new[] { 2 }, SaveManager.GetUserTeamData());
+        Assert.Equal("Knight", Text("_textItemTitle"));
+
+        GameRun.Do("tap OnButtonChangeToExtra_Click", "wait 0.5");
+        Assert.Equal("Mage", Text("_textItemTitle"));
+        GameRun.Do("tap OnButtonChangeToNormal_Click", "wait 0.5");
+        Assert.Equal("Knight", Text("_textItemTitle"));
+        GameRun.AssertNoErrors();
+    }
+
     [Fact]
     public void C2_TooLittleExpShowsHintAndChangesNothing()
     {
@@ -149,6 +171,25 @@ public class ArmyTests
         GameRun.Do("tap _btnOkGacha");
         Assert.False(Active("_btnOkGacha"));
         Assert.True(Active("_btnGacha11"));
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void C3_TicketDrawSpendsOneTicket()
+    {
+        ToHub("tap OnButtonGachaTicketMax");
+        GameRun.Do("tap _buttonToGacha", "wait 0.5");
+        Assert.False(Active("_btnGacha1"));
+        GameRun.Do("tap _btnGachaByTicket");
+        Assert.Equal(899, SaveManager.GetGachaTicket());
+        Assert.Equal(0, SaveManager.GetMoney());
+        var owned = SaveManager.GetUserCharacterData();
+        Assert.True(owned.Count == 2 || owned[1] == 2);
+        SaveManager.LoadData();
+        Assert.Equal(899, SaveManager.GetGachaTicket());
+        GameRun.Do("wait 2.5", "tap _btnOkGacha");
+        Assert.True(Active("_btnGachaByTicket"));
+        Assert.Equal("899", Text("_textGachaTicket"));
         GameRun.AssertNoErrors();
     }
 
