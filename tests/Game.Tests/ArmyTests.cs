@@ -28,7 +28,7 @@ public class ArmyTests
     }
 
     [Fact(Skip = "Host.Drag holds too briefly for the roster's long press, and same-named pages cannot be told apart: /work/briefs/bugs-army.md")]
-    public void C1_TeamRosterInfoRemoveAndBackSaves()
+    public void C1_TeamRosterInfoAddReorderAndBackSaves()
     {
         ToHub("tap OnButtonGetAllCharacter");
         GameRun.Do("tap _buttonToTeam", "wait 0.5");
@@ -40,12 +40,15 @@ public class ArmyTests
         Assert.Equal(FactoryManager.GetAttrFactory().GetPlayerInfoAttr(4).GetNote(), Text("m_IstructionWindowText"));
         GameRun.Do("tap m_btnCloseInstruction", "drag RosterCharacter#2 m_CharacterSettingArea", "wait 0.5");
         Assert.Equal(new[] { 1, 4 }, MainManager._manager._teamView.m_CharacterIdArrangeList);
+        GameRun.Do("tap _objNextPageArrow", "drag RosterCharacter#3 m_CharacterSettingArea", "wait 0.5");
+        GameRun.Do("drag m_CharacterIcon(Clone)#1 m_CharacterIcon(Clone)#3", "wait 0.5");
+        Assert.Equal(new[] { 4, 7, 1 }, MainManager._manager._teamView.m_CharacterIdArrangeList);
 
         GameRun.Do("tap _buttonReturn", "wait 1");
         Assert.Equal("Main", GameRun.Scene);
-        Assert.Equal(new[] { 1, 4 }, SaveManager.GetUserTeamData());
+        Assert.Equal(new[] { 4, 7, 1 }, SaveManager.GetUserTeamData());
         SaveManager.LoadData();
-        Assert.Equal(new[] { 1, 4 }, SaveManager.GetUserTeamData());
+        Assert.Equal(new[] { 4, 7, 1 }, SaveManager.GetUserTeamData());
         GameRun.AssertNoErrors();
     }
 
