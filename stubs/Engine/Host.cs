@@ -29,6 +29,15 @@ namespace UnityEngine
 
         public static void RegisterScene(int buildIndex, string name, Action build) => scenes[buildIndex] = (name, build);
 
+        // Unity's Script Execution Order setting: behaviours of this type (or a subclass) wake, start and update after lower orders (default 0).
+        public static void ExecutionOrder(Type type, int order) => orders[type] = order;
+        static readonly Dictionary<Type, int> orders = new Dictionary<Type, int>();
+        static int Order(Component c)
+        {
+            for (var t = c.GetType(); t != null; t = t.BaseType) if (orders.TryGetValue(t, out var o)) return o;
+            return 0;
+        }
+
         public static void Start(int scene = 0)
         {
             OnReset?.Invoke();
@@ -46,7 +55,7 @@ namespace UnityEngine
         {
             frame++; time += FrameTime * Time.timeScale; unscaledTime += FrameTime;
             var live = Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.comps).ToList();
-            var behaviours = live.OfType<MonoBehaviour>().ToList();
+            var behaviours = live.OfType<MonoBehaviour>().OrderBy(Order).ToList();
             foreach (var b in behaviours) if (!b.destroyed && b.onEnabled && !b.started) { b.started = true; Send(b, "Start"); }
             foreach (var b in behaviours) if (!b.destroyed && b.onEnabled && b.started && b.gameObject.activeInHierarchy) Send(b, "Update");
             foreach (var co in coroutines.ToList()) if (!co.done && co.stepFrame != frame && (co.wait == null || co.wait())) Step(co);
@@ -55,6 +64,7 @@ namespace UnityEngine
                 invokes.Remove(inv);
                 if (!inv.owner.destroyed) Call(inv.owner, Method(inv.owner.GetType(), inv.method), null);
             }
+            foreach (var r in live.OfType<ScrollRect>()) if (!r.destroyed && r.onEnabled) r.Late();
             Guard(OnFrame);
             foreach (var a in live.OfType<Animator>()) if (!a.destroyed && a.onEnabled) Guard(() => a.Tick(Time.deltaTime));
             Input.NextFrame();
@@ -66,7 +76,7 @@ namespace UnityEngine
 
         public static bool Tap(string name)
         {
-            var sel = Objects().Where(g => g.activeInHierarchy && g.name == name).SelectMany(g => g.comps)
+            var sel = Named(name).SelectMany(g => g.comps)
                 .FirstOrDefault(c => c is Button || c is Toggle) as Selectable;
             if (sel == null || !sel.isActiveAndEnabled || !sel.IsInteractable() || InputOff()) return false;
             var go = sel.gameObject;
@@ -91,17 +101,16 @@ namespace UnityEngine
             Hover(null, a, ev);
             Input.Press(pa);
             Bubble<IPointerDownHandler>(a, h => h.OnPointerDown(ev));
-            Frame();
+            Wait(0.6f);
             var dragGo = Handler<IDragHandler>(a);
-            ev.pointerDrag = dragGo; ev.dragging = true;
-            if (dragGo != null) Bubble<IBeginDragHandler>(dragGo, h => h.OnBeginDrag(ev));
-            Frame();
+            ev.pointerDrag = dragGo;
             for (int i = 1; i <= 5; i++)
             {
                 var p = Vector2.Lerp(pa, pb, i / 5f);
                 ev.delta = p - ev.position; ev.position = p;
                 Input.Move(p);
                 if (i == 5) Hover(a, b, ev);
+                if (dragGo != null && i == 1) { ev.dragging = true; Bubble<IBeginDragHandler>(dragGo, h => h.OnBeginDrag(ev)); }
                 if (dragGo != null) Bubble<IDragHandler>(dragGo, h => h.OnDrag(ev));
                 Frame();
             }
@@ -131,7 +140,7 @@ namespace UnityEngine
 
         public static bool Type(string name, string text)
         {
-            var f = Objects().Where(g => g.activeInHierarchy && g.name == name).Select(g => g.GetComponent<InputField>()).FirstOrDefault(x => x != null);
+            var f = Named(name).Select(g => g.GetComponent<InputField>()).FirstOrDefault(x => x != null);
             if (f == null) return false;
             f.text = text;
             f.onEndEdit.Invoke(text);
@@ -172,12 +181,16 @@ namespace UnityEngine
         public static List<string> Show()
         {
             var list = new List<string>();
-            foreach (var g in Objects())
-                if (g.activeInHierarchy)
-                    foreach (var c in g.comps)
-                        if (c is Button b) list.Add("button " + g.name + (b.IsInteractable() ? "" : " (off)"));
-                        else if (c is Toggle t) list.Add("toggle " + g.name + (t.isOn ? " on" : " off"));
-                        else if (c is Text x && x.enabled) list.Add("text " + g.name + ": " + x.text);
+            var seen = new Dictionary<string, int>();
+            foreach (var g in Objects().Where(g => g.activeInHierarchy))
+            {
+                seen[g.name] = seen.TryGetValue(g.name, out var n) ? n + 1 : 1;
+                var id = seen[g.name] > 1 ? g.name + "#" + seen[g.name] : g.name;
+                foreach (var c in g.comps)
+                    if (c is Button b) list.Add("button " + id + (b.IsInteractable() ? "" : " (off)"));
+                    else if (c is Toggle t) list.Add("toggle " + id + (t.isOn ? " on" : " off"));
+                    else if (c is Text x && x.enabled) list.Add("text " + id + ": " + x.text);
+            }
             return list;
         }
 
@@ -189,7 +202,15 @@ namespace UnityEngine
         }
 
         // ---- internals ----
-        static GameObject Find(string name) => Objects().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
+        // NAME is the first active object so named; NAME#k the k-th (from 1) in hierarchy order, as Show numbers them.
+        static IEnumerable<GameObject> Named(string name)
+        {
+            int k = 0, i = name.LastIndexOf('#');
+            if (i > 0 && int.TryParse(name.Substring(i + 1), out k)) name = name.Substring(0, i);
+            var all = Objects().Where(g => g.activeInHierarchy && g.name == name);
+            return k > 0 ? all.Skip(k - 1).Take(1) : all;
+        }
+        static GameObject Find(string name) => Named(name).FirstOrDefault();
 
         static bool Live(object c) => !(c is Behaviour b) || b.isActiveAndEnabled;
         static GameObject Handler<T>(GameObject go)
@@ -303,7 +324,7 @@ namespace UnityEngine
             try { scenes[index].build?.Invoke(); }
             catch (Exception e) { Debug.LogException(e); }
             finally { suspend--; }
-            foreach (var g in Objects()) if (g.activeInHierarchy) foreach (var c in g.comps.ToList()) Wake(c);
+            foreach (var c in Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.comps).OrderBy(Order).ToList()) Wake(c);
         }
 
         internal static MethodInfo Method(Type type, string name)

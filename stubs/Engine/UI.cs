@@ -152,8 +152,18 @@ namespace UnityEngine.UI
         public Vector2 velocity { get; set; }
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
         public Vector2 normalizedPosition => new Vector2(m_Horizontal, m_Vertical);
-        public float horizontalNormalizedPosition { get => m_Horizontal; set { if (m_Horizontal == value) return; m_Horizontal = value; onValueChanged.Invoke(normalizedPosition); } }
-        public float verticalNormalizedPosition { get => m_Vertical; set { if (m_Vertical == value) return; m_Vertical = value; onValueChanged.Invoke(normalizedPosition); } }
+        public float horizontalNormalizedPosition { get => m_Horizontal; set => m_Horizontal = value; }
+        public float verticalNormalizedPosition { get => m_Vertical; set => m_Vertical = value; }
+        [NonSerialized] Vector2 m_Raised;
+
+        // As Unity's LateUpdate: onValueChanged once a frame, after Update, when the position moved.
+        internal override void EngineEnable() => m_Raised = normalizedPosition;
+        internal void Late()
+        {
+            if (normalizedPosition.x == m_Raised.x && normalizedPosition.y == m_Raised.y) return;
+            m_Raised = normalizedPosition;
+            onValueChanged.Invoke(m_Raised);
+        }
         public void StopMovement() => velocity = Vector2.zero;
 
         float Width(bool x) => content == null ? 0f : x ? content.sizeDelta.x : content.sizeDelta.y;
