@@ -171,6 +171,7 @@ public class ArmyTests
             Assert.False(Active("_btnOkGacha"));
             GameRun.Do("wait 1.5");
         }
+        Assert.True(Active("m_CharacterStar4"), "the 11th draw is from the SR table");
         GameRun.Do("tap _btnOkGacha");
         Assert.False(Active("_btnOkGacha"));
         Assert.True(Active("_btnGacha11"));
