@@ -103,12 +103,9 @@ public class StartTests
     {
         GameRun.Start();
         GameRun.Do("tap ShowHideScrollView");
-        var toggles = UnityEngine.Object.FindObjectsOfType<CustomToggle>();
-        Assert.Equal(new[] { "English", "日本語" }, toggles.Select(t => t._label.text));
-        // The host cannot yet tap the second of two same-named clones (see /work/briefs/bugs-start.md), so the finger is played here.
-        toggles[1].isOn = true;
+        Assert.Equal(new[] { "English", "日本語" }, UnityEngine.Object.FindObjectsOfType<CustomToggle>().Select(t => t._label.text));
         var before = GameRun.Find<IndexController>("IndexController");
-        GameRun.Do("tap OnSetLanguageButtonClick");
+        GameRun.Do("tap LanguageToggle(Clone)#2", "tap OnSetLanguageButtonClick");
         Assert.Equal("Index", GameRun.Scene);
         Assert.False(before);
         Assert.Equal("Japanese", MLManager.Language);
