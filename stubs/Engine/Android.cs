@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         public AndroidJavaObject(string className, params object[] args) { }
         public void Call(string methodName, params object[] args) { }
-        public ReturnType Call<ReturnType>(string methodName, params object[] args) => default;
         public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) => default;
         public FieldType GetStatic<FieldType>(string fieldName) => default;
         public void Dispose() { }

@@ -16,7 +16,6 @@ namespace UnityEngine
         public int fullPathHash { get; internal set; }
         public int shortNameHash { get; internal set; }
         public float normalizedTime { get; internal set; }
-        public float length { get; internal set; }
     }
 
     public class AnimatorState
@@ -68,13 +67,11 @@ namespace UnityEngine
 
         public void SetTrigger(string name) => Set(StringToHash(name), Trigger.Set);
         public void SetTrigger(int id) => Set(id, Trigger.Set);
-        public void ResetTrigger(string name) => m_Params.Remove(StringToHash(name));
         public void SetBool(string name, bool value) => Set(StringToHash(name), value);
         public void SetBool(int id, bool value) => Set(id, value);
         public bool GetBool(string name) => m_Params.TryGetValue(StringToHash(name), out var v) && v is bool b && b;
         public void SetInteger(string name, int value) => Set(StringToHash(name), value);
         public void SetInteger(int id, int value) => Set(id, value);
-        public int GetInteger(string name) => m_Params.TryGetValue(StringToHash(name), out var v) && v is int i ? i : 0;
         public void SetFloat(string name, float value) => Set(StringToHash(name), value);
         // An animator whose object is inactive ignores its parameters, as in Unity.
         void Set(int id, object value) { if (Playing()) m_Params[id] = value; }
@@ -103,7 +100,6 @@ namespace UnityEngine
             fullPathHash = StringToHash("Base Layer." + s.name),
             shortNameHash = StringToHash(s.name),
             normalizedTime = s.length > 0 ? m_Time / s.length : 1f,
-            length = s.length,
         };
 
         internal override void EngineEnable()

@@ -9,13 +9,10 @@ namespace UnityEngine
     {
         public AudioClip clip { get; set; }
         public bool mute { get; set; }
-        public bool loop { get; set; }
-        public float volume { get; set; } = 1f;
         public bool isPlaying { get; private set; }
         public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
         public void Play() => isPlaying = clip != null;
         public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip clip) { }
     }
 }
 

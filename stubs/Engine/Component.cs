@@ -20,7 +20,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
     }
 
     public class Behaviour : Component
@@ -73,7 +72,6 @@ namespace UnityEngine
             return co;
         }
         public void StopCoroutine(IEnumerator routine) { foreach (var c in Host.coroutines.Where(c => c.owner == (object)this && c.routine == routine).ToList()) c.Stop(); }
-        public void StopCoroutine(Coroutine routine) => routine?.Stop();
         public void StopAllCoroutines() { foreach (var c in Host.coroutines.Where(c => c.owner == (object)this).ToList()) c.Stop(); }
 
         public void Invoke(string methodName, float time) => Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, due = Host.time + time });
@@ -113,12 +111,5 @@ namespace UnityEngine
         readonly Func<bool> m_Predicate;
         public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
         public override bool keepWaiting => !m_Predicate();
-    }
-
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly double m_Until;
-        public WaitForSecondsRealtime(float time) { m_Until = Host.unscaledTime + time; }
-        public override bool keepWaiting => Host.unscaledTime + 1e-6 < m_Until;
     }
 }

@@ -6,12 +6,8 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.Out.WriteLine(message);
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); lock (Host.Errors) Host.Errors.Add(message?.ToString()); }
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); lock (Host.Errors) Host.Errors.Add(exception.GetType().Name + ": " + exception.Message); }
     }
 }

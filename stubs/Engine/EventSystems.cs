@@ -37,42 +37,24 @@ namespace UnityEngine.EventSystems
             raycastResults.Clear();
             if (Host.pointerOver != null) raycastResults.Add(new RaycastResult { gameObject = Host.pointerOver });
         }
-        public bool IsPointerOverGameObject() => Host.pointerOver != null;
     }
 
-    public abstract class AbstractEventData
-    {
-        public bool used { get; private set; }
-        public virtual void Use() => used = true;
-    }
-
-    public class BaseEventData : AbstractEventData
+    public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
     }
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
         public GameObject pointerDrag { get; set; }
-        public GameObject pointerEnter { get; set; }
-        public GameObject pointerPress { get; set; }
-        public InputButton button { get; set; }
-        public int clickCount { get; set; }
-        public int pointerId { get; set; }
-        public bool dragging { get; set; }
-        public Vector2 scrollDelta { get; set; }
     }
 
     public struct RaycastResult
     {
         public GameObject gameObject { get; set; }
-        public float distance;
-        public int index, depth, sortingOrder;
     }
 
     public abstract class BaseInputModule : UIBehaviour { }

@@ -13,7 +13,6 @@ namespace UnityEngine.Events
 
         public void RemoveAllListeners() => calls.Clear();
         protected void Add(Delegate d) => calls.Add(d);
-        protected void Remove(Delegate d) => calls.Remove(d);
         protected void Fire(Action<Delegate> call) { foreach (var d in calls.ToArray()) Host.Guard(() => call(d)); }
 
         // Instantiate: each listener bound to an object of the cloned hierarchy is bound to its counterpart.
@@ -30,7 +29,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => Add(call);
-        public void RemoveListener(UnityAction call) => Remove(call);
         public void Invoke() => Fire(d => ((UnityAction)d)());
     }
 
@@ -38,7 +36,6 @@ namespace UnityEngine.Events
     public abstract class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => Add(call);
-        public void RemoveListener(UnityAction<T0> call) => Remove(call);
         public void Invoke(T0 arg0) => Fire(d => ((UnityAction<T0>)d)(arg0));
     }
 }

@@ -23,11 +23,9 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
         public Transform transform => m_Transform;
-        public GameObject gameObject => this;
         public bool activeSelf => m_Active;
         public bool activeInHierarchy => m_Active && (m_Transform.m_Parent == null || m_Transform.m_Parent.gameObject.activeInHierarchy);
         internal bool IsAsset => m_Transform.root.gameObject.asset;
-        public bool CompareTag(string t) => tag == t;
 
         internal void Attach(Component c)
         {
@@ -50,8 +48,7 @@ namespace UnityEngine
                 return rt;
             }
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var rq in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (rq != null && GetComponent(rq) == null) AddComponent(rq);
+                if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
             Host.Wake(c);
@@ -74,13 +71,7 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             Host.Tree(this).Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.comps.OfType<T>()).ToArray();
-        public T GetComponentInParent<T>()
-        {
-            for (var t = m_Transform; t != null; t = t.m_Parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-            return default;
-        }
 
         public static GameObject FindWithTag(string tag) => Host.Objects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
     }
 }

@@ -15,7 +15,7 @@ namespace UnityEngine
         public static event Action OnFrame;
         public static event Action OnReset;
 
-        internal static double time, unscaledTime;
+        internal static double time;
         internal static int frame, suspend, activeScene = -1;
         internal static int? pendingScene;
         internal static GameObject pointerOver;
@@ -44,7 +44,7 @@ namespace UnityEngine
             foreach (var g in roots.Concat(assets).ToList()) foreach (var t in Tree(g)) { t.destroyed = true; foreach (var c in t.comps) c.destroyed = true; }
             roots.Clear(); assets.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear();
             pendingScene = null; pointerOver = null; suspend = 0; activeScene = -1;
-            time = unscaledTime = 0; frame = 0; Time.timeScale = 1f;
+            time = 0; frame = 0; Time.timeScale = 1f;
             Input.Clear(); Errors.Clear(); EventSystem.current = null; Resources.cache.Clear();
             PlayerPrefs.Load();
             LoadNow(scene);
@@ -53,7 +53,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            frame++; time += FrameTime * Time.timeScale; unscaledTime += FrameTime;
+            frame++; time += FrameTime * Time.timeScale;
             var live = Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.comps).ToList();
             var behaviours = live.OfType<MonoBehaviour>().OrderBy(Order).ToList();
             foreach (var b in behaviours) if (!b.destroyed && b.onEnabled && !b.started) { b.started = true; Send(b, "Start"); }
@@ -81,7 +81,7 @@ namespace UnityEngine
             if (sel == null || !sel.isActiveAndEnabled || !sel.IsInteractable() || InputOff()) return false;
             var go = sel.gameObject;
             Vector2 p = go.transform.position;
-            var ev = new PointerEventData(EventSystem.current) { position = p, pressPosition = p, pointerPress = go, clickCount = 1 };
+            var ev = new PointerEventData(EventSystem.current) { position = p };
             Hover(null, go, ev);
             Bubble<IPointerDownHandler>(go, h => h.OnPointerDown(ev));
             Bubble<IPointerUpHandler>(go, h => h.OnPointerUp(ev));
@@ -97,7 +97,7 @@ namespace UnityEngine
             var a = Find(from); var b = Find(to);
             if (a == null || b == null || InputOff()) return false;
             Vector2 pa = a.transform.position, pb = b.transform.position;
-            var ev = new PointerEventData(EventSystem.current) { position = pa, pressPosition = pa, pointerPress = a };
+            var ev = new PointerEventData(EventSystem.current) { position = pa };
             Hover(null, a, ev);
             Input.Press(pa);
             Bubble<IPointerDownHandler>(a, h => h.OnPointerDown(ev));
@@ -106,18 +106,17 @@ namespace UnityEngine
             ev.pointerDrag = dragGo;
             for (int i = 1; i <= 5; i++)
             {
-                var p = Vector2.Lerp(pa, pb, i / 5f);
+                Vector2 p = Vector3.Lerp(pa, pb, i / 5f);
                 ev.delta = p - ev.position; ev.position = p;
                 Input.Move(p);
                 if (i == 5) Hover(a, b, ev);
-                if (dragGo != null && i == 1) { ev.dragging = true; Bubble<IBeginDragHandler>(dragGo, h => h.OnBeginDrag(ev)); }
+                if (dragGo != null && i == 1) Bubble<IBeginDragHandler>(dragGo, h => h.OnBeginDrag(ev));
                 if (dragGo != null) Bubble<IDragHandler>(dragGo, h => h.OnDrag(ev));
                 Frame();
             }
             ev.delta = Vector2.zero;
             Bubble<IPointerUpHandler>(a, h => h.OnPointerUp(ev));
             Bubble<IDropHandler>(b, h => h.OnDrop(ev));
-            ev.dragging = false;
             if (dragGo != null) Bubble<IEndDragHandler>(dragGo, h => h.OnEndDrag(ev));
             Hover(b, null, ev);
             Input.Release();
@@ -134,7 +133,7 @@ namespace UnityEngine
             var up = new Func<GameObject, List<GameObject>>(g => { var l = new List<GameObject>(); for (var t = g?.transform; t != null; t = t.m_Parent) l.Add(t.gameObject); return l; });
             List<GameObject> f = up(from), t2 = up(to);
             foreach (var g in f.Except(t2)) foreach (var h in g.comps.OfType<IPointerExitHandler>().Where(Live).ToList()) Guard(() => h.OnPointerExit(ev));
-            pointerOver = to; ev.pointerEnter = to;
+            pointerOver = to;
             foreach (var g in t2.Except(f)) foreach (var h in g.comps.OfType<IPointerEnterHandler>().Where(Live).ToList()) Guard(() => h.OnPointerEnter(ev));
         }
 

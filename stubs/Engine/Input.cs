@@ -11,7 +11,6 @@ namespace UnityEngine
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public static class Input
@@ -26,11 +25,9 @@ namespace UnityEngine
         public static int touchCount => m_Touches.Length;
         public static Touch GetTouch(int index) => m_Touches[index];
         public static Vector3 mousePosition => m_Mouse;
-        public static bool GetMouseButton(int button) => button == 0 && m_Held;
         public static bool GetMouseButtonDown(int button) => button == 0 && m_Down;
         public static bool GetMouseButtonUp(int button) => button == 0 && m_Up;
         public static float GetAxisRaw(string axisName) => axisName == "Mouse X" ? m_Delta.x * 0.1f : axisName == "Mouse Y" ? m_Delta.y * 0.1f : 0f;
-        public static float GetAxis(string axisName) => GetAxisRaw(axisName);
 
         internal static void Clear() { m_Touches = new Touch[0]; m_Held = m_Down = m_Up = false; m_Delta = Vector2.zero; }
         internal static void Press(Vector2 p) { m_Held = m_Down = true; m_Mouse = p; }
@@ -40,7 +37,7 @@ namespace UnityEngine
 
         internal static void Touches(Vector2[] pos, TouchPhase phase, Vector2[] delta)
         {
-            m_Touches = pos.Select((p, i) => new Touch { fingerId = i, position = p, deltaPosition = delta[i], phase = phase, tapCount = 1 }).ToArray();
+            m_Touches = pos.Select((p, i) => new Touch { fingerId = i, position = p, deltaPosition = delta[i], phase = phase }).ToArray();
             if (phase == TouchPhase.Began) Press(pos[0]);
             else Move(pos[0]);
             if (phase == TouchPhase.Ended) Release();

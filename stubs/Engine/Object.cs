@@ -22,7 +22,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Host.destroyQueue.Add((obj, Host.time + t)); }
-        public static void DestroyImmediate(Object obj) => Host.DestroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -32,8 +31,6 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => Find(typeof(T)).Cast<T>().ToArray();
-        public static Object FindObjectOfType(Type type) => Find(type).FirstOrDefault();
-        public static Object[] FindObjectsOfType(Type type) => Find(type).ToArray();
         static IEnumerable<Object> Find(Type t)
         {
             foreach (var go in Host.Objects())
@@ -45,11 +42,9 @@ namespace UnityEngine
         }
 
         public static T Instantiate<T>(T original) where T : Object => Cloner.Instantiate(original, null, false, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Cloner.Instantiate(original, parent, false, null);
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => Cloner.Instantiate(original, parent, worldPositionStays, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Cloner.Instantiate(original, null, false, position);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Cloner.Instantiate(original, parent, false, position);
-        public static Object Instantiate(Object original) => Cloner.Instantiate(original, null, false, null);
     }
 
     // Clones a GameObject hierarchy the way Unity copies serialized data: new components, serialized fields copied, references into the source remapped.

@@ -22,7 +22,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { m_Values[key] = (double)value; Write(); }
         public static void SetString(string key, string value) { m_Values[key] = value ?? ""; Write(); }
         public static bool HasKey(string key) => m_Values.ContainsKey(key);
-        public static void DeleteKey(string key) { m_Values.Remove(key); Write(); }
         public static void DeleteAll() { m_Values.Clear(); Write(); }
         public static void Save() => Write();
     }

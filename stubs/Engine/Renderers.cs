@@ -21,8 +21,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled { get; set; } = true;
-        public Material material { get; set; }
-        public int sortingOrder { get; set; }
     }
 
     public sealed class SpriteRenderer : Renderer
@@ -34,16 +32,13 @@ namespace UnityEngine
     public sealed class LineRenderer : Renderer
     {
         Vector3[] m_Positions = new Vector3[2];
-        public int positionCount { get => m_Positions.Length; set => System.Array.Resize(ref m_Positions, value); }
         public void SetPosition(int index, Vector3 position) => m_Positions[index] = position;
-        public Vector3 GetPosition(int index) => m_Positions[index];
-        public void SetPositions(Vector3[] positions) { if (positions.Length > m_Positions.Length) positionCount = positions.Length; positions.CopyTo(m_Positions, 0); }
+        public void SetPositions(Vector3[] positions) { if (positions.Length > m_Positions.Length) System.Array.Resize(ref m_Positions, positions.Length); positions.CopyTo(m_Positions, 0); }
     }
 
     public sealed class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public void Play() => Play(true);
         public void Play(bool withChildren) => isPlaying = true;
         public void Stop() => isPlaying = false;
     }
@@ -52,7 +47,6 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         public static Camera main => GameObject.FindWithTag("MainCamera")?.GetComponent<Camera>();
-        public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5f;
         float Unit => 2f * orthographicSize / Screen.height;
         public Vector3 ScreenToWorldPoint(Vector3 p)
@@ -60,12 +54,10 @@ namespace UnityEngine
             var c = transform.position;
             return new Vector3(c.x + (p.x - Screen.width / 2f) * Unit, c.y + (p.y - Screen.height / 2f) * Unit, c.z + p.z);
         }
-        public Vector3 WorldToScreenPoint(Vector3 p)
+        public Vector3 WorldToViewportPoint(Vector3 p)
         {
             var c = transform.position;
-            return new Vector3((p.x - c.x) / Unit + Screen.width / 2f, (p.y - c.y) / Unit + Screen.height / 2f, p.z - c.z);
+            return new Vector3(((p.x - c.x) / Unit + Screen.width / 2f) / Screen.width, ((p.y - c.y) / Unit + Screen.height / 2f) / Screen.height, p.z - c.z);
         }
-        public Vector3 WorldToViewportPoint(Vector3 p) { var s = WorldToScreenPoint(p); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
-        public Vector3 ViewportToWorldPoint(Vector3 p) => ScreenToWorldPoint(new Vector3(p.x * Screen.width, p.y * Screen.height, p.z));
     }
 }

@@ -6,10 +6,7 @@ namespace UnityEngine
         public static float deltaTime => Host.FrameTime * timeScale;
         public static float unscaledDeltaTime => Host.FrameTime;
         public static float time => (float)Host.time;
-        public static float unscaledTime => (float)Host.unscaledTime;
-        public static float realtimeSinceStartup => (float)Host.unscaledTime;
         public static float timeScale { get; set; } = 1f;
-        public static int frameCount => Host.frame;
     }
 
     public static class Screen

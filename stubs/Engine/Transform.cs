@@ -12,12 +12,9 @@ namespace UnityEngine
         [NonSerialized] internal List<Transform> children = new List<Transform>();
         [SerializeField] Vector3 m_LocalPosition;
         [SerializeField] Vector3 m_LocalScale = Vector3.one;
-        [SerializeField] Quaternion m_LocalRotation = Quaternion.identity;
 
         public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
         public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
-        public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value; }
-        public Quaternion rotation { get => m_LocalRotation; set => m_LocalRotation = value; }
         public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
         public Vector3 position
         {
@@ -28,12 +25,9 @@ namespace UnityEngine
 
         public Transform parent { get => m_Parent; set => SetParent(value); }
         public Transform root => m_Parent == null ? this : m_Parent.root;
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
-        public int GetSiblingIndex() => Siblings().IndexOf(this);
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
         public void SetSiblingIndex(int index)
         {
             if (m_Parent == null) return;
@@ -73,7 +67,7 @@ namespace UnityEngine
             t.m_Parent = m_Parent;
             t.children = children;
             foreach (var c in children) c.m_Parent = t;
-            t.m_LocalPosition = m_LocalPosition; t.m_LocalScale = m_LocalScale; t.m_LocalRotation = m_LocalRotation;
+            t.m_LocalPosition = m_LocalPosition; t.m_LocalScale = m_LocalScale;
             if (m_Parent != null) m_Parent.children[m_Parent.children.IndexOf(this)] = t;
         }
     }
@@ -83,8 +77,6 @@ namespace UnityEngine
         public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
         public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
     }
 }

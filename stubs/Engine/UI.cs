@@ -13,8 +13,6 @@ namespace UnityEngine
     {
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
-        public bool ignoreParentGroups { get; set; }
     }
 }
 
@@ -36,8 +34,6 @@ namespace UnityEngine.UI
     {
         float m_FillAmount = 1f;
         public Sprite sprite { get; set; }
-        public Sprite overrideSprite { get => m_OverrideSprite ?? sprite; set => m_OverrideSprite = value; }
-        Sprite m_OverrideSprite;
         public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
     }
 
@@ -50,9 +46,7 @@ namespace UnityEngine.UI
 
     public struct SpriteState
     {
-        public Sprite highlightedSprite { get; set; }
         public Sprite pressedSprite { get; set; }
-        public Sprite disabledSprite { get; set; }
     }
 
     public class Selectable : UIBehaviour
@@ -68,10 +62,7 @@ namespace UnityEngine.UI
             if (!interactable) return false;
             for (var t = transform; t != null; t = t.m_Parent)
                 foreach (var g in t.gameObject.GetComponents<CanvasGroup>())
-                {
                     if (g.enabled && !g.interactable) return false;
-                    if (g.enabled && g.ignoreParentGroups) return true;
-                }
             return true;
         }
     }
@@ -170,7 +161,7 @@ namespace UnityEngine.UI
         public virtual void OnBeginDrag(PointerEventData eventData) => velocity = Vector2.zero;
         public virtual void OnDrag(PointerEventData eventData) => Move(eventData.delta);
         public virtual void OnEndDrag(PointerEventData eventData) => velocity = Vector2.zero;
-        public virtual void OnScroll(PointerEventData data) => Move(data.scrollDelta);
+        public virtual void OnScroll(PointerEventData data) { }
         void Move(Vector2 d)
         {
             velocity = d / Time.unscaledDeltaTime;
