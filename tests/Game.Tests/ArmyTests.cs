@@ -27,7 +27,7 @@ public class ArmyTests
         return GameRun.Find<Transform>(name).gameObject.activeInHierarchy;
     }
 
-    [Fact(Skip = "Host.Drag holds too briefly for the roster's long press, and same-named pages cannot be told apart: /work/briefs/bugs-army.md")]
+    [Fact]
     public void C1_TeamRosterInfoAddReorderAndBackSaves()
     {
         ToHub("tap OnButtonGetAllCharacter");
@@ -97,7 +97,7 @@ public class ArmyTests
         GameRun.AssertNoErrors();
     }
 
-    [Fact(Skip = "ScrollRect raises onValueChanged inside the setter, before PowerUpController has chosen its page: /work/briefs/bugs-army.md #3")]
+    [Fact]
     public void C2_MaxLevelEvolvesAndExtraPageListsExtraCharacters()
     {
         ToHub("tap OnButtonMoneyMax", "tap OnButtonGetAllCharacter");
