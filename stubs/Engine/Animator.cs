@@ -1,6 +1,6 @@
 // Stand-in for Unity's Animator (not the engine): parameters, StringToHash, Play, speed, enabled, and state graphs that scene builders declare:
 //   animator.AddState(name, length = 1)   first state added is the default, entered when the animator's object becomes active
-//   state.Next(stateName)                 goes there when the state ends (without Next it stays, normalizedTime grows past 1)
+//   state.Next(stateName)                 goes there at the tick after the state ends (without Next it stays, normalizedTime grows past 1)
 //   state.EnterOn(parameter, value=null)  from any state: a trigger (value null, consumed) or a bool/int/float parameter set to value
 //   state.Event(time, method, arg=null)   at that time in the state sends the method by name to the components of the animator's GameObject
 //   state.Behaviour(smb)                  OnStateEnter/OnStateExit of a StateMachineBehaviour
@@ -126,6 +126,8 @@ namespace UnityEngine
                 else if (s.value != null && s != m_Current && Matches(v, s.value)) Enter(s, 0f);
             }
             if (m_Current == null) return;
+            // A state that reached its end is still reported for that frame; it moves on at the next tick, as Unity's exit-time transition.
+            if (m_Current.next != null && m_Time >= m_Current.length) Enter(m_States.First(x => x.name == m_Current.next), 0f);
             var cur = m_Current;
             m_Time += dt * speed;
             foreach (var e in cur.events.Where(e => e.time > m_Prev && e.time <= m_Time).ToList())
@@ -136,7 +138,6 @@ namespace UnityEngine
                 if (m_Current != cur) return;
             }
             m_Prev = m_Time;
-            if (cur.next != null && m_Time >= cur.length) Enter(m_States.First(x => x.name == cur.next), 0f);
         }
 
         static bool Matches(object v, object want) =>

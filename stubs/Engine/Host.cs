@@ -41,7 +41,9 @@ namespace UnityEngine
         public static void Start(int scene = 0)
         {
             OnReset?.Invoke();
-            foreach (var g in roots.Concat(assets).ToList()) foreach (var t in Tree(g)) { t.destroyed = true; foreach (var c in t.comps) c.destroyed = true; }
+            // Prefabs that Resources loaded stay alive (assets outlive the game's scenes; the game may cache them); builders' prefabs go.
+            foreach (var g in roots.Concat(assets.Except(Resources.cache.Values.OfType<GameObject>())).ToList())
+                foreach (var t in Tree(g)) { t.destroyed = true; foreach (var c in t.comps) c.destroyed = true; }
             roots.Clear(); assets.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear();
             pendingScene = null; pointerOver = null; suspend = 0; activeScene = -1;
             time = 0; frame = 0; Time.timeScale = 1f;
