@@ -74,13 +74,14 @@ public static partial class MainScene
         frameAnimator.AddState("LightToDark", 0.5f).Event(0.5f, "ChangeFrameCallBack");
         frameMask.gameObject.SetActive(false);
 
-        // The black mask: ShowOrHide 1 shows, -1 hides (BlackMaskHideOver sets it back to 0); each ends in InvokeCallback.
+        // The black mask: ShowOrHide 1 shows and ends in InvokeCallback; the hub hides it only through ShowAndHide (-1 and the trigger), whose
+        // clip calls nothing (a callback there would run the map's stale "show the map" again and leave the mask black); BlackMaskHideOver sets 0.
         var blackMask = mainView._blackMaskController = Make<BlackMaskController>("_blackMaskController", root);
         var blackAnimator = blackMask._animator = blackMask.gameObject.AddComponent<Animator>();
         blackAnimator.AddState("Idle");
         blackAnimator.AddState("ShowAndHide").EnterOn("ShowAndHide");
         blackAnimator.AddState("Show", 0.5f).EnterOn("ShowOrHide", 1).Event(0.5f, "InvokeCallback");
-        blackAnimator.AddState("Hide", 0.5f).EnterOn("ShowOrHide", -1).Event(0.5f, "InvokeCallback").Behaviour(new BlackMaskHideOver()).Next("Idle");
+        blackAnimator.AddState("Hide", 0.5f).EnterOn("ShowOrHide", -1).Behaviour(new BlackMaskHideOver()).Next("Idle");
 
         // The black frame that fades out to the title.
         mainView._objBlackFrame = Make("_objBlackFrame", root);
