@@ -454,6 +454,8 @@ public abstract class ICharacter : MonoBehaviour
         transform.DOKill();
         // The move starts after 1 + waitTime seconds and takes 2 seconds, easing in sharply.
         transform.DOLocalMove(position, 2f, false).SetEase(Ease.InExpo).SetDelay(1 + waitTime);
+        // Made while the god panel pauses the battle: paused like the rest, so the resume toggle plays it.
+        transform.DOTogglePause();
     }
 
     public void FullHP()

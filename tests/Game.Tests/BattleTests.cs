@@ -1,0 +1,374 @@
+// Jobs E1-E10 and the battle side of F1: a battle started from the world map and played with the player's commands.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[Collection("Game")]
+public class BattleTests
+{
+    // A player past the tutorial goes from the title through the hub to the world map, does what the map commands say and starts the battle.
+    static GameManager Battle(Action before = null, params string[] onMap)
+    {
+        GameRun.Start();
+        GameRun.Do("tap OnButtonSkipTutorialClick");
+        before?.Invoke();
+        GameRun.Do("tap _objStartButton", "wait 1.5", "tap _buttonToMap", "wait 1");
+        GameRun.Do(onMap);
+        GameRun.Do("tap _buttonBattleStart", "wait 3");
+        Assert.Equal("Battle", GameRun.Scene);
+        return GameManager.Instance;
+    }
+
+    // Deploys a unit whenever the money allows until the fight ends; tells whether the boss music played on the way.
+    static bool Fight(GameManager game)
+    {
+        bool boss = false;
+        for (int i = 0; i < 200 && !game.GetIsEnd(); i++)
+        {
+            GameRun.Do("tap m_CreateCharacterButtons0", "wait 1");
+            boss |= CommonManager.m_AmbientBGM.GetComponent<AudioSource>().clip.name.StartsWith("BattleBoss");
+        }
+        Assert.True(game.GetIsEnd());
+        GameRun.Do("wait 2.5");
+        return boss;
+    }
+
+    static bool Shown(string name) => GameRun.Find<Transform>(name).gameObject.activeInHierarchy;
+    static bool On(string name) => GameRun.Find<Button>(name).interactable;
+    static string Text(string name) => GameRun.Find<Text>(name).text;
+    static Enemy[] Enemies() => UnityEngine.Object.FindObjectsOfType<Enemy>();
+
+    [Fact]
+    public void E1_FightEndsWhenTheEnemyTowerFalls()
+    {
+        var game = Battle();
+        Assert.Equal("1200/1200", GameRun.Find<Tower>("m_PlayerTower").m_HPText.text);
+        Assert.True(Fight(game));
+        Assert.True(game.GetIsPlayerWin());
+        Assert.Equal("0/1000", GameRun.Find<Tower>("m_EnemyTower").m_HPText.text);
+        Assert.True(Shown("m_Win"));
+        Assert.All(Enemies(), e => Assert.True(e.GetIsKilled()));
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void E2_UnitButtonDeploysWhenMoneyCoversTheCost()
+    {
+        var game = Battle();
+        Assert.False(On("m_CreateCharacterButtons0"));
+        GameRun.Do("tap m_CreateCharacterButtons0");
+        Assert.Equal(0, game.GetPlayerCount());
+        GameRun.Do("wait 7");
+        int money = game.GetMoneyCurrent();
+        GameRun.Do("tap m_CreateCharacterButtons0");
+        Assert.Equal(1, game.GetPlayerCount());
+        Assert.InRange(game.GetMoneyCurrent(), money - 50, money - 49);
+        Assert.False(On("m_CreateCharacterButtons0"));
+        Assert.False(On("m_CreateCharacterButtons1"));
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void E2_VerticalSwipeSwitchesBetweenTheTwoGroups()
+    {
+        var game = Battle(() =>
+        {
+            foreach (var id in new[] { 2, 3, 4, 5, 6 })
+            {
+                SaveManager.AddPlayerCharacter(id);
+            }
+            SaveManager.SetUserTeamData(new List<int> { 2, 3, 4, 5, 6, 1 });
+        });
+        GameRun.Do("wait 7");
+        Assert.False(On("m_CreateCharacterButtons5"));
+        GameRun.Do("swipe 0 300", "wait 0.6");
+        Assert.True(On("m_CreateCharacterButtons5"));
+        Assert.False(On("m_CreateCharacterButtons0"));
+        GameRun.Do("tap m_CreateCharacterButtons5");
+        Assert.Equal(1, game.GetPlayerCount());
+        GameRun.Do("wait 9", "swipe 0 -300", "wait 0.6");
+        Assert.False(On("m_CreateCharacterButtons5"));
+        Assert.True(On("m_CreateCharacterButtons0"));
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void E3_SwipePansAndPinchZoomsWithinTheLimits()
+    {
+        Battle();
+        var camera = Camera.main;
+        Assert.Equal(2.6f, camera.orthographicSize, 3);
+        float limit = 7f + 1.5f - 2.6f / 0.5625f;
+        Assert.Equal(limit, camera.transform.localPosition.x, 3);
+        GameRun.Do("swipe 500 0");
+        Assert.Equal(limit - 4f, camera.transform.localPosition.x, 3);
+        GameRun.Do("swipe 2000 0");
+        Assert.Equal(-limit, camera.transform.localPosition.x, 3);
+        GameRun.Do("pinch 0.5");
+        Assert.Equal(4.16f, camera.orthographicSize, 3);
+        Assert.Equal(-(8.5f - 4.16f / 0.5625f), camera.transform.localPosition.x, 3);
+        GameRun.Do("pinch 0.3");
+        Assert.Equal(8.5f * 0.5625f, camera.orthographicSize, 3);
+        Assert.Equal(0f, camera.transform.localPosition.x, 3);
+        GameRun.Do("pinch 3");
+        Assert.Equal(2.6f, camera.orthographicSize, 3);
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void E4_WalletButtonRaisesTheMoneyLevel()
+    {
+        var game = Battle();
+        Assert.Equal("Level 1", Text("m_MoneyLevel"));
+        Assert.False(On("m_MoneyLevelUpButton"));
+        GameRun.Do("wait 6");
+        int money = game.GetMoneyCurrent();
+        GameRun.Do("tap m_MoneyLevelUpButton");
+        Assert.Equal(2, game.GetMoneyLevelCurrent());
+        Assert.InRange(game.GetMoneyCurrent(), money - 40, money - 39);
+        Assert.Equal(750, game.GetMoneyMax());
+        Assert.Equal("Level 2", Text("m_MoneyLevel"));
+        Assert.Equal("80", Text("m_MoneyLevelCost"));
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void E4_MoneyMaxItemStartsAtTheTopLevel()
+    {
+        var game = Battle(() => SaveManager.SetItemCount(GameDefinition.ItemKey.BATTLE_MONEY_MAX, 1), "tap m_ButtonItemMoneyLevelMax");
+        Assert.Equal(0, SaveManager.GetItemCount(GameDefinition.ItemKey.BATTLE_MONEY_MAX));
+        GameRun.Do("wait 30");
+        Assert.Equal(8, game.GetMoneyLevelCurrent());
+        Assert.Equal("Max", Text("m_MoneyLevelCost"));
+        Assert.False(On("m_MoneyLevelUpButton"));
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void E5_FullChargeFiresTheCannon()
+    {
+        var game = Battle();
+        GameRun.Do("wait 26");
+        Assert.False(On("m_ChargeButton"));
+        GameRun.Do("wait 4");
+        Assert.True(On("m_ChargeButton"));
+        int atTower = Enemies().Count(e => e.transform.localPosition.x > 5f);
+        Assert.True(atTower > 0);
+        GameRun.Do("tap m_ChargeButton", "wait 1.5");
+        Assert.Equal(0f, game.GetCharageRate());
+        Assert.False(On("m_ChargeButton"));
+        Assert.True(Enemies().Count(e => e.m_CurrentHP < e.m_MaxHP) >= atTower);
+        GameRun.Do("wait 3");
+        Assert.Equal(0.1f, game.GetCharageRate(), 3);
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void E6_SpeedUpButtonTogglesDoubleSpeed()
+    {
+        Battle(() => SaveManager.SetItemCount(GameDefinition.ItemKey.SPEED_UP, 1), "tap m_ButtonItemSpeedUp");
+        Assert.Equal(2f, Time.timeScale);
+        GameRun.Do("tap m_SpeedUpButton");
+        Assert.Equal(1f, Time.timeScale);
+        GameRun.Do("tap m_SpeedUpButton");
+        Assert.Equal(2f, Time.timeScale);
+        Assert.False(GameRun.Find<Transform>("m_ExpUpButton").gameObject.activeSelf);
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void E7_GodPowersCostCoinsAndAct()
+    {
+        var game = Battle(() =>
+        {
+            SaveManager.SetSkillLevel(10, 1);
+            SaveManager.SetMoney(125);
+        });
+        GameRun.Do("wait 20");
+        Assert.True(game.GetPlayerTowerHP() < 1200);
+        GameRun.Do("tap m_GodButton");
+        Assert.True(Shown("GodGroup"));
+        Assert.Equal("125", GameRun.Find<GameGodUI>("m_GameGodUI").m_MoneyText.text);
+        int money = game.GetMoneyCurrent();
+        GameRun.Do("wait 1");
+        Assert.Equal(money, game.GetMoneyCurrent());
+
+        GameRun.Do("tap m_GodsCure", "tap m_BuyPowerButton", "wait 1.2");
+        Assert.Equal(120, SaveManager.GetMoney());
+        Assert.InRange(game.GetPlayerTowerHP(), 1170, 1200);
+        Assert.False(Shown("m_GameGodUI"));
+
+        var enemies = Enemies();
+        GameRun.Do("tap m_GodButton", "tap m_GodsAnger", "tap m_BuyPowerButton", "wait 1.2");
+        Assert.Equal(100, SaveManager.GetMoney());
+        Assert.All(enemies, e => Assert.True(e == null || e.GetIsKilled()));
+
+        GameRun.Do("wait 12");
+        enemies = Enemies();
+        Assert.Contains(enemies, e => e.transform.localPosition.x > 0f);
+        GameRun.Do("tap m_GodButton", "tap m_GodSneeze", "tap m_BuyPowerButton", "wait 6");
+        Assert.Equal(90, SaveManager.GetMoney());
+        Assert.All(enemies, e => Assert.InRange(e.transform.localPosition.x, -8f, -6f));
+
+        GameRun.Do("tap m_GodButton", "tap m_GodsBoomers", "tap m_BuyPowerButton", "wait 1.2");
+        Assert.Equal(0, SaveManager.GetMoney());
+        Assert.Contains("\"m_UserMoney\":0", PlayerPrefs.GetString("GameSaveData"));
+        Assert.Equal(8, game.GetMoneyLevelCurrent());
+        Assert.True(game.CheckBabyBoomers());
+        Assert.StartsWith("00:5", Text("m_GodTimer"));
+        GameRun.Do("tap m_CreateCharacterButtons0", "wait 0.1", "tap m_CreateCharacterButtons0");
+        Assert.Equal(2, game.GetPlayerCount());
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void E7_TooFewCoinsLeaveThePowersOff()
+    {
+        Battle(() => SaveManager.SetMoney(15));
+        Assert.False(Shown("m_GodButton"));
+        Battle(() =>
+        {
+            SaveManager.SetSkillLevel(10, 1);
+            SaveManager.SetMoney(15);
+        });
+        GameRun.Do("tap m_GodButton");
+        Assert.False(On("m_GodsAnger"));
+        Assert.False(On("m_GodsBoomers"));
+        Assert.True(On("m_GodSneeze"));
+        Assert.True(On("m_GodsCure"));
+        GameRun.Do("tap m_MoneyShopButton");
+        Assert.True(Shown("m_MoneyShopPanel"));
+        GameRun.Do("tap CloseSelfAtMain", "tap m_BackButton", "wait 1");
+        Assert.Equal(15, SaveManager.GetMoney());
+        Assert.True(Shown("m_GodButton"));
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void E8_PauseResumeAndExitWithRefund()
+    {
+        var game = Battle(() => SaveManager.SetItemCount(GameDefinition.ItemKey.SPEED_UP, 1), "tap m_ButtonItemSpeedUp");
+        Assert.Equal(95, PlayerPrefs.GetInt("PlayerCurrentStamina"));
+        Assert.Equal(0, SaveManager.GetItemCount(GameDefinition.ItemKey.SPEED_UP));
+        GameRun.Do("tap m_Pause");
+        Assert.True(Shown("m_GamePauseUI"));
+        int money = game.GetMoneyCurrent();
+        GameRun.Do("tap m_BGM", "wait 2");
+        Assert.True(CommonManager.m_AmbientBGM.IsMute());
+        Assert.Equal(money, game.GetMoneyCurrent());
+        GameRun.Do("tap m_BGM", "tap m_Resume", "wait 2");
+        Assert.False(CommonManager.m_AmbientBGM.IsMute());
+        Assert.False(Shown("m_GamePauseUI"));
+        Assert.True(game.GetMoneyCurrent() > money);
+        GameRun.Do("pause", "resume");
+        Assert.True(Shown("m_GamePauseUI"));
+        GameRun.Do("tap m_Exit", "wait 0.1");
+        Assert.Equal("Main", GameRun.Scene);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(100, PlayerPrefs.GetInt("PlayerCurrentStamina"));
+        Assert.Equal(1, SaveManager.GetItemCount(GameDefinition.ItemKey.SPEED_UP));
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void E8_ExitAfterTenSecondsGivesNothingBack()
+    {
+        Battle();
+        GameRun.Do("wait 11", "tap m_Pause", "tap m_Exit", "wait 0.1");
+        Assert.Equal("Main", GameRun.Scene);
+        Assert.Equal(95, PlayerPrefs.GetInt("PlayerCurrentStamina"));
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void E9_FirstWinSavesRewardsAndProgress()
+    {
+        var game = Battle();
+        int exp = SaveManager.GetExp();
+        Fight(game);
+        Assert.Equal(exp + game.GetGameClearExp(), SaveManager.GetExp());
+        Assert.Equal(1, SaveManager.GetGachaTicket());
+        Assert.Equal(2, SaveManager.GetStageCurrentMax());
+        Assert.Equal(1, SaveManager.GetCurrentMapRecode());
+        Assert.True(SaveManager.IsCurrentStageClear(0));
+        Assert.Equal(1, SaveManager.GetUserCharacterLv(4));
+        Assert.Contains("Gacha Ticket", Text("m_GetItemsText"));
+        GameRun.Do("tap m_GetItem");
+        Assert.Contains("Archer", Text("m_GetItemsText"));
+        Assert.True(Shown("Char_Archer(Clone)"));
+        GameRun.Do("tap m_GetItem");
+        Assert.False(Shown("m_GetItems"));
+        GameRun.Do("tap m_WinEnd", "wait 0.1");
+        Assert.Equal("Main", GameRun.Scene);
+        Assert.Equal(1, PlayerPrefs.GetInt("RewardedExpCurrentCount"));
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void E9_RepeatWinGivesOneRandomItemAndTheThirdWinOffersTheVideo()
+    {
+        var game = Battle(() =>
+        {
+            SaveManager.SetCurrentStageClear(0);
+            SaveManager.SetStageCurrentMax(2);
+            PlayerPrefs.SetInt("RewardedExpCurrentCount", 2);
+        });
+        int exp = SaveManager.GetExp();
+        Fight(game);
+        var items = new[] { GameDefinition.ItemKey.SPEED_UP, GameDefinition.ItemKey.BATTLE_MONEY_MAX, GameDefinition.ItemKey.BATTLE_FINISH_EXP_UP };
+        Assert.Equal(1, items.Sum(SaveManager.GetItemCount));
+        Assert.Equal(0, SaveManager.GetGachaTicket());
+        Assert.Equal(2, SaveManager.GetStageCurrentMax());
+        int clearExp = game.GetGameClearExp();
+        GameRun.Do("tap m_GetItem", "tap m_GetItem", "tap m_WinEnd");
+        Assert.True(Shown("m_frameExtraExp"));
+        GameRun.Do("tap m_buttonWatchVideoYes", "wait 1.5");
+        Assert.Equal("Main", GameRun.Scene);
+        Assert.Equal(exp + clearExp + (int)(clearExp * 0.3f), SaveManager.GetExp());
+        Assert.Equal(0, PlayerPrefs.GetInt("RewardedExpCurrentCount"));
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void E10_LoseAndContinueFor30Coins()
+    {
+        var game = Battle(() => SaveManager.SetMoney(40));
+        for (int i = 0; i < 40 && !game.GetIsEnd(); i++)
+        {
+            GameRun.Do("wait 2");
+        }
+        Assert.False(game.GetIsPlayerWin());
+        GameRun.Do("wait 2.5");
+        Assert.True(Shown("m_GameOver"));
+        Assert.Equal("40", Text("m_MoneyText"));
+        GameRun.Do("tap m_OverContinue");
+        Assert.False(game.GetIsEnd());
+        Assert.Equal(10, SaveManager.GetMoney());
+        Assert.Equal(1200, game.GetPlayerTowerHP());
+        Assert.Equal(1f, game.GetCharageRate());
+        Assert.Equal(450, game.GetMoneyCurrent());
+        Assert.All(Enemies(), e => Assert.True(e.transform.localPosition.x < -7f));
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void E10_WithoutCoinsTheHintLeadsToThePowerUpScreen()
+    {
+        var game = Battle();
+        for (int i = 0; i < 40 && !game.GetIsEnd(); i++)
+        {
+            GameRun.Do("wait 2");
+        }
+        GameRun.Do("wait 2.5");
+        Assert.False(On("m_OverContinue"));
+        GameRun.Do("tap m_OverContinue", "tap m_OverEnd");
+        Assert.True(Shown("m_LevelUpHint"));
+        GameRun.Do("tap m_OverLevelUp", "wait 1");
+        Assert.Equal("Main", GameRun.Scene);
+        Assert.Equal("LEVEL UP", Text("_textMainTitle"));
+        GameRun.AssertNoErrors();
+    }
+}
