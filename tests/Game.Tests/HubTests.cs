@@ -249,4 +249,115 @@ public class HubTests
         Assert.Equal(900000 - 45 * 1500, SaveManager.GetMoney());
         GameRun.AssertNoErrors();
     }
+
+    static int Section => PlayerPrefs.GetInt("TutorialIndex", 0);
+
+    static bool On(string name)
+    {
+        return GameRun.Find<Button>(name).interactable;
+    }
+
+    // Deploys units until the battle ends, then takes the rewards and goes back to the hub.
+    static void WinBattle()
+    {
+        for (int i = 0; i < 300 && !GameManager.Instance.GetIsEnd(); i++)
+        {
+            GameRun.Do("tap m_CreateCharacterButtons0", "wait 1");
+        }
+        Assert.True(GameManager.Instance.GetIsPlayerWin());
+        GameRun.Do("wait 3", "tap m_GetItem", "wait 1", "tap m_WinEnd", "wait 3");
+        Assert.Equal("Main", GameRun.Scene);
+    }
+
+    // The mask's hole in canvas units around the highlight (the canvas is 1920 x 1080, its pivot in the middle).
+    static void AssertMaskOn(string highlight)
+    {
+        var material = GameRun.Find<Image>("_mask").material;
+        var point = Camera.main.WorldToViewportPoint(GameRun.Find<Transform>(highlight).position);
+        int x = (int)((point.x - 0.5f) * 1920f), y = (int)((point.y - 0.5f) * 1080f);
+        Assert.Equal(x - 50, material.GetInt("_BorderLeft"));
+        Assert.Equal(x + 50, material.GetInt("_BorderRight"));
+        Assert.Equal(y - 50, material.GetInt("_BorderDown"));
+        Assert.Equal(y + 50, material.GetInt("_BorderUp"));
+    }
+
+    [Fact]
+    public void F1_NewPlayerRunsTheWholeTutorial()
+    {
+        GameRun.Start();
+        GameRun.Do("tap _objStartButton", "wait 1.5");
+        Assert.True(On("_buttonToMap"));
+        Assert.False(On("_buttonToTeam") || On("_buttonToCustom") || On("_buttonToGacha") || On("_buttonToItemShop") || On("_buttonToExpShop") || On("_buttonToMoneyShop"));
+        Assert.Equal(0, Section);
+
+        GameRun.Do("tap _buttonToMap", "wait 1.5", "tap _buttonBattleStart", "wait 3");
+        Assert.Equal("Battle", GameRun.Scene);
+        for (int i = 0; i < 7; i++)
+        {
+            GameRun.Do("tap _buttonOk", "wait 0.3");
+        }
+        Assert.Equal(1, Section);
+        WinBattle();
+
+        // Section 1: the shop tip, the team tip, the team button, the roster's next page.
+        Assert.True(On("_buttonToTeam"));
+        GameRun.Do("wait 1");
+        Assert.Equal(MLManagerTexts().TUTORIAL_MAIN_SHOP_OPEN, Text("_textMessage"));
+        GameRun.Do("tap _buttonOk", "wait 1", "tap _buttonOk", "wait 1");
+        Assert.False(Active("_buttonOk"));
+        AssertMaskOn("_buttonsSpecialAction7");
+        GameRun.Do("tap _buttonsSpecialAction7", "wait 1");
+        Assert.Equal("TEAM", Text("_textMainTitle"));
+        Assert.True(Active("_teamTutorialImage"));
+        GameRun.Do("tap _buttonsSpecialAction8", "wait 1");
+        Assert.Equal(2, Section);
+
+        // Section 2 on the next visit: level up the first item and go back.
+        GameRun.Do("tap _buttonReturn", "wait 1.5", "tap _buttonOk", "wait 1", "tap _buttonsSpecialAction1", "wait 1.5");
+        Assert.Equal("LEVEL UP", Text("_textMainTitle"));
+        GameRun.Do("tap _buttonsSpecialAction2", "wait 1", "tap _buttonsSpecialAction3", "wait 1");
+        Assert.Equal(2, SaveManager.GetUserCharacterLv(1));
+        GameRun.Do("tap _buttonsSpecialAction4", "wait 1.5");
+        Assert.Equal(3, Section);
+
+        // Section 3: one of each item, the map, two tips; the battle button waits for an item.
+        GameRun.Do("wait 1", "tap _buttonsSpecialAction5", "wait 1.5");
+        Assert.Equal(1, SaveManager.GetItemCount(GameDefinition.ItemKey.SPEED_UP));
+        Assert.Equal("WORLD MAP", Text("_textMainTitle"));
+        GameRun.Do("tap _buttonOk", "wait 1", "tap _buttonOk", "wait 1");
+        Assert.False(On("_buttonBattleStart"));
+        GameRun.Do("tap m_ButtonItemSpeedUp");
+        Assert.True(On("_buttonBattleStart"));
+        GameRun.Do("tap _buttonBattleStart", "wait 3");
+        Assert.Equal(4, Section);
+        Assert.Equal("Battle", GameRun.Scene);
+        WinBattle();
+
+        // Section 4: the gacha with the first battle's ticket, then the end.
+        Assert.Equal(1, SaveManager.GetGachaTicket());
+        GameRun.Do("wait 1", "tap _buttonOk", "wait 1", "tap _buttonsSpecialAction9", "wait 1.5");
+        Assert.Equal("GACHA", Text("_textMainTitle"));
+        GameRun.Do("tap _buttonOk", "wait 1", "tap _buttonsSpecialAction10", "wait 4");
+        Assert.Equal(0, SaveManager.GetGachaTicket());
+        Assert.Equal(MLManagerTexts().TUTORIAL_MAIN_GACHA_TIP3, Text("_textMessage"));
+        // The last tip's action (the analytics) sits on the message box's highlight, not on OK.
+        var log = Output("tap _buttonsSpecialAction0");
+        Assert.Contains("LogEvent Tutorial End", log);
+        Assert.Contains("af_content_type=Tutorial End", log);
+        GameRun.Do("tap _btnOkGacha", "tap _buttonReturn", "wait 1.5");
+        Assert.Equal(-1, Section);
+        Assert.Null(GameRun.Find<TutorialMain>("TutorialCanvas"));
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void F1_SectionFourWithoutATicketFallsBackToThree()
+    {
+        GameRun.Start();
+        PlayerPrefs.SetInt("TutorialIndex", 4);
+        GameRun.Do("tap _objStartButton", "wait 2");
+        Assert.Equal(3, Section);
+        Assert.True(Active("_buttonsSpecialAction5"));
+        GameRun.AssertNoErrors();
+    }
 }
