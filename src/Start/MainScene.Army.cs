@@ -103,9 +103,9 @@ public static partial class MainScene
         controller._view = view;
         var anim = controller._gachaAnimator = Make<Animator>("_gachaAnimator", view);
         anim.AddState("Idle");
-        anim.AddState("Gacha", 2f).EnterOn("Click").Behaviour(new GachaClick());
-        anim.AddState("Gacha11", 3f);
-        anim.AddState("LightTurn", 1f).EnterOn("NextCharacter");
+        anim.AddState("Gacha", 2f).EnterOn("Click").Behaviour(new GachaClick()).Next("Idle");
+        anim.AddState("Gacha11", 3f).Next("Idle");
+        anim.AddState("LightTurn", 1f).EnterOn("NextCharacter").Next("Idle");
 
         view._btnGacha1 = GachaButton("_btnGacha1", view, controller.OnButtonGetGacha1_Click, true);
         view._textGachaTitle1 = Make<Text>("_textGachaTitle1", view._btnGacha1);

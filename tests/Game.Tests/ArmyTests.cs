@@ -151,6 +151,13 @@ public class ArmyTests
         GameRun.Do("tap _btnOkGacha");
         Assert.False(Active("_btnOkGacha"));
         Assert.True(Active("_btnGacha1"));
+
+        // A second draw waits for its own reveal.
+        GameRun.Do("tap _btnGacha1");
+        Assert.Equal(900000 - 300, SaveManager.GetMoney());
+        Assert.False(Active("_btnOkGacha"));
+        GameRun.Do("wait 2.5");
+        Assert.True(Active("_btnOkGacha"));
         GameRun.AssertNoErrors();
     }
 
