@@ -333,6 +333,40 @@ public class BattleTests
     }
 
     [Fact]
+    public void E9_FirstWinOfTheLastStageAnnouncesTheNewChapter()
+    {
+        var game = Battle(() =>
+        {
+            GameRun.Do("tap OnButtonAllStage", "tap OnButtonMoneyMax");
+            SaveManager.SetSkillLevel(10, 1);
+        });
+        Assert.Equal(3, game.GetStageIndex());
+        Assert.False(SaveManager.IsUnLockChapter(GameDefinition.StoryStage.WorldStage, 1));
+        // The last stage is won with the god powers: Baby Boomers for a full wallet without cooldowns, Anger now and then.
+        for (int i = 0; i < 300 && !game.GetIsEnd(); i++)
+        {
+            if (!game.CheckBabyBoomers())
+            {
+                GameRun.Do("tap m_GodButton", "tap m_GodsBoomers", "tap m_BuyPowerButton", "wait 1.1");
+            }
+            if (i % 10 == 5)
+            {
+                GameRun.Do("tap m_GodButton", "tap m_GodsAnger", "tap m_BuyPowerButton", "wait 1.1");
+            }
+            GameRun.Do("tap m_CreateCharacterButtons0", "wait 0.2");
+        }
+        Assert.True(game.GetIsPlayerWin());
+        GameRun.Do("wait 2.5");
+        Assert.True(SaveManager.IsUnLockChapter(GameDefinition.StoryStage.WorldStage, 1));
+        GameRun.Do("tap m_GetItem", "tap m_GetItem", "tap m_WinEnd");
+        Assert.True(Shown("m_frameNewChapter"));
+        Assert.Equal(UnityMyMultiLanguage.MLManager.Texts.GAMEPLAY_UNLOCK_NEW_CHAPTER, Text("m_textframeUnlock"));
+        GameRun.Do("tap m_buttonUnlockNext", "wait 0.1");
+        Assert.Equal("Index", GameRun.Scene);
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
     public void E10_LoseAndContinueFor30Coins()
     {
         var game = Battle(() => SaveManager.SetMoney(40));
@@ -369,6 +403,30 @@ public class BattleTests
         GameRun.Do("tap m_OverLevelUp", "wait 1");
         Assert.Equal("Main", GameRun.Scene);
         Assert.Equal("LEVEL UP", Text("_textMainTitle"));
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void F1_FirstBattleRunsTheBattleTutorial()
+    {
+        GameRun.Start();
+        GameRun.Do("tap _objStartButton", "wait 1.5", "tap _buttonToMap", "wait 1", "tap _buttonBattleStart", "wait 3");
+        Assert.Equal("Battle", GameRun.Scene);
+        var texts = UnityMyMultiLanguage.MLManager.Texts;
+        Assert.Equal(texts.TUTORIAL_BATTLE_WELCOME, Text("_textMessage"));
+        GameRun.Do("pause", "resume");
+        Assert.False(Shown("m_GamePauseUI"));
+        for (int i = 0; i < 6; i++)
+        {
+            GameRun.Do("tap _buttonOk");
+        }
+        Assert.Equal(texts.TUTORIAL_BATTLE_FINGER_VIEW_CONTROL, Text("_textMessage"));
+        Assert.Equal(0, PlayerPrefs.GetInt("TutorialIndex", 0));
+        GameRun.Do("tap _buttonOk");
+        Assert.Equal(1, PlayerPrefs.GetInt("TutorialIndex"));
+        Assert.Null(GameRun.Find<TutorialBattle>("m_TutorialUI"));
+        GameRun.Do("pause", "resume");
+        Assert.True(Shown("m_GamePauseUI"));
         GameRun.AssertNoErrors();
     }
 }
