@@ -10,9 +10,15 @@ using Xunit;
 using static GameDefinition;
 
 [Collection("Game")]
-public class MapTests
+public class MapTests : IDisposable
 {
     const string RecordKey = "PlayerStaminaTimeRecord";
+
+    // The time request a test leaves running ends before the next test opens a map.
+    public void Dispose()
+    {
+        Thread.Sleep(300);
+    }
 
     // A new player past the tutorial with the given stamina (its time record secondsAgo in the past), after setup on the title, on the world map.
     static void ToMap(int stamina, int secondsAgo, Action setup = null)
@@ -134,6 +140,25 @@ public class MapTests
         UntilChecked();
         Assert.Equal(40, Stamina);
         Assert.Equal(record, PlayerPrefs.GetString(RecordKey));
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
+    public void D2_TheMapAsksAgainAfterRecoverTime()
+    {
+        ToMap(40, 0);
+        UntilChecked();
+        Assert.Equal(40, Stamina);
+        PlayerPrefs.SetString(RecordKey, DateTime.UtcNow.AddSeconds(-130).ToString());
+        GameRun.Do("wait 61");
+        var clock = Stopwatch.StartNew();
+        while (Stamina == 40 && clock.ElapsedMilliseconds < 5000)
+        {
+            Thread.Sleep(10);
+            GameRun.Do("wait 0.05");
+        }
+        Assert.Equal(42, Stamina);
+        Assert.Equal("42", Text("_textStamina"));
         GameRun.AssertNoErrors();
     }
 
