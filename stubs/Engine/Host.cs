@@ -64,7 +64,9 @@ namespace UnityEngine
             foreach (var inv in invokes.Where(i => i.due <= time + 1e-6).ToList())
             {
                 invokes.Remove(inv);
-                if (!inv.owner.destroyed) Call(inv.owner, Method(inv.owner.GetType(), inv.method), null);
+                var m = inv.owner.destroyed ? null : Method(inv.owner.GetType(), inv.method);
+                if (m != null) Call(inv.owner, m, null);
+                else if (!inv.owner.destroyed) Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called.");
             }
             foreach (var r in live.OfType<ScrollRect>()) if (!r.destroyed && r.onEnabled) r.Late();
             Guard(OnFrame);
@@ -347,7 +349,6 @@ namespace UnityEngine
 
         static void Call(object target, MethodInfo m, object arg)
         {
-            if (m == null) return;
             var ps = m.GetParameters();
             var pt = ps.Length == 0 ? null : ps[0].ParameterType;
             object[] args = pt == null ? null : new[] { arg == null ? (pt.IsValueType ? Activator.CreateInstance(pt) : null) : pt.IsInstanceOfType(arg) ? arg : Convert.ChangeType(arg, pt) };
