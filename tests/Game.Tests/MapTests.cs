@@ -44,6 +44,8 @@ public class MapTests : IDisposable
         return GameRun.Find<Transform>(name).gameObject.activeInHierarchy;
     }
 
+    static HorizontalScrollView Stages => MainManager._manager._mapView.horizontalScrollController._scrollView;
+
     static Button Battle => MainManager._manager._mapView._buttonBattleStart;
 
     static int Stamina => PlayerPrefs.GetInt("PlayerCurrentStamina");
@@ -70,7 +72,7 @@ public class MapTests : IDisposable
         Assert.Equal(new[] { "POWER 5", "POWER 5", "POWER 8", "POWER 10" }, pages.Select(p => p.m_Stamina.text));
         var controller = MainManager._manager._mapController;
         Assert.Equal(3, MainManager._manager._mapView.GetCurrentIndexInScrollController());
-        Assert.False(Active("_objNextPageArrow"));
+        Assert.False(Stages._objNextPageArrow.activeSelf);
 
         GameRun.Do("tap _objPreviousPageArrow", "tap _objPreviousPageArrow", "wait 4");
         Assert.Equal(1, MainManager._manager._mapView.GetCurrentIndexInScrollController());
@@ -85,8 +87,8 @@ public class MapTests : IDisposable
     {
         ToMap(100, 0);
         Assert.Equal(new[] { "GREEN FIELD" }, UnityEngine.Object.FindObjectsOfType<MapMenuNodeData>().Select(p => p.m_NodeName.text));
-        Assert.False(Active("_objNextPageArrow"));
-        Assert.False(Active("_objPreviousPageArrow"));
+        Assert.False(Stages._objNextPageArrow.activeSelf);
+        Assert.False(Stages._objPreviousPageArrow.activeSelf);
         GameRun.AssertNoErrors();
     }
 
