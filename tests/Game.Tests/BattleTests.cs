@@ -96,6 +96,25 @@ public class BattleTests
     }
 
     [Fact]
+    public void E2_NoMoreThan40UnitsAreOut()
+    {
+        var game = Battle(() =>
+        {
+            GameRun.Do("tap OnButtonMoneyMax");
+            SaveManager.SetSkillLevel(10, 1);
+        });
+        GameRun.Do("tap m_GodButton", "tap m_GodsBoomers", "tap m_BuyPowerButton", "wait 1.1");
+        for (int i = 0; i < 42; i++)
+        {
+            GameRun.Do("tap m_CreateCharacterButtons0");
+        }
+        Assert.Equal(40, game.GetPlayerCount());
+        Assert.True(game.GetMoneyCurrent() >= 50);
+        Assert.True(Shown("m_CharacterLimitText"));
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
     public void E3_SwipePansAndPinchZoomsWithinTheLimits()
     {
         Battle();
@@ -315,7 +334,10 @@ public class BattleTests
             SaveManager.SetCurrentStageClear(0);
             SaveManager.SetStageCurrentMax(2);
             PlayerPrefs.SetInt("RewardedExpCurrentCount", 2);
-        });
+            SaveManager.SetItemCount(GameDefinition.ItemKey.BATTLE_FINISH_EXP_UP, 1);
+        }, "tap m_ButtonItemExpUp");
+        Assert.Equal(0, game.GetStageIndex());
+        Assert.True(Shown("m_ExpUpButton"));
         int exp = SaveManager.GetExp();
         Fight(game);
         var items = new[] { GameDefinition.ItemKey.SPEED_UP, GameDefinition.ItemKey.BATTLE_MONEY_MAX, GameDefinition.ItemKey.BATTLE_FINISH_EXP_UP };
@@ -323,6 +345,8 @@ public class BattleTests
         Assert.Equal(0, SaveManager.GetGachaTicket());
         Assert.Equal(2, SaveManager.GetStageCurrentMax());
         int clearExp = game.GetGameClearExp();
+        float rate = FactoryManager.GetAttrFactory().GetBattleExpRateAttr(SaveManager.GetSkillLevel(BUILDING_TYPE.HOSPITAL)).GetExpRate();
+        Assert.Equal((int)((int)(game.GetMapSelectNode().m_ClearExp * rate) * rate * 1.5f), clearExp);
         GameRun.Do("tap m_GetItem", "tap m_GetItem", "tap m_WinEnd");
         Assert.True(Shown("m_frameExtraExp"));
         GameRun.Do("tap m_buttonWatchVideoYes", "wait 1.5");
@@ -389,7 +413,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void E10_WithoutCoinsTheHintLeadsToThePowerUpScreen()
+    public void E10_CoinShopUnlocksContinueAndTheHintLeadsToThePowerUpScreen()
     {
         var game = Battle();
         for (int i = 0; i < 40 && !game.GetIsEnd(); i++)
@@ -398,7 +422,14 @@ public class BattleTests
         }
         GameRun.Do("wait 2.5");
         Assert.False(On("m_OverContinue"));
-        GameRun.Do("tap m_OverContinue", "tap m_OverEnd");
+        GameRun.Do("tap OpenMoneyShopOnGameInfo", "tap ButtonPurchaseMoney0", "wait 0.1");
+        Assert.Equal(0, SaveManager.GetMoney());
+        Assert.False(On("m_OverContinue"));
+        UnityEngine.Purchasing.StandInStore.ApproveNextPurchase();
+        GameRun.Do("tap ButtonPurchaseMoney0", "wait 0.1");
+        Assert.Equal(30, SaveManager.GetMoney());
+        Assert.True(On("m_OverContinue"));
+        GameRun.Do("tap CloseSelfAtMain", "tap m_OverEnd");
         Assert.True(Shown("m_LevelUpHint"));
         GameRun.Do("tap m_OverLevelUp", "wait 1");
         Assert.Equal("Main", GameRun.Scene);
