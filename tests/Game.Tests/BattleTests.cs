@@ -212,8 +212,9 @@ public class BattleTests
         Assert.True(Shown("GodGroup"));
         Assert.Equal("125", GameRun.Find<GameGodUI>("m_GameGodUI").m_MoneyText.text);
         int money = game.GetMoneyCurrent();
-        GameRun.Do("wait 1");
+        GameRun.Do("wait 1", "pause", "resume");
         Assert.Equal(money, game.GetMoneyCurrent());
+        Assert.False(Shown("m_GamePauseUI"));
 
         GameRun.Do("tap m_GodsCure", "tap m_BuyPowerButton", "wait 1.2");
         Assert.Equal(120, SaveManager.GetMoney());
