@@ -36,6 +36,8 @@ public static class GameRun
             Environment.SetEnvironmentVariable("GAME_CONNECT_URL", "http://127.0.0.1:" + s_Server.HttpPort + "/");
             Program.RegisterScenes();
         }
+        // A time request an earlier run left on its worker thread ends first: DateTimeFromNet skips a request while one is busy.
+        System.Threading.Thread.Sleep(300);
         Host.Start(0);
         for (int i = 0; i < 300 && Scene != "Index"; i++)
         {

@@ -10,21 +10,13 @@ using Xunit;
 using static GameDefinition;
 
 [Collection("Game")]
-public class MapTests : IDisposable
+public class MapTests
 {
     const string RecordKey = "PlayerStaminaTimeRecord";
-
-    // The time request a test leaves running ends before the next test opens a map.
-    public void Dispose()
-    {
-        Thread.Sleep(300);
-    }
 
     // A new player past the tutorial with the given stamina (its time record secondsAgo in the past), after setup on the title, on the world map.
     static void ToMap(int stamina, int secondsAgo, Action setup = null)
     {
-        // An earlier test's time request still running would make the map's first request be skipped (DateTimeFromNet is busy).
-        Thread.Sleep(300);
         GameRun.Start();
         PlayerPrefs.SetInt("PlayerCurrentStamina", stamina);
         PlayerPrefs.SetString(RecordKey, DateTime.UtcNow.AddSeconds(-secondsAgo).ToString());
