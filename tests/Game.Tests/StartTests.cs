@@ -166,7 +166,7 @@ public class StartTests
     {
         GameRun.Start();
         GameRun.Do("pause");
-        var n = Assert.Single(NotificationManager.Scheduled);
+        var (n, repeat) = Assert.Single(NotificationManager.Scheduled);
         Assert.InRange(n.Delay.TotalHours, 23.9, 24);
         GameRun.Do("resume");
         Assert.Empty(NotificationManager.Scheduled);
@@ -174,11 +174,11 @@ public class StartTests
         GameRun.Do("type titleInput Come back", "type messageInput Your army waits", "type delayDayInput 0", "type delayHourInput 2",
             "type delayMinuteInput 30", "type delaySecendInput 0", "type repeatDayInput 1", "type repeatHourInput 0", "type repeatMinuteInput 0",
             "type repeatSecondInput 0", "tap SetValue", "tap SetRepeatOn", "pause");
-        n = Assert.Single(NotificationManager.Scheduled);
+        (n, repeat) = Assert.Single(NotificationManager.Scheduled);
+        Assert.Equal(TimeSpan.FromDays(1), repeat);
         Assert.Equal("Come back", n.Title);
         Assert.Equal("Your army waits", n.Message);
         Assert.InRange(n.Delay.TotalMinutes, 149.9, 150);
-        Assert.True(GameRun.Find<LocalNotificationActivity>("LocalNotificationActivity").isReapet);
 
         GameRun.Do("resume", "tap SetNotification", "pause");
         Assert.Empty(NotificationManager.Scheduled);

@@ -7,8 +7,8 @@ namespace Assets.SimpleAndroidNotifications
 {
     public static class NotificationManager
     {
-        // The notifications scheduled and not cancelled since the run started (Delay, Title, Message, SmallIcon, SmallIconColor).
-        public static readonly List<NotificationParams> Scheduled = new List<NotificationParams>();
+        // The notifications scheduled and not cancelled since the run started (Delay, Title, Message, SmallIcon, SmallIconColor), with their repeat interval (null: once).
+        public static readonly List<(NotificationParams Params, TimeSpan? Repeat)> Scheduled = new List<(NotificationParams, TimeSpan?)>();
         static int s_LastId;
 
         static NotificationManager()
@@ -27,7 +27,7 @@ namespace Assets.SimpleAndroidNotifications
                 SmallIcon = smallIcon,
                 SmallIconColor = smallIconColor
             };
-            Scheduled.Add(notification);
+            Scheduled.Add((notification, isRepeat ? repeatInterval : (TimeSpan?)null));
             Debug.Log("[Notifications stand-in] SendWithAppIcon " + notification.Id + " in " + delay + ": " + title + " / " + message + (isRepeat ? " every " + repeatInterval : ""));
             return notification.Id;
         }
