@@ -31,11 +31,11 @@ public static class GameRun
         if (s_Server == null)
         {
             s_Server = ReplacementServer.Start();
-            Environment.SetEnvironmentVariable("GAME_TIME_HOST", "127.0.0.1");
-            Environment.SetEnvironmentVariable("GAME_TIME_PORT", s_Server.DaytimePort.ToString());
-            Environment.SetEnvironmentVariable("GAME_CONNECT_URL", "http://127.0.0.1:" + s_Server.HttpPort + "/");
             Program.RegisterScenes();
         }
+        Environment.SetEnvironmentVariable("GAME_TIME_HOST", "127.0.0.1");
+        Environment.SetEnvironmentVariable("GAME_TIME_PORT", s_Server.DaytimePort.ToString());
+        Environment.SetEnvironmentVariable("GAME_CONNECT_URL", "http://127.0.0.1:" + s_Server.HttpPort + "/");
         // A time request an earlier run left on its worker thread ends first: DateTimeFromNet skips a request while one is busy.
         System.Threading.Thread.Sleep(300);
         Host.Start(0);
