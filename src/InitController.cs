@@ -1,4 +1,3 @@
-using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityMyMultiLanguage;
@@ -12,14 +11,8 @@ public class InitController : MonoBehaviour
     {
         SaveManager.LoadData();
 
-        // The device language by its English name, e.g. "English", "Japanese" or "Chinese".
-        CultureInfo culture = CultureInfo.CurrentUICulture;
-        if (!culture.IsNeutralCulture && culture.Parent != CultureInfo.InvariantCulture)
-        {
-            culture = culture.Parent;
-        }
         MLManager.Init();
-        MLManager.LoadLanguage(culture.EnglishName);
+        MLManager.LoadLanguage(Application.systemLanguage.ToString());
 
         IronSourceManager.Init();
         IgaworksInitManager.Init();
