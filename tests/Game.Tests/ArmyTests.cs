@@ -49,6 +49,13 @@ public class ArmyTests
         Assert.Equal(new[] { 4, 7, 1 }, SaveManager.GetUserTeamData());
         SaveManager.LoadData();
         Assert.Equal(new[] { 4, 7, 1 }, SaveManager.GetUserTeamData());
+
+        // The next battle's unit buttons follow the saved lineup.
+        GameRun.Do("tap _buttonToMap", "wait 1.5", "tap _buttonBattleStart", "wait 3");
+        Assert.Equal("Battle", GameRun.Scene);
+        var icons = Enumerable.Range(0, 4).Select(i => GameRun.Find<CreateButton>("m_CreateCharacterButtons" + i).m_CharacterIconImage).ToList();
+        Assert.Equal(new[] { 4, 7, 1 }.Select(id => FactoryManager.GetAttrFactory().GetPlayerInfoAttr(id).GetSpriteName()), icons.Take(3).Select(i => i.sprite.name));
+        Assert.False(icons[3].gameObject.activeSelf);
         GameRun.AssertNoErrors();
     }
 
