@@ -101,6 +101,10 @@ public class ArmyTests
         SaveManager.LoadData();
         Assert.Equal(2, SaveManager.GetUserCharacterLv(1));
         Assert.Equal(2, SaveManager.GetSkillLevel((int)GameDefinition.SkillLevelKey.PLAYER_MAX_STAMINA));
+
+        // The map's stamina panel counts the new maximum (100 + one step of 10).
+        GameRun.Do("tap _buttonReturn", "wait 1.5", "tap _buttonToMap", "wait 1.5", "tap ButtonStamina");
+        Assert.Contains("100/110", Text("_textPowerRecoverTitle"));
         GameRun.AssertNoErrors();
     }
 
