@@ -69,6 +69,37 @@ public static class BattleScene
         Btn("ButtonCloseLimit", limit._panel, () => limit._panel.SetActive(false));
         limit._panel.SetActive(false);
         Fill(game);
+        CharacterGraphs();
+    }
+
+    // The characters' prefabs hold a bare Animator: each gets, once per asset, the states ICharacter reads (Instantiate copies them).
+    static void CharacterGraphs()
+    {
+        var attrs = FactoryManager.GetAttrFactory();
+        foreach (int id in attrs.GetAllPlayerAttrID())
+        {
+            CharacterGraph(ResourceAssetFactory.PlayerPath + attrs.GetPlayerInfoAttr(id).GetAssetName(), attrs.GetPlayerAttr(id, 1));
+        }
+        foreach (int id in attrs.GetAllEnemyAttrID())
+        {
+            CharacterGraph(ResourceAssetFactory.EnemyPath + attrs.GetEnemyInfoAttr(id).GetAssetName(), attrs.GetEnemyAttr(id));
+        }
+    }
+
+    // Attack lasts the attack's hits; the knock-back holds Damege until KickBackEnd; the death clip ends in Empty, where UpdateDeath removes the unit.
+    static void CharacterGraph(string path, ICharacterAttr attr)
+    {
+        var animator = Resources.Load<GameObject>(path).GetComponent<Animator>();
+        if (animator.layerCount > 0)
+        {
+            return;
+        }
+        animator.AddState("Idle").EnterOn("Reset");
+        animator.AddState("Attack", attr.GetAttackDamageTimes() * attr.GetAttackDamageColdDown()).EnterOn("Attack").Next("Idle");
+        animator.AddState("Damege").EnterOn("KickBack");
+        animator.AddState("DamegeEnd", 0.2f).EnterOn("KickBackEnd").Next("Idle");
+        animator.AddState("Death", 0.5f).EnterOn("Death", true).Next("Empty");
+        animator.AddState("Empty");
     }
 
     static Button Btn(string name, Object parent, UnityAction action = null)

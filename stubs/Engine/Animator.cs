@@ -50,6 +50,8 @@ namespace UnityEngine
         [NonSerialized] float m_Time, m_Prev;
 
         public float speed { get; set; } = 1f;
+        // The graph's one layer ("Base Layer"); 0 while no state is declared, as an animator without a controller.
+        public int layerCount => m_States.Count > 0 ? 1 : 0;
 
         public AnimatorState AddState(string name, float length = 1f)
         {

@@ -267,6 +267,24 @@ public class BattleTests
         GameRun.AssertNoErrors();
     }
 
+    // Units killed by Anger leave after the 1 s knock-back and the 0.5 s death clip, well before the 5 s fallback.
+    [Fact]
+    public void E7_AngerKilledUnitsLeaveWhenTheDeathClipEnds()
+    {
+        Battle(() =>
+        {
+            SaveManager.SetSkillLevel(10, 1);
+            SaveManager.SetMoney(20);
+        });
+        GameRun.Do("wait 12");
+        var enemies = Enemies();
+        Assert.NotEmpty(enemies);
+        GameRun.Do("tap m_GodButton", "tap m_GodsAnger", "tap m_BuyPowerButton", "wait 3.5");
+        Assert.Equal(0, SaveManager.GetMoney());
+        Assert.All(enemies, e => Assert.True(e == null));
+        GameRun.AssertNoErrors();
+    }
+
     [Fact]
     public void E8_PauseResumeAndExitWithRefund()
     {
