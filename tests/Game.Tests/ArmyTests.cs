@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 [Collection("Game")]
 public class ArmyTests
@@ -15,16 +16,6 @@ public class ArmyTests
         GameRun.Do(setup);
         GameRun.Do("tap _objStartButton", "wait 1.5");
         Assert.Equal("Main", GameRun.Scene);
-    }
-
-    static string Text(string name)
-    {
-        return GameRun.Find<Text>(name).text;
-    }
-
-    static bool Active(string name)
-    {
-        return GameRun.Find<Transform>(name).gameObject.activeInHierarchy;
     }
 
     [Fact]

@@ -5,6 +5,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 [Collection("Game")]
 public class BattleTests
@@ -36,9 +37,6 @@ public class BattleTests
         return boss;
     }
 
-    static bool Shown(string name) => GameRun.Find<Transform>(name).gameObject.activeInHierarchy;
-    static bool On(string name) => GameRun.Find<Button>(name).interactable;
-    static string Text(string name) => GameRun.Find<Text>(name).text;
     static Enemy[] Enemies() => UnityEngine.Object.FindObjectsOfType<Enemy>();
 
     [Fact]
@@ -49,7 +47,7 @@ public class BattleTests
         Assert.True(Fight(game));
         Assert.True(game.GetIsPlayerWin());
         Assert.Equal("0/1000", GameRun.Find<Tower>("m_EnemyTower").m_HPText.text);
-        Assert.True(Shown("m_Win"));
+        Assert.True(Active("m_Win"));
         Assert.All(Enemies(), e => Assert.True(e.GetIsKilled()));
         GameRun.AssertNoErrors();
     }
@@ -110,7 +108,7 @@ public class BattleTests
         }
         Assert.Equal(40, game.GetPlayerCount());
         Assert.True(game.GetMoneyCurrent() >= 50);
-        Assert.True(Shown("m_CharacterLimitText"));
+        Assert.True(Active("m_CharacterLimitText"));
         GameRun.AssertNoErrors();
     }
 
@@ -209,17 +207,17 @@ public class BattleTests
         GameRun.Do("wait 20");
         Assert.True(game.GetPlayerTowerHP() < 1200);
         GameRun.Do("tap m_GodButton");
-        Assert.True(Shown("GodGroup"));
+        Assert.True(Active("GodGroup"));
         Assert.Equal("125", GameRun.Find<GameGodUI>("m_GameGodUI").m_MoneyText.text);
         int money = game.GetMoneyCurrent();
         GameRun.Do("wait 1", "pause", "resume");
         Assert.Equal(money, game.GetMoneyCurrent());
-        Assert.False(Shown("m_GamePauseUI"));
+        Assert.False(Active("m_GamePauseUI"));
 
         GameRun.Do("tap m_GodsCure", "tap m_BuyPowerButton", "wait 1.2");
         Assert.Equal(120, SaveManager.GetMoney());
         Assert.InRange(game.GetPlayerTowerHP(), 1170, 1200);
-        Assert.False(Shown("m_GameGodUI"));
+        Assert.False(Active("m_GameGodUI"));
 
         var enemies = Enemies();
         GameRun.Do("tap m_GodButton", "tap m_GodsAnger", "tap m_BuyPowerButton", "wait 1.2");
@@ -248,7 +246,7 @@ public class BattleTests
     public void E7_TooFewCoinsLeaveThePowersOff()
     {
         Battle(() => SaveManager.SetMoney(15));
-        Assert.False(Shown("m_GodButton"));
+        Assert.False(Active("m_GodButton"));
         Battle(() =>
         {
             SaveManager.SetSkillLevel(10, 1);
@@ -260,10 +258,10 @@ public class BattleTests
         Assert.True(On("m_GodSneeze"));
         Assert.True(On("m_GodsCure"));
         GameRun.Do("tap m_MoneyShopButton");
-        Assert.True(Shown("m_MoneyShopPanel"));
+        Assert.True(Active("m_MoneyShopPanel"));
         GameRun.Do("tap CloseSelfAtMain", "tap m_BackButton", "wait 1");
         Assert.Equal(15, SaveManager.GetMoney());
-        Assert.True(Shown("m_GodButton"));
+        Assert.True(Active("m_GodButton"));
         GameRun.AssertNoErrors();
     }
 
@@ -292,17 +290,17 @@ public class BattleTests
         Assert.Equal(95, PlayerPrefs.GetInt("PlayerCurrentStamina"));
         Assert.Equal(0, SaveManager.GetItemCount(GameDefinition.ItemKey.SPEED_UP));
         GameRun.Do("tap m_Pause");
-        Assert.True(Shown("m_GamePauseUI"));
+        Assert.True(Active("m_GamePauseUI"));
         int money = game.GetMoneyCurrent();
         GameRun.Do("tap m_BGM", "wait 2");
         Assert.True(CommonManager.m_AmbientBGM.IsMute());
         Assert.Equal(money, game.GetMoneyCurrent());
         GameRun.Do("tap m_BGM", "tap m_Resume", "wait 2");
         Assert.False(CommonManager.m_AmbientBGM.IsMute());
-        Assert.False(Shown("m_GamePauseUI"));
+        Assert.False(Active("m_GamePauseUI"));
         Assert.True(game.GetMoneyCurrent() > money);
         GameRun.Do("pause", "resume");
-        Assert.True(Shown("m_GamePauseUI"));
+        Assert.True(Active("m_GamePauseUI"));
         GameRun.Do("tap m_Exit", "wait 0.1");
         Assert.Equal("Main", GameRun.Scene);
         Assert.Equal(1f, Time.timeScale);
@@ -336,9 +334,9 @@ public class BattleTests
         Assert.Contains("Gacha Ticket", Text("m_GetItemsText"));
         GameRun.Do("tap m_GetItem");
         Assert.Contains("Archer", Text("m_GetItemsText"));
-        Assert.True(Shown("Char_Archer(Clone)"));
+        Assert.True(Active("Char_Archer(Clone)"));
         GameRun.Do("tap m_GetItem");
-        Assert.False(Shown("m_GetItems"));
+        Assert.False(Active("m_GetItems"));
         GameRun.Do("tap m_WinEnd", "wait 0.1");
         Assert.Equal("Main", GameRun.Scene);
         Assert.Equal(1, PlayerPrefs.GetInt("RewardedExpCurrentCount"));
@@ -356,7 +354,7 @@ public class BattleTests
             SaveManager.SetItemCount(GameDefinition.ItemKey.BATTLE_FINISH_EXP_UP, 1);
         }, "tap m_ButtonItemExpUp");
         Assert.Equal(0, game.GetStageIndex());
-        Assert.True(Shown("m_ExpUpButton"));
+        Assert.True(Active("m_ExpUpButton"));
         int exp = SaveManager.GetExp();
         Fight(game);
         var items = new[] { GameDefinition.ItemKey.SPEED_UP, GameDefinition.ItemKey.BATTLE_MONEY_MAX, GameDefinition.ItemKey.BATTLE_FINISH_EXP_UP };
@@ -367,7 +365,7 @@ public class BattleTests
         float rate = FactoryManager.GetAttrFactory().GetBattleExpRateAttr(SaveManager.GetSkillLevel(BUILDING_TYPE.HOSPITAL)).GetExpRate();
         Assert.Equal((int)((int)(game.GetMapSelectNode().m_ClearExp * rate) * rate * 1.5f), clearExp);
         GameRun.Do("tap m_GetItem", "tap m_GetItem", "tap m_WinEnd");
-        Assert.True(Shown("m_frameExtraExp"));
+        Assert.True(Active("m_frameExtraExp"));
         GameRun.Do("tap m_buttonWatchVideoYes", "wait 1.5");
         Assert.Equal("Main", GameRun.Scene);
         Assert.Equal(exp + clearExp + (int)(clearExp * 0.3f), SaveManager.GetExp());
@@ -402,7 +400,7 @@ public class BattleTests
         GameRun.Do("wait 2.5");
         Assert.True(SaveManager.IsUnLockChapter(GameDefinition.StoryStage.WorldStage, 1));
         GameRun.Do("tap m_GetItem", "tap m_GetItem", "tap m_WinEnd");
-        Assert.True(Shown("m_frameNewChapter"));
+        Assert.True(Active("m_frameNewChapter"));
         Assert.Equal(UnityMyMultiLanguage.MLManager.Texts.GAMEPLAY_UNLOCK_NEW_CHAPTER, Text("m_textframeUnlock"));
         GameRun.Do("tap m_buttonUnlockNext", "wait 0.1");
         Assert.Equal("Index", GameRun.Scene);
@@ -419,7 +417,7 @@ public class BattleTests
         }
         Assert.False(game.GetIsPlayerWin());
         GameRun.Do("wait 2.5");
-        Assert.True(Shown("m_GameOver"));
+        Assert.True(Active("m_GameOver"));
         Assert.Equal("40", Text("m_MoneyText"));
         GameRun.Do("tap m_OverContinue");
         Assert.False(game.GetIsEnd());
@@ -449,7 +447,7 @@ public class BattleTests
         Assert.Equal(30, SaveManager.GetMoney());
         Assert.True(On("m_OverContinue"));
         GameRun.Do("tap CloseSelfAtMain", "tap m_OverEnd");
-        Assert.True(Shown("m_LevelUpHint"));
+        Assert.True(Active("m_LevelUpHint"));
         GameRun.Do("tap m_OverLevelUp", "wait 1");
         Assert.Equal("Main", GameRun.Scene);
         Assert.Equal("LEVEL UP", Text("_textMainTitle"));
@@ -465,7 +463,7 @@ public class BattleTests
         var texts = UnityMyMultiLanguage.MLManager.Texts;
         Assert.Equal(texts.TUTORIAL_BATTLE_WELCOME, Text("_textMessage"));
         GameRun.Do("pause", "resume");
-        Assert.False(Shown("m_GamePauseUI"));
+        Assert.False(Active("m_GamePauseUI"));
         for (int i = 0; i < 6; i++)
         {
             GameRun.Do("tap _buttonOk");
@@ -476,7 +474,7 @@ public class BattleTests
         Assert.Equal(1, PlayerPrefs.GetInt("TutorialIndex"));
         Assert.Null(GameRun.Find<TutorialBattle>("m_TutorialUI"));
         GameRun.Do("pause", "resume");
-        Assert.True(Shown("m_GamePauseUI"));
+        Assert.True(Active("m_GamePauseUI"));
         GameRun.AssertNoErrors();
     }
 }

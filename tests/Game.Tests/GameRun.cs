@@ -64,6 +64,22 @@ public static class GameRun
             .SelectMany(t => t.GetComponentsInChildren<T>(true)).FirstOrDefault(c => c.name == name);
     }
 
+    public static string Text(string name)
+    {
+        return Find<UnityEngine.UI.Text>(name).text;
+    }
+
+    public static bool Active(string name)
+    {
+        return Find<Transform>(name).gameObject.activeInHierarchy;
+    }
+
+    // The Button named name is interactable.
+    public static bool On(string name)
+    {
+        return Find<UnityEngine.UI.Button>(name).interactable;
+    }
+
     public static void AssertNoErrors()
     {
         Assert.True(Host.Errors.Count == 0, "errors logged: " + string.Join(" | ", Host.Errors));

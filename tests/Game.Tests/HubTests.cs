@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 [Collection("Game")]
 public class HubTests
@@ -17,11 +18,6 @@ public class HubTests
         GameRun.Do(setup);
         GameRun.Do("tap _objStartButton", "wait 1.5");
         Assert.Equal("Main", GameRun.Scene);
-    }
-
-    static string Text(string name)
-    {
-        return GameRun.Find<Text>(name).text;
     }
 
     // What the game printed while the commands ran.
@@ -44,11 +40,6 @@ public class HubTests
     static ShopItemView Shop => GameRun.Find<ShopItemView>("ShopItemFrame");
 
     static bool Limit => GameRun.Find<PanelGameLimit>("PanelGameLimit")._panel.activeSelf;
-
-    static bool Active(string name)
-    {
-        return GameRun.Find<Transform>(name).gameObject.activeInHierarchy;
-    }
 
     // The record of the bonus, its hour moved into the past as if it had passed.
     static GameDefinition.LoginBonusReg PassBonusHour()
@@ -251,11 +242,6 @@ public class HubTests
     }
 
     static int Section => PlayerPrefs.GetInt("TutorialIndex", 0);
-
-    static bool On(string name)
-    {
-        return GameRun.Find<Button>(name).interactable;
-    }
 
     // Deploys units until the battle ends, then takes the rewards and goes back to the hub.
     static void WinBattle()

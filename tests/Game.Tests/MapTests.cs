@@ -7,6 +7,7 @@ using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 using static GameDefinition;
 
 [Collection("Game")]
@@ -24,16 +25,6 @@ public class MapTests
         setup?.Invoke();
         GameRun.Do("tap _objStartButton", "wait 1.5", "tap _buttonToMap", "wait 1.5");
         Assert.Equal("WORLD MAP", Text("_textMainTitle"));
-    }
-
-    static string Text(string name)
-    {
-        return GameRun.Find<Text>(name).text;
-    }
-
-    static bool Active(string name)
-    {
-        return GameRun.Find<Transform>(name).gameObject.activeInHierarchy;
     }
 
     static HorizontalScrollView Stages => MainManager._manager._mapView.horizontalScrollController._scrollView;
