@@ -284,6 +284,19 @@ public class BattleTests
     }
 
     [Fact]
+    public void E1_EachChapterFightsItsOwnStageFile()
+    {
+        Battle(null, "wait 0.5");
+        Assert.Equal("1000/1000", GameRun.Find<Tower>("m_EnemyTower").m_HPText.text);
+        GameRun.Do("tap m_Pause", "tap m_Exit", "wait 1", "tap _buttonReturn", "wait 1.5", "tap _buttonReturn", "wait 1.5");
+        Assert.Equal("Index", GameRun.Scene);
+        GameRun.Do("tap OnButtonAllChapter", "tap _objStartButton", "tap _buttonChapters1", "wait 1.5", "tap _buttonToMap", "wait 1", "tap _buttonBattleStart", "wait 3");
+        Assert.Equal(1, SaveManager.GetCurrentChapter());
+        Assert.Equal("2500/2500", GameRun.Find<Tower>("m_EnemyTower").m_HPText.text);
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
     public void E8_PauseResumeAndExitWithRefund()
     {
         var game = Battle(() => SaveManager.SetItemCount(GameDefinition.ItemKey.SPEED_UP, 1), "tap m_ButtonItemSpeedUp");
