@@ -297,6 +297,21 @@ public class BattleTests
     }
 
     [Fact]
+    public void E3_AFieldThatFitsTheScreenStaysFixed()
+    {
+        // Chapter 1's second stage has its towers 3 apart: (3 + 1.5) * 0.5625 is under the smallest zoom 2.6.
+        GameRun.Start();
+        GameRun.Do("tap OnButtonSkipTutorialClick", "tap OnButtonAllChapter", "tap OnButtonAllStage", "tap _objStartButton", "tap _buttonChapters1", "wait 1.5",
+            "tap _buttonToMap", "wait 1", "tap _objNextPageArrow", "wait 1", "tap _buttonBattleStart", "wait 3");
+        Assert.Equal("Battle", GameRun.Scene);
+        Assert.Equal(0f, Camera.main.transform.localPosition.x);
+        GameRun.Do("swipe 500 0", "pinch 0.5");
+        Assert.Equal(0f, Camera.main.transform.localPosition.x);
+        Assert.Equal(2.6f, Camera.main.orthographicSize, 3);
+        GameRun.AssertNoErrors();
+    }
+
+    [Fact]
     public void E8_PauseResumeAndExitWithRefund()
     {
         var game = Battle(() => SaveManager.SetItemCount(GameDefinition.ItemKey.SPEED_UP, 1), "tap m_ButtonItemSpeedUp");
