@@ -73,8 +73,6 @@ namespace UnityEngine
         public void SetBool(int id, bool value) => Set(id, value);
         public bool GetBool(string name) => m_Params.TryGetValue(StringToHash(name), out var v) && v is bool b && b;
         public void SetInteger(string name, int value) => Set(StringToHash(name), value);
-        public void SetInteger(int id, int value) => Set(id, value);
-        public void SetFloat(string name, float value) => Set(StringToHash(name), value);
         // An animator whose object is inactive ignores its parameters, as in Unity.
         void Set(int id, object value) { if (Playing()) m_Params[id] = value; }
         bool Playing()

@@ -21,7 +21,6 @@ namespace UnityEngine
         }
 
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
         public Transform transform => m_Transform;
         public bool activeSelf => m_Active;
         public bool activeInHierarchy => m_Active && (m_Transform.m_Parent == null || m_Transform.m_Parent.gameObject.activeInHierarchy);

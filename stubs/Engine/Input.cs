@@ -23,7 +23,6 @@ namespace UnityEngine
         public static bool multiTouchEnabled { get; set; } = true;
         public static Touch[] touches => (Touch[])m_Touches.Clone();
         public static int touchCount => m_Touches.Length;
-        public static Touch GetTouch(int index) => m_Touches[index];
         public static Vector3 mousePosition => m_Mouse;
         public static bool GetMouseButtonDown(int button) => button == 0 && m_Down;
         public static bool GetMouseButtonUp(int button) => button == 0 && m_Up;

@@ -77,7 +77,7 @@ namespace UnityEngine
         static GameObject Make(GameObject s, Dictionary<Object, Object> map)
         {
             var g = new GameObject(s.name);
-            g.m_Active = s.m_Active; g.tag = s.tag; g.layer = s.layer;
+            g.m_Active = s.m_Active; g.tag = s.tag;
             map[s] = g;
             foreach (var c in s.comps)
             {

@@ -1,4 +1,4 @@
-// Stand-in for Unity's PlayerPrefs (not the engine): ints, floats and strings in one JSON file (GAME_PREFS_PATH, default ./PlayerPrefs.json), written on each change.
+// Stand-in for Unity's PlayerPrefs (not the engine): ints and strings in one JSON file (GAME_PREFS_PATH, default ./PlayerPrefs.json), written on each change.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,10 +16,8 @@ namespace UnityEngine
         static void Write() => File.WriteAllText(FilePath, JsonConvert.SerializeObject(m_Values, Formatting.Indented));
 
         public static int GetInt(string key, int defaultValue = 0) => m_Values.TryGetValue(key, out var v) && v is long l ? (int)l : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => m_Values.TryGetValue(key, out var v) && v is double d ? (float)d : defaultValue;
         public static string GetString(string key, string defaultValue = "") => m_Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static void SetInt(string key, int value) { m_Values[key] = (long)value; Write(); }
-        public static void SetFloat(string key, float value) { m_Values[key] = (double)value; Write(); }
         public static void SetString(string key, string value) { m_Values[key] = value ?? ""; Write(); }
         public static bool HasKey(string key) => m_Values.ContainsKey(key);
         public static void DeleteAll() { m_Values.Clear(); Write(); }

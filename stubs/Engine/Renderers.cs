@@ -9,8 +9,6 @@ namespace UnityEngine
         public Material(string name) { this.name = name; }
         public void SetInt(string name, int value) => m_Values[name] = value;
         public int GetInt(string name) => m_Values.TryGetValue(name, out var v) ? (int)v : 0;
-        public void SetFloat(string name, float value) => m_Values[name] = value;
-        public float GetFloat(string name) => m_Values.TryGetValue(name, out var v) ? v : 0f;
     }
 
     public sealed class Sprite : Object { }

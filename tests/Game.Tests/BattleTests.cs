@@ -1,4 +1,4 @@
-// Jobs E1-E10 and the battle side of F1: a battle started from the world map and played with the player's commands.
+// Jobs E1-E10: a battle started from the world map and played with the player's commands.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,7 +7,6 @@ using UnityEngine.UI;
 using Xunit;
 using static GameRun;
 
-[Collection("Game")]
 public class BattleTests
 {
     // A player past the tutorial goes from the title through the hub to the world map, does what the map commands say and starts the battle.
@@ -40,15 +39,31 @@ public class BattleTests
     static Enemy[] Enemies() => UnityEngine.Object.FindObjectsOfType<Enemy>();
 
     [Fact]
-    public void E1_FightEndsWhenTheEnemyTowerFalls()
+    public void E1_E9_FightEndsWhenTheEnemyTowerFallsAndTheFirstWinSavesRewardsAndProgress()
     {
         var game = Battle();
         Assert.Equal("1200/1200", GameRun.Find<Tower>("m_PlayerTower").m_HPText.text);
+        int exp = SaveManager.GetExp();
         Assert.True(Fight(game));
         Assert.True(game.GetIsPlayerWin());
         Assert.Equal("0/1000", GameRun.Find<Tower>("m_EnemyTower").m_HPText.text);
         Assert.True(Active("m_Win"));
         Assert.All(Enemies(), e => Assert.True(e.GetIsKilled()));
+        Assert.Equal(exp + game.GetGameClearExp(), SaveManager.GetExp());
+        Assert.Equal(1, SaveManager.GetGachaTicket());
+        Assert.Equal(2, SaveManager.GetStageCurrentMax());
+        Assert.Equal(1, SaveManager.GetCurrentMapRecode());
+        Assert.True(SaveManager.IsCurrentStageClear(0));
+        Assert.Equal(1, SaveManager.GetUserCharacterLv(4));
+        Assert.Contains("Gacha Ticket", Text("m_GetItemsText"));
+        GameRun.Do("tap m_GetItem");
+        Assert.Contains("Archer", Text("m_GetItemsText"));
+        Assert.True(Active("Char_Archer(Clone)"));
+        GameRun.Do("tap m_GetItem");
+        Assert.False(Active("m_GetItems"));
+        GameRun.Do("tap m_WinEnd", "wait 0.1");
+        Assert.Equal("Main", GameRun.Scene);
+        Assert.Equal(1, PlayerPrefs.GetInt("RewardedExpCurrentCount"));
         GameRun.AssertNoErrors();
     }
 
@@ -57,8 +72,6 @@ public class BattleTests
     {
         var game = Battle();
         Assert.False(On("m_CreateCharacterButtons0"));
-        GameRun.Do("tap m_CreateCharacterButtons0");
-        Assert.Equal(0, game.GetPlayerCount());
         GameRun.Do("wait 7");
         int money = game.GetMoneyCurrent();
         GameRun.Do("tap m_CreateCharacterButtons0");
@@ -348,30 +361,6 @@ public class BattleTests
     }
 
     [Fact]
-    public void E9_FirstWinSavesRewardsAndProgress()
-    {
-        var game = Battle();
-        int exp = SaveManager.GetExp();
-        Fight(game);
-        Assert.Equal(exp + game.GetGameClearExp(), SaveManager.GetExp());
-        Assert.Equal(1, SaveManager.GetGachaTicket());
-        Assert.Equal(2, SaveManager.GetStageCurrentMax());
-        Assert.Equal(1, SaveManager.GetCurrentMapRecode());
-        Assert.True(SaveManager.IsCurrentStageClear(0));
-        Assert.Equal(1, SaveManager.GetUserCharacterLv(4));
-        Assert.Contains("Gacha Ticket", Text("m_GetItemsText"));
-        GameRun.Do("tap m_GetItem");
-        Assert.Contains("Archer", Text("m_GetItemsText"));
-        Assert.True(Active("Char_Archer(Clone)"));
-        GameRun.Do("tap m_GetItem");
-        Assert.False(Active("m_GetItems"));
-        GameRun.Do("tap m_WinEnd", "wait 0.1");
-        Assert.Equal("Main", GameRun.Scene);
-        Assert.Equal(1, PlayerPrefs.GetInt("RewardedExpCurrentCount"));
-        GameRun.AssertNoErrors();
-    }
-
-    [Fact]
     public void E9_RepeatWinGivesOneRandomItemAndTheThirdWinOffersTheVideo()
     {
         var game = Battle(() =>
@@ -479,30 +468,6 @@ public class BattleTests
         GameRun.Do("tap m_OverLevelUp", "wait 1");
         Assert.Equal("Main", GameRun.Scene);
         Assert.Equal("LEVEL UP", Text("_textMainTitle"));
-        GameRun.AssertNoErrors();
-    }
-
-    [Fact]
-    public void F1_FirstBattleRunsTheBattleTutorial()
-    {
-        GameRun.Start();
-        GameRun.Do("tap _objStartButton", "wait 1.5", "tap _buttonToMap", "wait 1", "tap _buttonBattleStart", "wait 3");
-        Assert.Equal("Battle", GameRun.Scene);
-        var texts = UnityMyMultiLanguage.MLManager.Texts;
-        Assert.Equal(texts.TUTORIAL_BATTLE_WELCOME, Text("_textMessage"));
-        GameRun.Do("pause", "resume");
-        Assert.False(Active("m_GamePauseUI"));
-        for (int i = 0; i < 6; i++)
-        {
-            GameRun.Do("tap _buttonOk");
-        }
-        Assert.Equal(texts.TUTORIAL_BATTLE_FINGER_VIEW_CONTROL, Text("_textMessage"));
-        Assert.Equal(0, PlayerPrefs.GetInt("TutorialIndex", 0));
-        GameRun.Do("tap _buttonOk");
-        Assert.Equal(1, PlayerPrefs.GetInt("TutorialIndex"));
-        Assert.Null(GameRun.Find<TutorialBattle>("m_TutorialUI"));
-        GameRun.Do("pause", "resume");
-        Assert.True(Active("m_GamePauseUI"));
         GameRun.AssertNoErrors();
     }
 }

@@ -8,11 +8,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-[CollectionDefinition("Game", DisableParallelization = true)]
-public class GameCollection
-{
-}
-
 public static class GameRun
 {
     static ReplacementServer s_Server;

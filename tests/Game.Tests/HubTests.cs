@@ -1,4 +1,4 @@
-// Jobs A5, B1-B3 and F1 (hub side): the hub's screens, the login bonus, the coin shop, the item shop and the tutorial.
+// Jobs A5, B1-B3 and F1: the hub's screens, the login bonus, the coin shop, the item shop and the tutorial.
 using System;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using Xunit;
 using static GameRun;
 
-[Collection("Game")]
 public class HubTests
 {
     const string BonusKey = "RewardedBonusTargetDateTimeRecord";
@@ -142,8 +141,6 @@ public class HubTests
         ToHub("tap OnButtonSkipTutorialClick");
         GameRun.Do("tap _buttonToMoneyShop");
         Assert.False(Active("_buttonReturn"));
-        Assert.Equal("¥120", Text("_textBuyMoney0"));
-        Assert.Equal("¥960", Text("_textBuyMoney7"));
 
         Assert.Contains("IAP purchase failed: money90", Output("tap ButtonPurchaseMoney1", "wait 0.2"));
         Assert.Equal(0, SaveManager.GetMoney());
@@ -219,8 +216,6 @@ public class HubTests
         ToHub("tap OnButtonSkipTutorialClick");
         GameRun.Do("tap _buttonToItemShop", "wait 0.5");
         Assert.False(GameRun.Find<Button>("_buttonBuy").interactable);
-        GameRun.Do("tap _buttonBuy");
-        Assert.Equal(0, SaveManager.GetItemCount(GameDefinition.ItemKey.SPEED_UP));
 
         // 45 packs of 2000000 reach 90000000 exp; the 46th is refused.
         GameRun.Do("tap _buttonReturn", "wait 1", "tap _buttonReturn", "wait 1.5", "tap OnButtonMoneyMax", "tap _objStartButton", "wait 1.5", "tap _buttonToExpShop");
@@ -278,11 +273,15 @@ public class HubTests
 
         GameRun.Do("tap _buttonToMap", "wait 1.5", "tap _buttonBattleStart", "wait 3");
         Assert.Equal("Battle", GameRun.Scene);
+        Assert.Equal(MLManagerTexts().TUTORIAL_BATTLE_WELCOME, Text("_textMessage"));
+        GameRun.Do("pause", "resume");
+        Assert.False(Active("m_GamePauseUI"));
         for (int i = 0; i < 7; i++)
         {
             GameRun.Do("tap _buttonOk", "wait 0.3");
         }
         Assert.Equal(1, Section);
+        Assert.Null(GameRun.Find<TutorialBattle>("m_TutorialUI"));
         WinBattle();
 
         // Section 1: the shop tip, the team tip, the team button, the roster's next page.

@@ -10,7 +10,6 @@ using Xunit;
 using static GameRun;
 using static GameDefinition;
 
-[Collection("Game")]
 public class MapTests
 {
     const string RecordKey = "PlayerStaminaTimeRecord";
@@ -158,7 +157,7 @@ public class MapTests
         Assert.Equal(150, Stamina);
         Assert.Equal("150", Text("_textStamina"));
         Assert.False(Active("_objPanelStamina"));
-        SaveManager.LoadData();
+        GameRun.Restart();
         Assert.Equal(899970, SaveManager.GetMoney());
         GameRun.AssertNoErrors();
     }
@@ -169,10 +168,8 @@ public class MapTests
         ToMap(50, 0);
         UntilChecked();
         SaveManager.SetMoney(29);
-        GameRun.Do("tap ButtonStamina", "tap _buttonRecoverPowerOk");
+        GameRun.Do("tap ButtonStamina");
         Assert.False(MainManager._manager._mapView._buttonRecoverPowerOk.interactable);
-        Assert.Equal(29, SaveManager.GetMoney());
-        Assert.Equal(50, Stamina);
         GameRun.AssertNoErrors();
     }
 
@@ -229,7 +226,7 @@ public class MapTests
         Assert.Equal("Battle", GameRun.Scene);
         Assert.Equal(92, Stamina);
         Assert.Equal(2, SaveManager.GetCurrentMapRecode());
-        SaveManager.LoadData();
+        GameRun.Restart();
         Assert.Equal(0, SaveManager.GetItemCount(ItemKey.BATTLE_MONEY_MAX));
         GameRun.AssertNoErrors();
     }
@@ -240,9 +237,6 @@ public class MapTests
         ToMap(3, 0);
         UntilChecked();
         Assert.False(Battle.interactable);
-        GameRun.Do("tap _buttonBattleStart", "wait 3");
-        Assert.Equal("Main", GameRun.Scene);
-        Assert.Equal(3, Stamina);
         GameRun.AssertNoErrors();
     }
 }

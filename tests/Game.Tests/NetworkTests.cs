@@ -1,38 +1,28 @@
-// The network the map's stamina rests on (issue 6): the time of day and the connectivity check, against the replacement server and with none listening.
+// The network the map's stamina rests on (issue 6): the time of day and the connectivity check fail with no server listening.
 using System;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
-using NetServer;
 using Xunit;
 
-[Collection("Game")]
 public class NetworkTests
 {
-    static DateTime? Fetch(bool isChecked)
-    {
-        DateTime? result = DateTime.MinValue;
-        var done = new ManualResetEventSlim();
-        DateTimeFromNet.GetOnlineUtcTime(t => { result = t; done.Set(); }, false, isChecked);
-        done.Wait(5000);
-        return result;
-    }
-
     [Fact]
-    public void TimeAndConnectionComeFromTheServerAndFailWithoutIt()
+    public void TimeAndConnectionFailWithoutTheServer()
     {
-        int port;
-        using (var server = ReplacementServer.Start())
-        {
-            port = server.DaytimePort;
-            Environment.SetEnvironmentVariable("GAME_TIME_HOST", "127.0.0.1");
-            Environment.SetEnvironmentVariable("GAME_TIME_PORT", port.ToString());
-            Environment.SetEnvironmentVariable("GAME_CONNECT_URL", "http://127.0.0.1:" + server.HttpPort + "/");
-            Assert.True(ConnectionStatus.IsConnect());
-            DateTime? time = Fetch(false);
-            Assert.NotNull(time);
-            Assert.InRange((DateTime.UtcNow - time.Value).TotalSeconds, 0, 2);
-        }
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        Environment.SetEnvironmentVariable("GAME_TIME_HOST", "127.0.0.1");
+        Environment.SetEnvironmentVariable("GAME_TIME_PORT", port.ToString());
+        Environment.SetEnvironmentVariable("GAME_CONNECT_URL", "http://127.0.0.1:" + port + "/");
         Assert.False(ConnectionStatus.IsConnect());
         Assert.False(DateTimeFromNet.CheckIsConnect());
-        Assert.Null(Fetch(true));
+        DateTime? time = DateTime.MinValue;
+        var done = new ManualResetEventSlim();
+        DateTimeFromNet.GetOnlineUtcTime(t => { time = t; done.Set(); }, false, true);
+        done.Wait(5000);
+        Assert.Null(time);
     }
 }

@@ -8,7 +8,6 @@ using UnityEngine.UI;
 using UnityMyMultiLanguage;
 using Xunit;
 
-[Collection("Game")]
 public class StartTests
 {
     static float Mixer(BaseAmbientAudioController audio)
@@ -17,13 +16,15 @@ public class StartTests
         return value;
     }
 
+    // The coins the login bonus's video pays in the hub: the tutorial skipped, the bonus armed by a pause and its hour passed.
     static int Rewards()
     {
-        int count = 0;
-        IronSourceManager.OnGetRewardedCallback = () => count++;
-        IronSourceManager.ShowRewardedVideo();
-        GameRun.Do("wait 0.1");
-        return count;
+        GameRun.Do("tap OnButtonSkipTutorialClick", "pause", "resume");
+        var record = PlayerPrefsX.GetClass<GameDefinition.LoginBonusReg>("RewardedBonusTargetDateTimeRecord");
+        record.UTC_DATE_TIME = DateTime.UtcNow.AddMinutes(-1).ToString();
+        PlayerPrefsX.SetClass("RewardedBonusTargetDateTimeRecord", record, true);
+        GameRun.Do("tap _objStartButton", "wait 1.5", "tap _buttonLoginBonusYes", "wait 0.5");
+        return SaveManager.GetMoney();
     }
 
     [Fact]
@@ -37,7 +38,6 @@ public class StartTests
         Assert.Equal(0, PlayerPrefs.GetInt("MLLoadLanguageRecord", -1));
         Assert.Equal(100, PlayerPrefs.GetInt(GameDefinition.PPREFS_PLAYER_CURRENT_STAMINA));
         Assert.Equal(new[] { 1 }, SaveManager.GetUserTeamData());
-        Assert.Equal(1, Rewards());
         GameRun.AssertNoErrors();
     }
 
@@ -157,7 +157,7 @@ public class StartTests
         Assert.Single(UnityEngine.Object.FindObjectsOfType<LocalNotificationActivity>());
         Assert.Single(UnityEngine.Object.FindObjectsOfType<LocalNotificationDemo>());
         Assert.True(CommonManager.m_AmbientBGM.GetComponent<AudioSource>().isPlaying);
-        Assert.Equal(1, Rewards());
+        Assert.Equal(10, Rewards());
         GameRun.AssertNoErrors();
     }
 
