@@ -33,6 +33,7 @@ public class UiTutorialMask : MonoBehaviour {
     }
 
     public void ResetArea() {
+        _refRect = null;
         if (_material != null) {
             // These borders cover a 3200 by 1800 area around the pivot, so the hole spans the
             // whole canvas and blocks nothing.

@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using Xunit;
 using static GameRun;
 
-[Collection("Game")]
 public class ArmyTests
 {
     // A new player past the tutorial, after the given developer buttons, in the hub.
@@ -38,11 +37,11 @@ public class ArmyTests
         GameRun.Do("tap _buttonReturn", "wait 1");
         Assert.Equal("Main", GameRun.Scene);
         Assert.Equal(new[] { 4, 7, 1 }, SaveManager.GetUserTeamData());
-        SaveManager.LoadData();
+        GameRun.Restart();
         Assert.Equal(new[] { 4, 7, 1 }, SaveManager.GetUserTeamData());
 
         // The next battle's unit buttons follow the saved lineup.
-        GameRun.Do("tap _buttonToMap", "wait 1.5", "tap _buttonBattleStart", "wait 3");
+        GameRun.Do("tap _objStartButton", "wait 1.5", "tap _buttonToMap", "wait 1.5", "tap _buttonBattleStart", "wait 3");
         Assert.Equal("Battle", GameRun.Scene);
         var icons = Enumerable.Range(0, 4).Select(i => GameRun.Find<CreateButton>("m_CreateCharacterButtons" + i).m_CharacterIconImage).ToList();
         Assert.Equal(new[] { 4, 7, 1 }.Select(id => FactoryManager.GetAttrFactory().GetPlayerInfoAttr(id).GetSpriteName()), icons.Take(3).Select(i => i.sprite.name));
@@ -89,12 +88,12 @@ public class ArmyTests
         Assert.Equal(2, SaveManager.GetSkillLevel((int)GameDefinition.SkillLevelKey.PLAYER_MAX_STAMINA));
         Assert.Equal(50000 - cost - 1000, SaveManager.GetExp());
         Assert.Equal("LV2", MainManager._manager._powerUpView._powerItemView[10]._level.text);
-        SaveManager.LoadData();
+        GameRun.Restart();
         Assert.Equal(2, SaveManager.GetUserCharacterLv(1));
         Assert.Equal(2, SaveManager.GetSkillLevel((int)GameDefinition.SkillLevelKey.PLAYER_MAX_STAMINA));
 
         // The map's stamina panel counts the new maximum (100 + one step of 10).
-        GameRun.Do("tap _buttonReturn", "wait 1.5", "tap _buttonToMap", "wait 1.5", "tap ButtonStamina");
+        GameRun.Do("tap _objStartButton", "wait 1.5", "tap _buttonToMap", "wait 1.5", "tap ButtonStamina");
         Assert.Contains("100/110", Text("_textPowerRecoverTitle"));
         GameRun.AssertNoErrors();
     }
@@ -143,9 +142,6 @@ public class ArmyTests
         var owned = SaveManager.GetUserCharacterData();
         Assert.True(owned.Count == 2 || owned[1] == 2);
         Assert.Equal(900000 - 150, SaveManager.GetMoney());
-        SaveManager.LoadData();
-        Assert.Equal(900000 - 150, SaveManager.GetMoney());
-        Assert.Equal(owned, SaveManager.GetUserCharacterData());
 
         GameRun.Do("wait 2.5");
         Assert.True(Active("_btnOkGacha"));
@@ -160,6 +156,10 @@ public class ArmyTests
         Assert.False(Active("_btnOkGacha"));
         GameRun.Do("wait 2.5");
         Assert.True(Active("_btnOkGacha"));
+        owned = SaveManager.GetUserCharacterData();
+        GameRun.Restart();
+        Assert.Equal(900000 - 300, SaveManager.GetMoney());
+        Assert.Equal(owned, SaveManager.GetUserCharacterData());
         GameRun.AssertNoErrors();
     }
 
@@ -169,9 +169,10 @@ public class ArmyTests
         ToHub("tap OnButtonMoneyMax", "tap OnButtonGetAllCharacter");
         GameRun.Do("tap _buttonToGacha", "wait 0.5", "tap _btnGacha11");
         Assert.Equal(900000 - 1500, SaveManager.GetMoney());
-        // Three level-3-max characters at level 1: at most 6 of the 11 draws level one up, the rest turn into exp.
-        Assert.InRange(SaveManager.GetUserCharacterData().Values.Sum(), 3 + 1, 3 + 6);
-        Assert.True(SaveManager.GetExp() >= 5 * 100);
+        // Six level-3-max characters at level 1: each draw levels its line up by one, or turns into exp once the line is at 3.
+        int levelUps = SaveManager.GetUserCharacterData().Values.Sum() - 6;
+        Assert.InRange(levelUps, 1, 11);
+        Assert.Equal(levelUps < 11, SaveManager.GetExp() >= 100);
         GameRun.Do("wait 3.5");
         for (int i = 1; i < 11; i++)
         {
@@ -198,11 +199,11 @@ public class ArmyTests
         Assert.Equal(0, SaveManager.GetMoney());
         var owned = SaveManager.GetUserCharacterData();
         Assert.True(owned.Count == 2 || owned[1] == 2);
-        SaveManager.LoadData();
-        Assert.Equal(899, SaveManager.GetGachaTicket());
         GameRun.Do("wait 2.5", "tap _btnOkGacha");
         Assert.True(Active("_btnGachaByTicket"));
         Assert.Equal("899", Text("_textGachaTicket"));
+        GameRun.Restart();
+        Assert.Equal(899, SaveManager.GetGachaTicket());
         GameRun.AssertNoErrors();
     }
 
