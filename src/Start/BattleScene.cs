@@ -50,7 +50,7 @@ public static class BattleScene
         var shop = BuildShopMoney(canvas);
         game.m_GameTeamUI = BuildTeamUI(canvas);
         game.m_GameInfoUI = BuildInfoUI(canvas, shop);
-        game.m_GamePauseUI = Fill(Make<GamePauseUI>("m_GamePauseUI", canvas));
+        game.m_GamePauseUI = Fill(Cover(Make("m_GamePauseUI", canvas, typeof(GamePauseUI))).GetComponent<GamePauseUI>());
         game.m_GameGodUI = BuildGodUI(canvas, shop, god);
         var items = game.m_GameBattleItemUI = Make<GameBattleItemUI>("m_GameBattleItemUI", canvas);
         items.m_SpeedUpButton = Btn("m_SpeedUpButton", items);
@@ -59,15 +59,21 @@ public static class BattleScene
         Fill(items);
 
         var tutorial = game.m_TutorialUI = Make<TutorialBattle>("m_TutorialUI", canvas);
-        tutorial._panelTutorial = Make("_panelTutorial", tutorial);
+        tutorial._panelTutorial = Cover(Make("_panelTutorial", Stretch(tutorial.gameObject)));
         tutorial._textMessage = Make<Text>("_textMessage", tutorial._panelTutorial);
         tutorial._buttonOk = Btn("_buttonOk", tutorial._panelTutorial, tutorial.OnButtonOK_Click);
         tutorial._panelTutorial.SetActive(false);
 
         var limit = Make<PanelGameLimit>("PanelGameLimit", canvas);
-        limit._panel = Make("_panel", limit);
+        limit._panel = Cover(Make("_panel", Stretch(limit.gameObject)));
         Btn("ButtonCloseLimit", limit._panel, () => limit._panel.SetActive(false));
         limit._panel.SetActive(false);
+        // Drawn later is on top: the win and lose panels over the controls, the god panel over the pause button, the pause menu, the tutorial,
+        // the coin shop and the limit panel over all before them.
+        foreach (var ui in new Component[] { game.m_GameInfoUI, game.m_GameGodUI, game.m_GamePauseUI, tutorial, shop.transform, limit })
+        {
+            ui.transform.SetAsLastSibling();
+        }
         Fill(game);
         CharacterGraphs();
     }
@@ -129,7 +135,7 @@ public static class BattleScene
     // The coin shop panel that the god panel and the lose panel open: eight packs and a close button.
     static GameObject BuildShopMoney(GameObject canvas)
     {
-        var panel = Make("m_MoneyShopPanel", canvas, typeof(ShopMoneyController), typeof(ShopMoneyView));
+        var panel = Cover(Make("m_MoneyShopPanel", canvas, typeof(ShopMoneyController), typeof(ShopMoneyView)));
         var controller = panel.GetComponent<ShopMoneyController>();
         var view = controller._view = panel.GetComponent<ShopMoneyView>();
         view._textBuyMoney = new Text[8];
@@ -186,7 +192,7 @@ public static class BattleScene
 
     static GameInfoUI BuildInfoUI(GameObject canvas, GameObject shop)
     {
-        var info = Make<GameInfoUI>("m_GameInfoUI", canvas);
+        var info = Stretch(Make("m_GameInfoUI", canvas, typeof(GameInfoUI))).GetComponent<GameInfoUI>();
         info.m_MoneyShopPanel = shop;
         info.m_Pause = Btn("m_Pause", info);
         info.m_Pause.interactable = false;
@@ -198,7 +204,7 @@ public static class BattleScene
         info.m_CharacterLimitText.gameObject.SetActive(false);
 
         // The win panel: the clear text, the reward pop-up, then the new-chapter note and the bonus-exp video offer.
-        info.m_Win = Make("m_Win", info).transform;
+        info.m_Win = Cover(Make("m_Win", info)).transform;
         info.m_frameWin = Make("m_frameWin", info.m_Win);
         info.m_WinInfoText = Make<Text>("m_WinInfoText", info.m_frameWin);
         info.m_WinEnd = Btn("m_WinEnd", info.m_frameWin);
@@ -219,13 +225,13 @@ public static class BattleScene
         info.m_frameExtraExp.SetActive(false);
 
         // The lose panel: continue for coins, the coin shop, or on to the level-up hint.
-        info.m_GameOver = Make("m_GameOver", info).transform;
+        info.m_GameOver = Cover(Make("m_GameOver", info)).transform;
         info.m_LoseInfoText = Make<Text>("m_LoseInfoText", info.m_GameOver);
         info.m_MoneyText = Make<Text>("m_MoneyText", info.m_GameOver);
         info.m_OverContinue = Btn("m_OverContinue", info.m_GameOver);
         info.m_OverEnd = Btn("m_OverEnd", info.m_GameOver);
         Btn("OpenMoneyShopOnGameInfo", info.m_GameOver, info.OpenMoneyShopOnGameInfo);
-        info.m_LevelUpHint = Make("m_LevelUpHint", info).transform;
+        info.m_LevelUpHint = Cover(Make("m_LevelUpHint", info)).transform;
         info.m_LoseLevelUp = Make<Text>("m_LoseLevelUp", info.m_LevelUpHint);
         info.m_LevelUpEnd = Btn("m_LevelUpEnd", info.m_LevelUpHint);
         info.m_OverLevelUp = Btn("m_OverLevelUp", info.m_LevelUpHint);
@@ -243,7 +249,7 @@ public static class BattleScene
     static GameGodUI BuildGodUI(GameObject canvas, GameObject shop, GodAttack god)
     {
         var button = Btn("m_GodButton", canvas);
-        var ui = Make("m_GameGodUI", canvas, typeof(AudioSource), typeof(GameGodUI)).GetComponent<GameGodUI>();
+        var ui = Cover(Make("m_GameGodUI", canvas, typeof(AudioSource), typeof(GameGodUI))).GetComponent<GameGodUI>();
         ui.MoneyShopPanel = shop;
         ui.m_GodAttack = god;
         ui.m_GodButton = button;

@@ -14,7 +14,7 @@ public static partial class MainScene
         view.horizontalScrollController._viewType = roster;
         var page = Prefab("RosterPage", typeof(RectTransform), typeof(GridLayoutGroup));
         page.GetComponent<GridLayoutGroup>().cellSize = new Vector2(300, 400);
-        DragCharacter(Make("RosterCharacter", page, typeof(Image), typeof(Button), typeof(TeamDragCharacter)).GetComponent<TeamDragCharacter>());
+        DragCharacter(Make("RosterCharacter", page, typeof(Button), typeof(TeamDragCharacter)).GetComponent<TeamDragCharacter>());
         roster._menuPagePrefab = page;
         roster._pages = new GridLayoutGroup[0];
         roster._images = new Image[0];
@@ -24,7 +24,7 @@ public static partial class MainScene
         view.m_TempCharacterObject = DragCharacter(Make<TeamDragCharacter>("m_TempCharacterObject", holder));
         holder.SetActive(false);
 
-        view.HintWindow = Make("HintWindow", view, typeof(Image), typeof(Button)).GetComponent<Button>();
+        view.HintWindow = Cover(Make("HintWindow", view, typeof(Image), typeof(Button))).GetComponent<Button>();
         view.HintText = Make<Text>("HintText", view.HintWindow);
         view.HintWindow.gameObject.SetActive(false);
         view.m_btnCharacterInstruction = Make<Button>("m_btnCharacterInstruction", view);
@@ -48,12 +48,14 @@ public static partial class MainScene
         icon.m_DragColor = new Color(1, 1, 1, 0.6f);
         icon.m_MaxDragScale = new Vector3(1.2f, 1.2f, 1);
         Fill(icon).m_CharacterCircle.SetActive(false);
+        Pressable(icon, icon.m_SelfImage);
         view.m_CharacterIcon = icon;
         view.m_CharacterSettingArea = Make("m_CharacterSettingArea", view, typeof(Image), typeof(TeamDropBlock)).GetComponent<TeamDropBlock>();
         view.m_CharacterSettingArea.m_Image = view.m_CharacterSettingArea.GetComponent<Image>();
         view.m_CharacterThrowArea = Make("m_CharacterThrowArea", view, typeof(Image), typeof(TeamNoDropBlock)).GetComponent<TeamNoDropBlock>();
         view.m_CharacterThrowArea.m_Image = view.m_CharacterThrowArea.GetComponent<Image>();
         Fill(view);
+        view.HintWindow.transform.SetAsLastSibling();
     }
 
     static partial void BuildPowerUp(PowerUpView view, PowerUpController controller, MainManager manager)
@@ -71,7 +73,7 @@ public static partial class MainScene
             page._scrollController._scrollRect.onValueChanged.AddListener(v => view.RefreshCurrentItemTitleAndInfo());
         }
 
-        view._buyHineFrame = Make("_buyHineFrame", view);
+        view._buyHineFrame = Cover(Make("_buyHineFrame", view));
         controller._textEXP_Shortage = Make<Text>("_textEXP_Shortage", view._buyHineFrame);
         Close("_buyHineFrameClose", view._buyHineFrame);
         view._buyHineFrame.SetActive(false);
@@ -96,6 +98,7 @@ public static partial class MainScene
         view._colorUpgrage = Color.white;
         view._powerItemView = new PowerUpItemView[0];
         Fill(view);
+        view._buyHineFrame.transform.SetAsLastSibling();
     }
 
     static partial void BuildGacha(GachaView view, GachaController controller, MainManager manager)
@@ -120,7 +123,7 @@ public static partial class MainScene
         view._textGachaTicket = Make<Text>("_textGachaTicket", view._imgGachaTicketQuantity);
         view._btnOkGacha = GachaButton("_btnOkGacha", view, controller.OnButtonChangeNextView, false);
         view._btnOkGacha.gameObject.SetActive(false);
-        view._buyHintFrame = Make("_buyHintFrame", view);
+        view._buyHintFrame = Cover(Make("_buyHintFrame", view));
         view._textBuyHint = Make<Text>("_textBuyHint", view._buyHintFrame);
         Close("_buyHintFrameClose", view._buyHintFrame);
         view._buyHintFrame.SetActive(false);
@@ -128,6 +131,7 @@ public static partial class MainScene
         controller.m_CharacterStars = Make<RectTransform>("m_CharacterStars", view);
         Fill(controller);
         Fill(view);
+        view._buyHintFrame.transform.SetAsLastSibling();
     }
 
     // Unity's transitions Click && Break11 -> Gacha11 (and Click && Break -> Gacha), as one state entered on Click.
@@ -175,7 +179,17 @@ public static partial class MainScene
         Fill(character);
         character.m_CharacterLevelTitle.text = "LV";
         character.m_CharacterCostTitle.text = "COST";
+        Pressable(character, character.m_CharacterItemImage);
         return character;
+    }
+
+    // Only the image that the game turns on and off for dragging takes a press; the labels and marks over it do not.
+    static void Pressable(Component item, Graphic image)
+    {
+        foreach (var graphic in item.GetComponentsInChildren<Graphic>(true))
+        {
+            graphic.raycastTarget = graphic == image;
+        }
     }
 
     // A power-up page prefab: a grid whose first child is a button carrying the slot's PowerUpItemView.

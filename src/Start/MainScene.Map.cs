@@ -50,7 +50,7 @@ public static partial class MainScene
         view._buttonTeamSet = Click(Make("_buttonTeamSet", view, typeof(Image), typeof(Button)).GetComponent<Button>(), controller.TeamView_Click);
 
         // The stamina panel: time to full and the 30-coin refill, or the note that stamina is full.
-        var panel = view._objPanelStamina = Make("_objPanelStamina", view);
+        var panel = view._objPanelStamina = Cover(Make("_objPanelStamina", view));
         view._objViewRecoverStamina = Make("_objViewRecoverStamina", panel);
         view._textPowerRecoverTitle = Make<Text>("_textPowerRecoverTitle", view._objViewRecoverStamina);
         view._buttonRecoverPowerOk = Click(Make<Button>("_buttonRecoverPowerOk", view._objViewRecoverStamina), controller.OnButtonStaminaRecoverYes_Click);
@@ -74,6 +74,7 @@ public static partial class MainScene
         view._itemInfo = Make("_itemInfo", view);
         view._textItemInfo = Make<Text>("_textItemInfo", view._itemInfo);
         view._itemInfo.SetActive(false);
+        panel.transform.SetAsLastSibling();
 
         // The cover that hides the map until it is set up.
         view.m_Background = Make("m_Background", view, typeof(Image));

@@ -13,7 +13,7 @@ public static partial class MainScene
 
     public static void Build()
     {
-        var root = Make("MainManager", null, typeof(RectTransform), typeof(MainManager), typeof(MainView), typeof(MainController));
+        var root = Make("MainManager", null, typeof(RectTransform), typeof(Canvas), typeof(MainManager), typeof(MainView), typeof(MainController));
         var manager = root.GetComponent<MainManager>();
         var mainView = manager._mainView = root.GetComponent<MainView>();
         var main = manager._mainController = root.GetComponent<MainController>();
@@ -60,7 +60,7 @@ public static partial class MainScene
         }
 
         // The login bonus offer, shown by MainController.CheckLoginBonus.
-        main._loginBonusFrame = Make("_loginBonusFrame", root);
+        main._loginBonusFrame = Cover(Make("_loginBonusFrame", root));
         mainView._textLoginBonus = Make<Text>("_textLoginBonus", main._loginBonusFrame);
         main._buttonLoginBonusYes = Make<Button>("_buttonLoginBonusYes", main._loginBonusFrame);
         main._buttonLoginBonusNo = Make<Button>("_buttonLoginBonusNo", main._loginBonusFrame);
@@ -91,8 +91,8 @@ public static partial class MainScene
         EndsIn(mainView._objBlackFrame, "OnEnd_Invoke", 0.5f);
         mainView._objBlackFrame.SetActive(false);
 
-        var limit = Make<PanelGameLimit>("PanelGameLimit", null);
-        limit._panel = Make("_panel", limit);
+        var limit = Make("PanelGameLimit", null, typeof(RectTransform), typeof(Canvas), typeof(PanelGameLimit)).GetComponent<PanelGameLimit>();
+        limit._panel = Cover(Make("_panel", limit));
         Click(Make<Button>("ButtonCloseLimit", limit._panel), () => limit._panel.SetActive(false));
         limit._panel.SetActive(false);
 
@@ -109,7 +109,7 @@ public static partial class MainScene
 
     static GameObject Frame<T1, T2>(string name, GameObject parent) where T1 : Component where T2 : Component
     {
-        return Make(name, parent, typeof(RectTransform), typeof(T1), typeof(T2));
+        return Stretch(Make(name, parent, typeof(RectTransform), typeof(T1), typeof(T2)));
     }
 
     // The item shop: eight pages (each holding its cost and count labels) in a carousel with arrows; the title follows the page.
@@ -159,7 +159,7 @@ public static partial class MainScene
             view._textBuyMoney[i] = Make<Text>("_textBuyMoney" + i, button);
         }
         Click(Make<Button>("CloseSelfAtMain", frame), controller.CloseSelfAtMain);
-        frame.SetActive(false);
+        Cover(frame).SetActive(false);
     }
 
     // TutorialMain on its own canvas: the mask, the message panel with OK, and the eleven highlights placed over the buttons the steps use.
@@ -171,8 +171,11 @@ public static partial class MainScene
         var mainView = manager._mainView;
         tutorial._mask = Make("_mask", canvas, typeof(Image), typeof(UiTutorialMask)).GetComponent<UiTutorialMask>();
         tutorial._mask._canvas = canvas.GetComponent<Canvas>();
-        tutorial._loadingMask = Make("_loadingMask", canvas, typeof(Image));
-        tutorial._panelTutorial = Make("_panelTutorial", canvas);
+        // The mask only draws: section 0 needs the real map button through it. The loading mask and the step panel take the pointer;
+        // each step's target is drawn above the panel (the highlights, and in section 3 the battle button and items moved onto this canvas).
+        tutorial._mask.GetComponent<Image>().raycastTarget = false;
+        tutorial._loadingMask = Cover(Make("_loadingMask", canvas, typeof(Image)));
+        tutorial._panelTutorial = Cover(Make("_panelTutorial", canvas));
         tutorial._panelTutoralMessageBox = Make("_panelTutoralMessageBox", tutorial._panelTutorial);
         tutorial._textMessage = Make<Text>("_textMessage", tutorial._panelTutoralMessageBox);
         tutorial._buttonOk = Click(Make<Button>("_buttonOk", tutorial._panelTutorial), tutorial.OnButtonOK_Click);

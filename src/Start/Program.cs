@@ -20,6 +20,8 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
+            // In Unity frames run while the player reads the screen: the command first sees a frame's worth of what came in since the last one.
+            Host.Frame();
             Run(line);
         }
     }
@@ -33,17 +35,17 @@ public static class Program
             return;
         }
         Array.Resize(ref a, 3);
-        bool found = true;
+        string refused = null;
         switch (a[0])
         {
             case "tap":
-                found = Host.Tap(a[1]);
+                refused = Host.Tap(a[1]);
                 break;
             case "drag":
-                found = Host.Drag(a[1], a[2]);
+                refused = Host.Drag(a[1], a[2]);
                 break;
             case "type":
-                found = Host.Type(a[1], a[2] ?? "");
+                refused = Host.Type(a[1], a[2] ?? "") ? null : "no active " + a[1];
                 break;
             case "swipe":
                 Host.Swipe(Num(a[1]), Num(a[2]));
@@ -72,9 +74,9 @@ public static class Program
                 Console.WriteLine("unknown command: " + line);
                 break;
         }
-        if (!found)
+        if (refused != null)
         {
-            Console.WriteLine("no active " + (a[0] == "drag" ? a[1] + " or " + a[2] : a[1]));
+            Console.WriteLine(refused);
         }
     }
 

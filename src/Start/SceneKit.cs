@@ -80,6 +80,25 @@ public static class SceneKit
         return component;
     }
 
+    // go laid out over its parent (anchors 0,0 to 1,1), as a full-screen panel is in the scene.
+    public static GameObject Stretch(GameObject go)
+    {
+        var rect = go.GetComponent<RectTransform>() ?? go.AddComponent<RectTransform>();
+        rect.anchorMin = Vector2.zero;
+        rect.anchorMax = new Vector2(1f, 1f);
+        return go;
+    }
+
+    // A panel whose backdrop (a raycast-target Image stretched over its canvas) takes the pointer from what lies under it.
+    public static GameObject Cover(GameObject go)
+    {
+        if (go.GetComponent<Image>() == null)
+        {
+            go.AddComponent<Image>();
+        }
+        return Stretch(go);
+    }
+
     public static Button Click(Button button, UnityAction action)
     {
         button.onClick.AddListener(action);

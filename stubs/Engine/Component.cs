@@ -61,7 +61,7 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            if (!gameObject.activeInHierarchy)
+            if (destroyed || !gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;

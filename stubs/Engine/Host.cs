@@ -78,12 +78,14 @@ namespace UnityEngine
 
         public static void Wait(float seconds) { for (int i = (int)Math.Ceiling(seconds / FrameTime - 1e-4); i > 0; i--) Frame(); }
 
-        public static bool Tap(string name)
+        // Each gesture answers null when done, else what the player sees instead ("no active NAME", "covered NAME").
+        public static string Tap(string name)
         {
             var sel = Named(name).SelectMany(g => g.comps)
                 .FirstOrDefault(c => c is Button || c is Toggle) as Selectable;
-            if (sel == null || !sel.isActiveAndEnabled || !sel.IsInteractable() || InputOff()) return false;
+            if (sel == null || !sel.isActiveAndEnabled || !sel.IsInteractable() || InputOff()) return "no active " + name;
             var go = sel.gameObject;
+            if (Covered(go)) return "covered " + name;
             Vector2 p = go.transform.position;
             var ev = new PointerEventData(EventSystem.current) { position = p };
             Hover(null, go, ev);
@@ -93,13 +95,16 @@ namespace UnityEngine
             Hover(go, null, ev);
             Input.Move(p); Input.Release();
             Frame();
-            return true;
+            return null;
         }
 
-        public static bool Drag(string from, string to)
+        public static string Drag(string from, string to)
         {
             var a = Find(from); var b = Find(to);
-            if (a == null || b == null || InputOff()) return false;
+            if (a == null || b == null || InputOff()) return "no active " + from + " or " + to;
+            if (Covered(a) || Covered(b)) return "covered " + (Covered(a) ? from : to);
+            // Unity's raycast skips a Graphic whose raycastTarget is off: the press needs a hittable one in FROM.
+            if (!Tree(a).Any(g => g.activeInHierarchy && g.comps.OfType<Graphic>().Any(x => x.isActiveAndEnabled && x.raycastTarget))) return "nothing to press in " + from;
             Vector2 pa = a.transform.position, pb = b.transform.position;
             var ev = new PointerEventData(EventSystem.current) { position = pa };
             Hover(null, a, ev);
@@ -125,11 +130,30 @@ namespace UnityEngine
             Hover(b, null, ev);
             Input.Release();
             Frame();
-            return true;
+            return null;
         }
 
         // Unity answers no input while the scene's EventSystem is disabled.
         static bool InputOff() => EventSystem.current == null && Objects().Any(g => g.GetComponent<EventSystem>() != null);
+
+        // As the EventSystem's raycast: a raycast-target Graphic stretched over its canvas (anchors 0,0 to 1,1 up to the Canvas) covers every
+        // point, so go is out of reach when such a cover is drawn after it (later in the hierarchy) and does not hold it.
+        static bool Covered(GameObject go)
+        {
+            var all = Objects();
+            return all.Skip(all.IndexOf(go) + 1).Any(g => g.activeInHierarchy && Covers(g) && !Tree(g).Contains(go));
+        }
+
+        static bool Covers(GameObject g)
+        {
+            if (!g.comps.OfType<Graphic>().Any(x => x.isActiveAndEnabled && x.raycastTarget)) return false;
+            for (var t = g.transform; t != null; t = t.m_Parent)
+            {
+                if (t.gameObject.comps.OfType<Canvas>().Any()) return true;
+                if (!(t is RectTransform r) || r.anchorMin.x != 0 || r.anchorMin.y != 0 || r.anchorMax.x != 1 || r.anchorMax.y != 1) return false;
+            }
+            return false;
+        }
 
         // Pointer exit on the old object and its parents, enter on the new one and its parents (up to their common parent); RaycastAll answers the new one.
         static void Hover(GameObject from, GameObject to, PointerEventData ev)
@@ -170,7 +194,9 @@ namespace UnityEngine
             }
             Input.Touches(start.Select((s, k) => s + move[k]).ToArray(), TouchPhase.Ended, start.Select(_ => Vector2.zero).ToArray());
             Frame();
+            // The fingers are up: a frame with no touch ends the gesture, so the next one begins on its own.
             Input.Clear();
+            Frame();
         }
 
         public static void Pause() { Broadcast("OnApplicationFocus", false); Broadcast("OnApplicationPause", true); Frame(); }
@@ -189,13 +215,17 @@ namespace UnityEngine
             {
                 seen[g.name] = seen.TryGetValue(g.name, out var n) ? n + 1 : 1;
                 var id = seen[g.name] > 1 ? g.name + "#" + seen[g.name] : g.name;
+                var covered = g.comps.Any(c => c is Button || c is Toggle) && Covered(g) ? " (covered)" : "";
                 foreach (var c in g.comps)
-                    if (c is Button b) list.Add("button " + id + (b.IsInteractable() ? "" : " (off)"));
-                    else if (c is Toggle t) list.Add("toggle " + id + (t.isOn ? " on" : " off"));
+                    if (c is Button b) list.Add("button " + id + Shows(b) + (b.IsInteractable() ? "" : " (off)") + covered);
+                    else if (c is Toggle t) list.Add("toggle " + id + Shows(t) + (t.isOn ? " on" : " off") + covered);
                     else if (c is Text x && x.enabled) list.Add("text " + id + ": " + x.text);
             }
             return list;
         }
+
+        // The sprite that a button's or toggle's image shows, if any.
+        static string Shows(Selectable s) => s.image != null && s.image.sprite != null ? " [" + s.image.sprite.name + "]" : "";
 
         public static GameObject MakePrefab(GameObject go)
         {

@@ -30,6 +30,10 @@ public class ArmyTests
         Assert.Equal(FactoryManager.GetAttrFactory().GetPlayerInfoAttr(4).GetNote(), Text("m_IstructionWindowText"));
         GameRun.Do("tap m_btnCloseInstruction", "drag RosterCharacter#2 m_CharacterSettingArea", "wait 0.5");
         Assert.Equal(new[] { 1, 4 }, MainManager._manager._teamView.m_CharacterIdArrangeList);
+        // A press lands only on the centred page's picture, and not once its character is in the lineup.
+        GameRun.Do("drag RosterCharacter#3 m_CharacterSettingArea", "wait 0.5", "drag RosterCharacter#2 m_CharacterSettingArea", "wait 0.5");
+        Assert.Equal(new[] { 1, 4 }, MainManager._manager._teamView.m_CharacterIdArrangeList);
+        Assert.Equal(2, Object.FindObjectsOfType<TeamDragItem>().Length);
         GameRun.Do("tap _objNextPageArrow", "drag RosterCharacter#3 m_CharacterSettingArea", "wait 0.5");
         GameRun.Do("drag m_CharacterIcon(Clone)#1 m_CharacterIcon(Clone)#3", "wait 0.5");
         Assert.Equal(new[] { 4, 7, 1 }, MainManager._manager._teamView.m_CharacterIdArrangeList);

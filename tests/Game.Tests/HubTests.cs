@@ -141,6 +141,9 @@ public class HubTests
         ToHub("tap OnButtonSkipTutorialClick");
         GameRun.Do("tap _buttonToMoneyShop");
         Assert.False(Active("_buttonReturn"));
+        // The shop covers the hub: its buttons take no tap until it closes.
+        Assert.Contains("covered _buttonToGacha", Output("tap _buttonToGacha", "wait 0.5"));
+        Assert.False(Active("GachaFrame"));
 
         Assert.Contains("IAP purchase failed: money90", Output("tap ButtonPurchaseMoney1", "wait 0.2"));
         Assert.Equal(0, SaveManager.GetMoney());
