@@ -1,6 +1,5 @@
 // Jobs E1-E10: a battle started from the world map and played with the player's commands.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -85,14 +84,18 @@ public class BattleTests
     [Fact]
     public void E2_VerticalSwipeSwitchesBetweenTheTwoGroups()
     {
-        var game = Battle(() =>
+        // A lineup of six built on the team screen: the five other first members added page by page, Swordsman dragged to the end.
+        GameRun.Start();
+        GameRun.Do("tap OnButtonSkipTutorialClick", "tap OnButtonGetAllCharacter", "tap _objStartButton", "wait 1.5", "tap _buttonToTeam", "wait 0.5");
+        for (int page = 2; page <= 6; page++)
         {
-            foreach (var id in new[] { 2, 3, 4, 5, 6 })
-            {
-                SaveManager.AddPlayerCharacter(id);
-            }
-            SaveManager.SetUserTeamData(new List<int> { 2, 3, 4, 5, 6, 1 });
-        });
+            GameRun.Do("tap _objNextPageArrow", "drag RosterCharacter#" + page + " m_CharacterSettingArea", "wait 0.5");
+        }
+        GameRun.Do("drag m_CharacterIcon(Clone)#1 m_CharacterIcon(Clone)#6", "wait 0.5", "tap _buttonReturn", "wait 1");
+        Assert.Equal(new[] { 4, 7, 10, 13, 16, 1 }, SaveManager.GetUserTeamData());
+        GameRun.Do("tap _buttonToMap", "wait 1", "tap _buttonBattleStart", "wait 3");
+        Assert.Equal("Battle", GameRun.Scene);
+        var game = GameManager.Instance;
         GameRun.Do("wait 7");
         Assert.False(On("m_CreateCharacterButtons5"));
         GameRun.Do("swipe 0 300", "wait 0.6");
