@@ -1,4 +1,4 @@
-// Stand-in for Unity's Transform and RectTransform (not the engine): parent and children, local and world positions (no rotation), scale, siblings.
+// Stand-in for Unity's Transform and RectTransform (not the engine): parent and children, local and world positions (no rotation), scale, siblings, anchors.
 using System;
 using System.Collections;
 using System.Collections.Generic;
