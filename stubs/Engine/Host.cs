@@ -102,9 +102,11 @@ namespace UnityEngine
         {
             var a = Find(from); var b = Find(to);
             if (a == null || b == null || InputOff()) return "no active " + from + " or " + to;
-            if (Covered(a) || Covered(b)) return "covered " + (Covered(a) ? from : to);
+            var all = Objects();
+            if (Covered(a, all)) return "covered " + from;
+            if (Covered(b, all)) return "covered " + to;
             // Unity's raycast skips a Graphic whose raycastTarget is off: the press needs a hittable one in FROM.
-            if (!Tree(a).Any(g => g.activeInHierarchy && g.comps.OfType<Graphic>().Any(x => x.isActiveAndEnabled && x.raycastTarget))) return "nothing to press in " + from;
+            if (!Tree(a).Any(g => g.activeInHierarchy && Hittable(g))) return "nothing to press in " + from;
             Vector2 pa = a.transform.position, pb = b.transform.position;
             var ev = new PointerEventData(EventSystem.current) { position = pa };
             Hover(null, a, ev);
@@ -138,15 +140,15 @@ namespace UnityEngine
 
         // As the EventSystem's raycast: a raycast-target Graphic stretched over its canvas (anchors 0,0 to 1,1 up to the Canvas) covers every
         // point, so go is out of reach when such a cover is drawn after it (later in the hierarchy) and does not hold it.
-        static bool Covered(GameObject go)
+        static bool Covered(GameObject go, List<GameObject> all = null)
         {
-            var all = Objects();
+            all ??= Objects();
             return all.Skip(all.IndexOf(go) + 1).Any(g => g.activeInHierarchy && Covers(g) && !Tree(g).Contains(go));
         }
 
         static bool Covers(GameObject g)
         {
-            if (!g.comps.OfType<Graphic>().Any(x => x.isActiveAndEnabled && x.raycastTarget)) return false;
+            if (!Hittable(g)) return false;
             for (var t = g.transform; t != null; t = t.m_Parent)
             {
                 if (t.gameObject.comps.OfType<Canvas>().Any()) return true;
@@ -154,6 +156,8 @@ namespace UnityEngine
             }
             return false;
         }
+
+        static bool Hittable(GameObject g) => g.comps.OfType<Graphic>().Any(x => x.isActiveAndEnabled && x.raycastTarget);
 
         // Pointer exit on the old object and its parents, enter on the new one and its parents (up to their common parent); RaycastAll answers the new one.
         static void Hover(GameObject from, GameObject to, PointerEventData ev)
@@ -211,11 +215,12 @@ namespace UnityEngine
         {
             var list = new List<string>();
             var seen = new Dictionary<string, int>();
-            foreach (var g in Objects().Where(g => g.activeInHierarchy))
+            var all = Objects();
+            foreach (var g in all.Where(g => g.activeInHierarchy))
             {
                 seen[g.name] = seen.TryGetValue(g.name, out var n) ? n + 1 : 1;
                 var id = seen[g.name] > 1 ? g.name + "#" + seen[g.name] : g.name;
-                var covered = g.comps.Any(c => c is Button || c is Toggle) && Covered(g) ? " (covered)" : "";
+                var covered = g.comps.Any(c => c is Button || c is Toggle) && Covered(g, all) ? " (covered)" : "";
                 foreach (var c in g.comps)
                     if (c is Button b) list.Add("button " + id + Shows(b) + (b.IsInteractable() ? "" : " (off)") + covered);
                     else if (c is Toggle t) list.Add("toggle " + id + Shows(t) + (t.isOn ? " on" : " off") + covered);
