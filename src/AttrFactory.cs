@@ -35,6 +35,7 @@ public class AttrFactory : IAttrFactory
 		InitPlayerAttr();
 		InitEnemyAttr();
 		InitBattleMoneyAttr();
+		InitBattleMoneyIncreaseRateAttr();
 		InitBattleCastleAttr();
 		InitBattleExpRateAttr();
 		InitSpecialChargeAttr();

@@ -20,7 +20,7 @@ public class BlackMaskController : MonoBehaviour
 	{
 		// Clearing ShowOrHide first keeps the one-shot ShowAndHide trigger from competing with a
 		// held show or hide value.
-		_animator.SetInteger ("ShowOrHide", -1);
+		_animator.SetInteger ("ShowOrHide", 0);
 		_animator.SetTrigger ("ShowAndHide");
 	}
 

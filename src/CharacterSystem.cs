@@ -70,9 +70,9 @@ public sealed class CharacterSystem : IGameSystem
     }
 
     /// <summary>
-    /// With Single, only the nearest unit within range is hit, and on equal distance the earlier
-    /// list entry wins. For example, with range 2 and enemies 1.5 and 0.5 away, only the one 0.5
-    /// away is hit. With any other type, every unit in range is hit.
+    /// Units already killed are skipped. With Single, only the nearest unit within range is hit,
+    /// and on equal distance the earlier list entry wins. For example, with range 2 and enemies 1.5
+    /// and 0.5 away, only the one 0.5 away is hit. With any other type, every unit in range is hit.
     /// </summary>
     public void PlayerAttack(Vector3 position, float range, AttackType attackType, int attack)
     {
@@ -86,7 +86,7 @@ public sealed class CharacterSystem : IGameSystem
         for (int i = 0; i < m_Enemies.Count; i++)
         {
             float dist = Mathf.Abs(m_Enemies[i].transform.localPosition.x - position.x);
-            if (dist <= range)
+            if (dist <= range && !m_Enemies[i].GetIsKilled())
             {
                 if (attackType == AttackType.Single)
                 {
@@ -250,7 +250,7 @@ public sealed class CharacterSystem : IGameSystem
         for (int i = 0; i < m_Players.Count; i++)
         {
             float dist = Mathf.Abs(m_Players[i].transform.localPosition.x - position.x);
-            if (dist <= range)
+            if (dist <= range && !m_Players[i].GetIsKilled())
             {
                 if (attackType == AttackType.Single)
                 {
@@ -283,7 +283,7 @@ public sealed class CharacterSystem : IGameSystem
                     if (attackTargets[0].GetIsKilled())
                     {
                         // キルカウントを増やす
-                        m_GameManager.AddEnemyKilledCount();
+                        m_GameManager.AddPlayerKilledCount();
                     }
                 }
             }
@@ -297,7 +297,7 @@ public sealed class CharacterSystem : IGameSystem
                     if (attackTargets[i].GetIsKilled())
                     {
                         // キルカウントを増やす
-                        m_GameManager.AddEnemyKilledCount();
+                        m_GameManager.AddPlayerKilledCount();
                     }
                 }
             }

@@ -49,6 +49,7 @@ public class DateTimeFromNet
     /// <param name="callBackSuccess"></param>
     private static void AsyncFetchUtc (Action<DateTime?> callBackSuccess)
     {
+        DateTime dt;
         try
         {
             // モバイルのネットワークを通して、指定のサーバーに接続する.
@@ -79,8 +80,7 @@ public class DateTimeFromNet
                     }
                 }
                 // If the pattern does not match, this throws and falls through to the retry path.
-                DateTime dt = DateTime.ParseExact(matchingData, "yy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
-                SetResult(callBackSuccess, dt ,"-> DateTime Thread Success !");
+                dt = DateTime.ParseExact(matchingData, "yy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
             }
         }
         catch
@@ -96,16 +96,19 @@ public class DateTimeFromNet
                 // A null value tells the callback that the time could not be obtained.
                 SetResult(callBackSuccess, null , "-> DateTime Thread Abort !");
             }
+            return;
         }
+        // Outside the try, so an exception from the callback is not taken for a failed fetch.
+        SetResult(callBackSuccess, dt ,"-> DateTime Thread Success !");
     }
 
     private static void SetResult(Action<DateTime?> callBackSuccess, DateTime? dateTime, string log)
     {
-        if(callBackSuccess != null) callBackSuccess.Invoke(dateTime);
-        // Clearing the busy flag and the counter here lets the next request start a fresh set of
-        // attempts.
+        // Clearing the busy flag and the counter before the callback lets the next request start a
+        // fresh set of attempts, even when the callback throws.
         _isUtcNotBusy = true;
         _counter = 0;
+        if(callBackSuccess != null) callBackSuccess.Invoke(dateTime);
     }
 
     public static bool CheckIsConnect() {
@@ -120,7 +123,7 @@ public class DateTimeFromNet
             using (HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse())
             {
                 // HTTPステータスを確認して、httpのステータスコードが200～299であれば接続ありとする
-                bool isResult = ((int)webResponse.StatusCode < 299 && (int)webResponse.StatusCode >= 200) ? true : false;
+                bool isResult = ((int)webResponse.StatusCode <= 299 && (int)webResponse.StatusCode >= 200) ? true : false;
                 return isResult;
             }
         }

@@ -69,9 +69,9 @@ public class GachaManager
     }
 
     /// <summary>
-    /// Multiplies every probability by 10 until each positive one is at least 1, so the int
-    /// truncation later keeps it; e.g. 0.5 and 2 become 5 and 20. The i-- re-checks the same entry
-    /// after each scaling. Values of 0 or below become 0 and never get a range.
+    /// Multiplies every probability by 10 until each positive one is a whole number, so the int
+    /// truncation later keeps it; e.g. 0.15 and 0.5 become 15 and 50. The i-- re-checks the same
+    /// entry after each scaling. Values of 0 or below become 0 and never get a range.
     /// </summary>
     private void RecaculateGachaProbability()
     {
@@ -81,7 +81,7 @@ public class GachaManager
             {
                 _gachasData[i].GachaProbability = 0.0f;//ガチャ対象外キャラクター
             }
-            else if (_gachasData[i].GachaProbability < 1)
+            else if (_gachasData[i].GachaProbability % 1 != 0)
             {
                 for (int j = 0; j < _gachasData.Length; j++)
                 {

@@ -307,9 +307,8 @@ public class GameManager : MonoBehaviour
         string chapter = SaveManager.GetCurrentChapter().ToString();
         
         mapSelectNode = FactoryManager.GetAssetFactory().LoadMapSelectData(storyName, chapter, "MapBase").mapSelectNodeGroup[stageIndex];
-        // The exp rate is applied here and again in GetGameClearExp, so it counts twice in the
-        // final reward.
-        m_ClearExp = (int)(mapSelectNode.m_ClearExp * m_BattleExpRate);
+        // The exp rate is applied in GetGameClearExp.
+        m_ClearExp = mapSelectNode.m_ClearExp;
     }
 
     private void SetBattleMoneyIncrease() {
@@ -452,8 +451,7 @@ public class GameManager : MonoBehaviour
 
     public int GetGameClearExp()
     {
-        // For example, clear exp 100 stored at rate 1.2 becomes 120, then 144 here, then 216 with
-        // the exp item.
+        // For example, clear exp 100 at rate 1.2 becomes 120, then 180 with the exp item.
         return (int)((m_ClearExp * m_BattleExpRate) * (m_IsExpUp ? UPPER_EXP : NORMAL_EXP));
     }
 
@@ -1079,8 +1077,7 @@ public class GameManager : MonoBehaviour
             }
             else {
                 itemInfos.Add(new GameInfoUI.GetItemInfo(GameInfoUI.GetItemType.Item, (int)itemSet.Key), itemSet.Value);
-                // AddItemCount gets only the key, not itemSet.Value, while the UI shows the count.
-                SaveManager.AddItemCount(itemSet.Key);
+                SaveManager.AddItemCount(itemSet.Key, itemSet.Value);
             }
                 
         }
@@ -1108,7 +1105,7 @@ public class GameManager : MonoBehaviour
         {
             // An app pause opens the pause menu while the battle is still running. It is skipped
             // during the god panel and while a tutorial object exists.
-            if (!m_IsEnd || (m_PlayerTower.GetCurrentHP() > 0 && m_EnemyTower.GetCurrentHP() > 0))
+            if (!m_IsEnd && m_PlayerTower.GetCurrentHP() > 0 && m_EnemyTower.GetCurrentHP() > 0)
             {
                 if (FindObjectOfType<TutorialBattle>() == null) 
                 {

@@ -36,13 +36,13 @@ public static class GameObjectExtension
                     toCheck.Enqueue(child);
             }
 
-            // Stops here when the starting object has no children that qualify.
+            // Stops here when no queued object is left to search.
             if (toCheck.Count == 0)
                 break;
 
             p = toCheck.Dequeue();
             l.AddRange(p.GetComponents<T>());
-        } while (toCheck.Count > 0);
+        } while (true);
 
         return l.ToArray();
     }

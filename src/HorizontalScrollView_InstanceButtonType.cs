@@ -54,7 +54,7 @@ public class HorizontalScrollView_InstanceButtonType : HorizontalScrollView {
         }
         // Colours are read from the prefab as a reference. They are matched to each page's
         // components by order.
-        _images = _menuPagePrefab.GetComponentsInChildren<Image>();
+        _images = _menuPagePrefab.GetComponentsInChildren<Image>(true);
         _texts = _menuPagePrefab.GetComponentsInChildren<Text>();
     }
 

@@ -91,7 +91,7 @@ public class HorizontialScrollController_InstanceButtonType : HorizontalScrollCo
 
                 for( int j = 0; j < texts.Length; j++)
                 {
-                    texts[j].color = _viewType._texts[j].color.linear * colorOffset;
+                    texts[j].color = _viewType._texts[j].color * colorOffset;
                     if (!_isChangeAlpha)
                     {
                         texts[j].color = new Color(texts[j].color.r, texts[j].color.g, texts[j].color.b, 1);

@@ -96,9 +96,8 @@ public class MapView : MonoBehaviour
             GameObject obj = Instantiate(m_MapNodeObject, m_MapNodeList[i].m_NodePosition, Quaternion.identity);
             obj.transform.SetParent(m_NodeParent, false);
 
-            // A line to the previous node is drawn only for interior nodes, so the first and last
-            // node get none from their side.
-            if (i > 0 && i < m_MapNodeList.Count - 1)
+            // Each node but the first gets a line to the previous node.
+            if (i > 0)
             {
                 Vector3[] positions = { m_MapNodeList[i - 1].m_NodePosition, m_MapNodeList[i].m_NodePosition };
                 // The template line is repositioned, then cloned, so each copy keeps this pair of

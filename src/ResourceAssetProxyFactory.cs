@@ -177,12 +177,11 @@ public class ResourceAssetProxyFactory : IAssetFactory
     }
 
     /// <summary>
-    /// Contains is a substring test, so a language whose name is part of the cached one, such as
-    /// "en" in "en-GB/", counts as unchanged. Only the map-select cache is cleared.
+    /// Only the map-select cache is cleared.
     /// </summary>
     void ResetLanguage()
     {
-        if (!m_LanguageName.Contains(UnityMyMultiLanguage.MLManager.Language))
+        if (m_LanguageName != UnityMyMultiLanguage.MLManager.Language + "/")
         {
             Debug.Log("Clear Language");
             m_MapSelects = new Dictionary<string, MapSelectChapterData>();

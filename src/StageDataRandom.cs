@@ -4,7 +4,8 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Random wave: picks enemies by weight and never reports itself finished.
+/// Random wave: picks enemies by weight and always reports itself finished, so its handler's
+/// conditions end it.
 /// </summary>
 public class StageDataRandom : IStageData
 {

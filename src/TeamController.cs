@@ -20,6 +20,7 @@ public class TeamController : MonoBehaviour, FrameRule {
     private void OnDisable () {
         (MainManager._manager._mainView._buttonToExpShop).interactable = true;
         (MainManager._manager._mainView._buttonToItemShop).interactable = true;
+        (MainManager._manager._mainView._buttonToMoneyShop).interactable = true;
     }
     #endregion
     #region Start

@@ -365,7 +365,7 @@ public class TeamView : MonoBehaviour
         // If the pointer is released over the drop area or another lineup icon, their drop
         // handlers finish the move.
         GameObject clickObject = IsPointerOverUIObject(Input.mousePosition).gameObject;
-        if (clickObject.GetComponent<TeamDropBlock>() != null || clickObject.GetComponent<TeamDragItem>() != null)
+        if (clickObject != null && (clickObject.GetComponent<TeamDropBlock>() != null || clickObject.GetComponent<TeamDragItem>() != null))
         {
             return;
         }
@@ -563,7 +563,7 @@ public class TeamView : MonoBehaviour
         m_TempCharacterObject.transform.parent.gameObject.SetActive(false);
 
         GameObject clickObject = IsPointerOverUIObject(Input.mousePosition).gameObject;
-        if (clickObject.GetComponent<TeamDropBlock>() != null || clickObject.GetComponent<TeamDragItem>() != null)
+        if (clickObject != null && (clickObject.GetComponent<TeamDropBlock>() != null || clickObject.GetComponent<TeamDragItem>() != null))
         {
             return;
         }

@@ -74,12 +74,12 @@ public static partial class MainScene
         frameAnimator.AddState("LightToDark", 0.5f).Event(0.5f, "ChangeFrameCallBack");
         frameMask.gameObject.SetActive(false);
 
-        // The black mask: ShowOrHide 1 shows and ends in InvokeCallback; the hub hides it only through ShowAndHide (-1 and the trigger), whose
-        // clip calls nothing (a callback there would run the map's stale "show the map" again and leave the mask black); BlackMaskHideOver sets 0.
+        // The black mask: ShowOrHide 1 shows and ends in InvokeCallback; the hub hides it only through ShowAndHide (0 and the trigger), whose
+        // clip shows, hides and calls nothing (a callback there would run the map's stale "show the map" again and leave the mask black).
         var blackMask = mainView._blackMaskController = Make<BlackMaskController>("_blackMaskController", root);
         var blackAnimator = blackMask._animator = blackMask.gameObject.AddComponent<Animator>();
         blackAnimator.AddState("Idle");
-        blackAnimator.AddState("ShowAndHide").EnterOn("ShowAndHide");
+        blackAnimator.AddState("ShowAndHide").EnterOn("ShowAndHide").Next("Idle");
         blackAnimator.AddState("Show", 0.5f).EnterOn("ShowOrHide", 1).Event(0.5f, "InvokeCallback");
         blackAnimator.AddState("Hide", 0.5f).EnterOn("ShowOrHide", -1).Behaviour(new BlackMaskHideOver()).Next("Idle");
 

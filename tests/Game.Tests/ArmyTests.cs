@@ -1,5 +1,6 @@
 // Jobs C1-C3: team editing, power-up and gacha in the Main scene, and the rules they rest on.
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -222,5 +223,14 @@ public class ArmyTests
         Assert.Equal(0, SaveManager.GetMoney());
         Assert.False(Active("_btnOkGacha"));
         GameRun.AssertNoErrors();
+    }
+
+    // Probabilities are scaled until each is whole, so their ratio holds: 0.15 and 0.5 give the ranges [0,15) and [15,65).
+    [Fact]
+    public void C3_DrawRangesKeepTheRatioOfTheProbabilities()
+    {
+        var gacha = new GachaManager("{\"GachasData\":[{\"GachaLv\":\"R\",\"Ids\":[1],\"GachaProbability\":0.15},{\"GachaLv\":\"SR\",\"Ids\":[4],\"GachaProbability\":0.5}]}");
+        var data = (Gacha[])typeof(GachaManager).GetField("_gachasData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(gacha);
+        Assert.Equal(new[] { 0, 15, 15, 65 }, new[] { data[0].ProbabilityStartBound, data[0].ProbabilityEndBound, data[1].ProbabilityStartBound, data[1].ProbabilityEndBound });
     }
 }

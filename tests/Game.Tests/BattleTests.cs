@@ -1,6 +1,8 @@
 // Jobs E1-E10: a battle started from the world map and played with the player's commands.
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -63,6 +65,31 @@ public class BattleTests
         GameRun.Do("tap m_WinEnd", "wait 0.1");
         Assert.Equal("Main", GameRun.Scene);
         Assert.Equal(1, PlayerPrefs.GetInt("RewardedExpCurrentCount"));
+        GameRun.AssertNoErrors();
+    }
+
+    // Each death counts once, on its own side: a unit already killed takes no more hits while its death plays.
+    [Fact]
+    public void E1_EachDeathCountsOnceOnItsSide()
+    {
+        var game = Battle(() => GameRun.Do("tap OnButtonAllStage"));
+        var stages = (StageSystem)typeof(GameManager).GetField("m_StageSystem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
+        var dead = new HashSet<ICharacter>();
+        int enemiesKilled = 0, playersKilled = 0;
+        for (int i = 0; i < 400; i++)
+        {
+            GameRun.Do("tap m_CreateCharacterButtons0", "wait 0.2");
+            if (game.GetIsEnd())
+            {
+                break;
+            }
+            dead.UnionWith(UnityEngine.Object.FindObjectsOfType<ICharacter>().Where(c => c.GetIsKilled()));
+            enemiesKilled = stages.GetEnemyKilledCount();
+            playersKilled = stages.GetPlayerKilledCount();
+        }
+        Assert.Equal(dead.OfType<Enemy>().Count(), enemiesKilled);
+        Assert.Equal(dead.OfType<Player>().Count(), playersKilled);
+        Assert.NotEqual(0, playersKilled);
         GameRun.AssertNoErrors();
     }
 
@@ -372,6 +399,7 @@ public class BattleTests
             SaveManager.SetStageCurrentMax(2);
             PlayerPrefs.SetInt("RewardedExpCurrentCount", 2);
             SaveManager.SetItemCount(GameDefinition.ItemKey.BATTLE_FINISH_EXP_UP, 1);
+            SaveManager.SetSkillLevel((int)BUILDING_TYPE.HOSPITAL, 4);
         }, "tap m_ButtonItemExpUp");
         Assert.Equal(0, game.GetStageIndex());
         Assert.True(Active("m_ExpUpButton"));
@@ -382,8 +410,7 @@ public class BattleTests
         Assert.Equal(0, SaveManager.GetGachaTicket());
         Assert.Equal(2, SaveManager.GetStageCurrentMax());
         int clearExp = game.GetGameClearExp();
-        float rate = FactoryManager.GetAttrFactory().GetBattleExpRateAttr(SaveManager.GetSkillLevel(BUILDING_TYPE.HOSPITAL)).GetExpRate();
-        Assert.Equal((int)((int)(game.GetMapSelectNode().m_ClearExp * rate) * rate * 1.5f), clearExp);
+        Assert.Equal((int)(game.GetMapSelectNode().m_ClearExp * 1.2f * 1.5f), clearExp);
         GameRun.Do("tap m_GetItem", "tap m_GetItem", "tap m_WinEnd");
         Assert.True(Active("m_frameExtraExp"));
         GameRun.Do("tap m_buttonWatchVideoYes", "wait 1.5");
@@ -436,7 +463,8 @@ public class BattleTests
             GameRun.Do("wait 2");
         }
         Assert.False(game.GetIsPlayerWin());
-        GameRun.Do("wait 2.5");
+        // The app sent to the background during the end delay does not pause the fight's end.
+        GameRun.Do("pause", "resume", "wait 2.5");
         Assert.True(Active("m_GameOver"));
         Assert.Equal("40", Text("m_MoneyText"));
         GameRun.Do("tap m_OverContinue");
