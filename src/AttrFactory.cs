@@ -180,9 +180,9 @@ public class AttrFactory : IAttrFactory
 			return null;
 		}
 
-		PlayerInfoAttr playerAttr = new PlayerInfoAttr();
-		playerAttr.SetPlayerAttr (m_PlayerInfoAttrDB [AttrID]);
-		return playerAttr;
+		PlayerInfoAttr playerInfoAttr = new PlayerInfoAttr();
+		playerInfoAttr.SetPlayerAttr (m_PlayerInfoAttrDB [AttrID]);
+		return playerInfoAttr;
 	}
 
 	public List<int> GetAllEnemyAttrID()
@@ -263,12 +263,12 @@ public class AttrFactory : IAttrFactory
 	{
 		m_BattleMoneyIncreaseRateAttrDB = new Dictionary<int, BattleMoneyIncreaseRateAttr> ();
 
-		List<BattleMoneyIncreaseRateAttr> m_AttrList = assetFactory.LoadGameSettingAttr<BattleMoneyIncreaseRateAttr> ("BattleMoneyIncreaseRate");
-		Debug.Log(m_AttrList == null);
-		if (m_AttrList != null) {
-			for (int i = 0; i < m_AttrList.Count; ++i) 
+		List<BattleMoneyIncreaseRateAttr> attrList = assetFactory.LoadGameSettingAttr<BattleMoneyIncreaseRateAttr> ("BattleMoneyIncreaseRate");
+		Debug.Log(attrList == null);
+		if (attrList != null) {
+			for (int i = 0; i < attrList.Count; ++i) 
 			{
-				m_BattleMoneyIncreaseRateAttrDB.Add (m_AttrList [i].GetUserLevel (), m_AttrList [i]);
+				m_BattleMoneyIncreaseRateAttrDB.Add (attrList [i].GetUserLevel (), attrList [i]);
 			}
 		}
 	}
@@ -291,12 +291,12 @@ public class AttrFactory : IAttrFactory
 	{
 		m_BattleCastleAttrDB = new Dictionary<int, BattleCastleAttr> ();
 
-		List<BattleCastleAttr> m_AttrList = assetFactory.LoadGameSettingAttr<BattleCastleAttr> ("BattleCastleHP");
-		Debug.Log(m_AttrList == null);
-		if (m_AttrList != null) {
-			for (int i = 0; i < m_AttrList.Count; ++i) 
+		List<BattleCastleAttr> attrList = assetFactory.LoadGameSettingAttr<BattleCastleAttr> ("BattleCastleHP");
+		Debug.Log(attrList == null);
+		if (attrList != null) {
+			for (int i = 0; i < attrList.Count; ++i) 
 			{
-				m_BattleCastleAttrDB.Add (m_AttrList [i].GetUserLevel (), m_AttrList [i]);
+				m_BattleCastleAttrDB.Add (attrList [i].GetUserLevel (), attrList [i]);
 			}
 		}
 	}
@@ -315,12 +315,12 @@ public class AttrFactory : IAttrFactory
 	{
 		m_BattleExpRateAttrDB = new Dictionary<int, BattleExpRateAttr> ();
 
-		List<BattleExpRateAttr> m_AttrList = assetFactory.LoadGameSettingAttr<BattleExpRateAttr> ("BattleExpRate");
-		Debug.Log(m_AttrList == null);
-		if (m_AttrList != null) {
-			for (int i = 0; i < m_AttrList.Count; ++i) 
+		List<BattleExpRateAttr> attrList = assetFactory.LoadGameSettingAttr<BattleExpRateAttr> ("BattleExpRate");
+		Debug.Log(attrList == null);
+		if (attrList != null) {
+			for (int i = 0; i < attrList.Count; ++i) 
 			{
-				m_BattleExpRateAttrDB.Add (m_AttrList [i].GetUserLevel (), m_AttrList [i]);
+				m_BattleExpRateAttrDB.Add (attrList [i].GetUserLevel (), attrList [i]);
 			}
 		}
 	}
@@ -339,11 +339,11 @@ public class AttrFactory : IAttrFactory
 	{
 		m_SpecialChargeAttrDB = new Dictionary<int, SpecialChargeAttr> ();
 
-		List<SpecialChargeAttr> m_AttrList = assetFactory.LoadGameSettingAttr<SpecialChargeAttr> ("SpecialCharge");
-		if (m_AttrList != null) {
-			for (int i = 0; i < m_AttrList.Count; ++i) 
+		List<SpecialChargeAttr> attrList = assetFactory.LoadGameSettingAttr<SpecialChargeAttr> ("SpecialCharge");
+		if (attrList != null) {
+			for (int i = 0; i < attrList.Count; ++i) 
 			{
-				m_SpecialChargeAttrDB.Add (m_AttrList [i].GetUserLevel (), m_AttrList [i]);
+				m_SpecialChargeAttrDB.Add (attrList [i].GetUserLevel (), attrList [i]);
 			}
 		}
 	}
@@ -362,11 +362,11 @@ public class AttrFactory : IAttrFactory
 	{
 		m_SpecialAttackAttrDB = new Dictionary<int, SpecialAttackAttr> ();
 
-		List<SpecialAttackAttr> m_AttrList = assetFactory.LoadGameSettingAttr<SpecialAttackAttr> ("SpecialAttack");
-		if (m_AttrList != null) {
-			for (int i = 0; i < m_AttrList.Count; ++i) 
+		List<SpecialAttackAttr> attrList = assetFactory.LoadGameSettingAttr<SpecialAttackAttr> ("SpecialAttack");
+		if (attrList != null) {
+			for (int i = 0; i < attrList.Count; ++i) 
 			{
-				m_SpecialAttackAttrDB.Add (m_AttrList [i].GetUserLevel (), m_AttrList [i]);
+				m_SpecialAttackAttrDB.Add (attrList [i].GetUserLevel (), attrList [i]);
 			}
 		}
 	}
@@ -385,11 +385,11 @@ public class AttrFactory : IAttrFactory
 	{
 		m_SpecialRangeAttrDB = new Dictionary<int, SpecialRangeAttr> ();
 
-		List<SpecialRangeAttr> m_AttrList = assetFactory.LoadGameSettingAttr<SpecialRangeAttr> ("SpecialRange");
-		if (m_AttrList != null) {
-			for (int i = 0; i < m_AttrList.Count; ++i) 
+		List<SpecialRangeAttr> attrList = assetFactory.LoadGameSettingAttr<SpecialRangeAttr> ("SpecialRange");
+		if (attrList != null) {
+			for (int i = 0; i < attrList.Count; ++i) 
 			{
-				m_SpecialRangeAttrDB.Add (m_AttrList [i].GetUserLevel (), m_AttrList [i]);
+				m_SpecialRangeAttrDB.Add (attrList [i].GetUserLevel (), attrList [i]);
 			}
 		}
 	}
@@ -408,12 +408,12 @@ public class AttrFactory : IAttrFactory
 	{
 		m_StaminaMaxAttrDB = new Dictionary<int, StaminaMaxAttr> ();
 
-		List<StaminaMaxAttr> m_AttrList = assetFactory.LoadGameSettingAttr<StaminaMaxAttr> ("StaminaMax");
-		Debug.Log(m_AttrList == null);
-		if (m_AttrList != null) {
-			for (int i = 0; i < m_AttrList.Count; ++i) 
+		List<StaminaMaxAttr> attrList = assetFactory.LoadGameSettingAttr<StaminaMaxAttr> ("StaminaMax");
+		Debug.Log(attrList == null);
+		if (attrList != null) {
+			for (int i = 0; i < attrList.Count; ++i) 
 			{
-				m_StaminaMaxAttrDB.Add (m_AttrList [i].GetUserLevel (), m_AttrList [i]);
+				m_StaminaMaxAttrDB.Add (attrList [i].GetUserLevel (), attrList [i]);
 			}
 		}
 	}
@@ -432,11 +432,11 @@ public class AttrFactory : IAttrFactory
 	{
 		m_CharacterCreateReduceAttrDB = new Dictionary<int, CharacterCreateReduceAttr> ();
 
-		List<CharacterCreateReduceAttr> m_AttrList = assetFactory.LoadGameSettingAttr<CharacterCreateReduceAttr> ("CharacterCreateReduce");
-		if (m_AttrList != null) {
-			for (int i = 0; i < m_AttrList.Count; ++i) 
+		List<CharacterCreateReduceAttr> attrList = assetFactory.LoadGameSettingAttr<CharacterCreateReduceAttr> ("CharacterCreateReduce");
+		if (attrList != null) {
+			for (int i = 0; i < attrList.Count; ++i) 
 			{
-				m_CharacterCreateReduceAttrDB.Add (m_AttrList [i].GetUserLevel (), m_AttrList [i]);
+				m_CharacterCreateReduceAttrDB.Add (attrList [i].GetUserLevel (), attrList [i]);
 			}
 		}
 	}
@@ -455,11 +455,11 @@ public class AttrFactory : IAttrFactory
 	{
 		m_EnemyMoneyRateAttrDB = new Dictionary<int, EnemyMoneyRateAttr> ();
 
-		List<EnemyMoneyRateAttr> m_AttrList = assetFactory.LoadGameSettingAttr<EnemyMoneyRateAttr> ("EnemyMoneyRate");
-		if (m_AttrList != null) {
-			for (int i = 0; i < m_AttrList.Count; ++i) 
+		List<EnemyMoneyRateAttr> attrList = assetFactory.LoadGameSettingAttr<EnemyMoneyRateAttr> ("EnemyMoneyRate");
+		if (attrList != null) {
+			for (int i = 0; i < attrList.Count; ++i) 
 			{
-				m_EnemyMoneyRateAttrDB.Add (m_AttrList [i].GetUserLevel (), m_AttrList [i]);
+				m_EnemyMoneyRateAttrDB.Add (attrList [i].GetUserLevel (), attrList [i]);
 			}
 		}
 	}

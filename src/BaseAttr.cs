@@ -53,7 +53,7 @@ public class BaseAttr
     }
     public float GetAttackDelay()
     {
-        return m_AttackDelay / 30f;
+        return m_AttackDelay / DefineGame.FRAME;
     }
     public float GetAttackRange()
     {
@@ -61,12 +61,12 @@ public class BaseAttr
     }
     public float GetAttackColdDown()
     {
-        return m_AttackColdDown / 30f;
+        return m_AttackColdDown / DefineGame.FRAME;
     }
 
     public float GetAttackDamageColdDown()
     {
-        return m_AttackDamageColdDown / 30f;
+        return m_AttackDamageColdDown / DefineGame.FRAME;
     }
     public int GetAttackDamageTimes()
     {

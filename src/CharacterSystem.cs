@@ -208,9 +208,9 @@ public sealed class CharacterSystem : IGameSystem
         }
     }
 
-    public void AddEnemy(ICharacter player)
+    public void AddEnemy(ICharacter enemy)
     {
-        m_Enemies.Add(player);
+        m_Enemies.Add(enemy);
     }
 
     public int GetEnemiesCount()

@@ -60,7 +60,7 @@ public class CreateButton : MonoBehaviour
 			m_Level = levelID;
 			m_Cost = (int)characterInfo.GetCost();
 			// The cooldown never drops below 2 seconds, whatever the reduction.
-			m_ColdDownMax = Mathf.Max(character.GetProductColdDown() - cdReduce, 2);
+			m_ColdDownMax = Mathf.Max(character.GetProductColdDown() - cdReduce, DefineGame.MIN_COOL_DOWN);
 			m_AssetName = characterInfo.GetAssetName();
 			m_IconName = characterInfo.GetSpriteName();
 			m_IconMultiName = characterInfo.GetSpriteParentName();

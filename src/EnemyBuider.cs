@@ -34,13 +34,13 @@ public class EnemyBuilder : ICharacterBuilder
 	{
 		var factory = FactoryManager.GetAttrFactory();
 		var attrID = m_BuildParam.GetAttrID();
-		var npc = factory.GetEnemyAttr(attrID);
-		var inf = factory.GetEnemyInfoAttr(attrID);
+		var enemyAttr = factory.GetEnemyAttr(attrID);
+		var enemyInfoAttr = factory.GetEnemyInfoAttr(attrID);
 
 		// The stage's power value is set on the attributes before they are applied to the enemy.
-		npc.SetEnemyPower(m_BuildParam.enemyPower);
+		enemyAttr.SetEnemyPower(m_BuildParam.enemyPower);
 
-		((Enemy)m_BuildParam.newCharacter).SetEnemyAttr(npc, inf);
+		((Enemy)m_BuildParam.newCharacter).SetEnemyAttr(enemyAttr, enemyInfoAttr);
 		m_BuildParam.newCharacter.Initialize();
 	}
 

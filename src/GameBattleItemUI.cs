@@ -40,7 +40,7 @@ public class GameBattleItemUI : IGameUISystem
         m_BattleItemSetting.Add(GameDefinition.ItemKey.BATTLE_FINISH_EXP_UP, m_ExpUpButton);
 
         // Assumes the ItemKey values 0 to 2 are the three keys added above.
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < (int)GameDefinition.ItemKey.Max; i++)
         {
             m_BattleItemSetting[(GameDefinition.ItemKey)i].gameObject.SetActive(SaveManager.GetBattleItemUsing((GameDefinition.ItemKey)i));
         }

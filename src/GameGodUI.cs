@@ -105,7 +105,7 @@ public class GameGodUI : IGameUISystem
     void CheckIsEnableGod()
     {
         // 神モードに遷移できるようになったら表示する
-        m_GodButton.gameObject.SetActive(SaveManager.GetSkillLevel(10) > 0);
+        m_GodButton.gameObject.SetActive(SaveManager.GetSkillLevel((int)GameDefinition.SkillLevelKey.GOD_POWER) > 0);
     }
 
     public void SetGodPosition()
@@ -122,25 +122,25 @@ public class GameGodUI : IGameUISystem
     {
         var MultiLang = UnityMyMultiLanguage.MLManager.Texts;
 
-        SetItemDictionary(m_GodsAngerName, 20, MultiLang.BATTLE_GODS_ANGER_INFO, m_GodsAnger);
-        SetItemDictionary(m_GodSneezeName, 10, MultiLang.BATTLE_GODS_BREATH_INFO, m_GodSneeze);
-        SetItemDictionary(m_GodsCureName, 5, MultiLang.BATTLE_GODS_HEALING_INFO, m_GodsCure);
-        SetItemDictionary(m_GodsBoomersName, 90, MultiLang.BATTLE_GODS_TIME_INFO, m_GodsBoomers);
+        SetItemDictionary(m_GodsAngerName, DefineGame.GOD_ANGER_COST, MultiLang.BATTLE_GODS_ANGER_INFO, m_GodsAnger);
+        SetItemDictionary(m_GodSneezeName, DefineGame.GOD_BREATH_COST, MultiLang.BATTLE_GODS_BREATH_INFO, m_GodSneeze);
+        SetItemDictionary(m_GodsCureName, DefineGame.GOD_HEALING_COST, MultiLang.BATTLE_GODS_HEALING_INFO, m_GodsCure);
+        SetItemDictionary(m_GodsBoomersName, DefineGame.GOD_TIME_COST, MultiLang.BATTLE_GODS_TIME_INFO, m_GodsBoomers);
     }
     /// <summary>
     /// ゴッドスキルごとの各情報辞書一件追加
     /// </summary>
-    private void SetItemDictionary(string nameT, int cost, string explain, Button m_GodsSkill)
+    private void SetItemDictionary(string skillName, int cost, string explain, Button skillButton)
     {
-        SkillData dat;
-        dat = new SkillData();
+        SkillData skillData;
+        skillData = new SkillData();
 
-        dat.cost = cost;
-        dat.icon = m_GodsSkill.image.sprite;
+        skillData.cost = cost;
+        skillData.icon = skillButton.image.sprite;
         // The cost sprite is taken from the skill button's first child Image.
-        dat.costImg = m_GodsSkill.transform.GetChild(0).GetComponent<Image>().sprite;
-        dat.explain = explain;
-        m_GodItemDictionary.Add(nameT, dat);
+        skillData.costImg = skillButton.transform.GetChild(0).GetComponent<Image>().sprite;
+        skillData.explain = explain;
+        m_GodItemDictionary.Add(skillName, skillData);
     }
 
     /// <summary>

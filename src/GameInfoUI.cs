@@ -135,8 +135,7 @@ public class GameInfoUI : IGameUISystem
         m_frameWin.SetActive(false);
         if (SaveManager.IsUnLockNextChapter() && m_IsFirstClear)
         {
-            MLTexts MLTexts = MLManager.Texts;
-            m_textframeUnlock.text = MLTexts.GAMEPLAY_UNLOCK_NEW_CHAPTER;
+            m_textframeUnlock.text = MLManager.Texts.GAMEPLAY_UNLOCK_NEW_CHAPTER;
             // Adds a listener on every call and never removes any, so repeated calls stack
             // handlers on this button.
             m_buttonUnlockNext.onClick.AddListener(() =>
@@ -156,18 +155,18 @@ public class GameInfoUI : IGameUISystem
     {
         m_frameWin.SetActive(false);
         // Bonus shown is 30% of clear experience, truncated: 95 exp gives (int)28.5 = 28.
-        m_textframeWatchVideo.text = string.Format(MLManager.Texts.GAMEPLAY_INFO_IS_WATCH_VIDEO, (int)(GameManager.Instance.GetGameClearExp() * 0.3f));
+        m_textframeWatchVideo.text = string.Format(MLManager.Texts.GAMEPLAY_INFO_IS_WATCH_VIDEO, (int)(GameManager.Instance.GetGameClearExp() * DefineGame.REWARDED_EXP_RATE));
         int currentRewardedExpCount = PlayerPrefs.GetInt("RewardedExpCurrentCount", 0);
         // The counter rises once per win and stops at 3, so the video offer only appears on the
         // third win since the last watched video.
-        if (currentRewardedExpCount < 3)
+        if (currentRewardedExpCount < DefineGame.SHOW_REWARDED_EXP_TARGET_COUNT)
         {
             PlayerPrefs.SetInt("RewardedExpCurrentCount", currentRewardedExpCount + 1);
         }
 
         // Needs both an ad ready and the counter at exactly 3; otherwise the scene loads at once
         // with no offer.
-        if (IronSourceManager.IsRewardedVideoAvailable && PlayerPrefs.GetInt("RewardedExpCurrentCount") == 3)
+        if (IronSourceManager.IsRewardedVideoAvailable && PlayerPrefs.GetInt("RewardedExpCurrentCount") == DefineGame.SHOW_REWARDED_EXP_TARGET_COUNT)
         {
             m_buttonWatchVideoNo.onClick.AddListener(() =>
             {
@@ -187,7 +186,7 @@ public class GameInfoUI : IGameUISystem
             IronSourceManager.OnGetRewardedCallback = () =>
             {
                 CommonManager.m_AmbientBGM.MuteAudioSource(false);
-                SaveManager.IncreaseExp((int)(GameManager.Instance.GetGameClearExp() * 0.3f));
+                SaveManager.IncreaseExp((int)(GameManager.Instance.GetGameClearExp() * DefineGame.REWARDED_EXP_RATE));
 
                 PlayerPrefs.SetInt("RewardedExpCurrentCount", 0);
                 SaveManager.SaveData();
@@ -257,9 +256,8 @@ public class GameInfoUI : IGameUISystem
     private void RefreshFailPanel()
     {
         m_MoneyText.text = SaveManager.GetMoney().ToString();
-        // Continue costs 30; the same number shows in the lose text in SetStageEndText, so both
-        // must change together.
-        m_OverContinue.interactable = SaveManager.GetMoney() >= 30;
+        // Continue costs 30, the same number the lose text shows in SetStageEndText.
+        m_OverContinue.interactable = SaveManager.GetMoney() >= DefineGame.GAME_CONTINUE_COST;
     }
 
     private void LevelUpHint()
@@ -343,7 +341,7 @@ public class GameInfoUI : IGameUISystem
 
     private void SetStageEndText()
     {
-        m_LoseInfoText.text = string.Format(mlTexts.GAMEPLAY_LOSE, 30);
+        m_LoseInfoText.text = string.Format(mlTexts.GAMEPLAY_LOSE, DefineGame.GAME_CONTINUE_COST);
         m_LoseLevelUp.text = mlTexts.GAMEPLAY_LEVELUP;
     }
 
@@ -374,7 +372,7 @@ public class GameInfoUI : IGameUISystem
         bool isReady = rate >= 1;
         // Plays the ready sound and starts the shoot animation only on the frame the charge first
         // reaches full, not on every full frame.
-        if (isReady == true && m_IsCastleGunReady == false)
+        if (isReady && m_IsCastleGunReady == false)
         {
             CommonManager.m_AmbientSE.PlaySEAudio(AmbientSE.SE_AudioClip.SpecialAttackRefresh, m_playerCastleGunAudioSource);
             m_LaserShootAnimator.SetBool("IsCanShoot", true);

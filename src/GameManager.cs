@@ -236,14 +236,14 @@ public class GameManager : MonoBehaviour
 
         m_Background.sprite = FactoryManager.GetAssetFactory().LoadSprite(mapSelectNode.m_StageBackground);
 
-        // Despite the name this is height / width, compared against 9/16 = 0.5625.
-        var screenWidth = (float)Screen.height / Screen.width;
+        // This is height / width, compared against 9/16 = 0.5625.
+        var screenRate = (float)Screen.height / Screen.width;
         var screenHeight = (float)Screen.height;
         var screenWidthScale = (float)Screen.width;
 
         // Screens wider than 16:9 are treated as 16:9. For example, 1080x2340 gives width scale
         // 1080/9*16 = 1920 and a rate of 0.5625.
-        if (screenWidth <= m_ScreenRate)
+        if (screenRate <= m_ScreenRate)
         {//폭이 커서 잘림
             screenWidthScale = (screenHeight / 9) * 16;   //이에 대한 비율 변경
         }
@@ -317,7 +317,7 @@ public class GameManager : MonoBehaviour
     }
 
     private void SaveGameClearData() {
-        var stageMaxTemp = SaveManager.GetStageCurrentMax();
+        var stageCurrentMax = SaveManager.GetStageCurrentMax();
         var stageFinishMax = SaveManager.GetCurrentStageFinalMax();
 
         AppsFlyerManager.LogStageEvent("StageLevel", stageIndex.ToString());
@@ -325,10 +325,10 @@ public class GameManager : MonoBehaviour
         
         // The max stage and the current record move forward by one only on the first clear, and
         // only while the final stage has not been reached.
-        if (!SaveManager.IsCurrentStageClear(stageIndex) && stageMaxTemp != stageFinishMax)
+        if (!SaveManager.IsCurrentStageClear(stageIndex) && stageCurrentMax != stageFinishMax)
         {//최대 Stage를 클리어하지 않았을 때 최대 Stage를 순서대로 증가시켜준다
 
-            SaveManager.SetStageCurrentMax(stageMaxTemp + 1);
+            SaveManager.SetStageCurrentMax(stageCurrentMax + 1);
             SaveManager.SetCurrentMapRecode(stageIndex + 1);
         }
         
@@ -525,23 +525,23 @@ public class GameManager : MonoBehaviour
         _isScaleActive = false;
     }
 
-    private void SetCameraHeight(float currentCameraHeight)
+    private void SetCameraHeight(float currentCameraSize)
     {
-        float value = 0.0f;
+        float cameraHeight = 0.0f;
         // When the min and max zoom nearly match, the height is fixed at the minimum, which keeps
         // the interpolation from dividing by near zero.
         if (Math.Abs(m_CameraMaxSize - m_CameraMinSize) < 0.1f)
         {
-            value = m_CameraMinHeight;
+            cameraHeight = m_CameraMinHeight;
         }
         else
         {
             // The height is linear in zoom: the min size maps to min height and the max size maps
             // to max height.
-            value = ((currentCameraHeight - m_CameraMinSize) / ((m_CameraMaxSize - m_CameraMinSize))) * (m_CameraMaxHeight - m_CameraMinHeight) + m_CameraMinHeight;
+            cameraHeight = ((currentCameraSize - m_CameraMinSize) / ((m_CameraMaxSize - m_CameraMinSize))) * (m_CameraMaxHeight - m_CameraMinHeight) + m_CameraMinHeight;
         }
 
-        m_CameraBasePos.localPosition = new Vector3(0, value + m_CameraHeightOffset, -10.0f);
+        m_CameraBasePos.localPosition = new Vector3(0, cameraHeight + m_CameraHeightOffset, -10.0f);
     }
 
     private IEnumerator TouchControl()
@@ -583,7 +583,7 @@ public class GameManager : MonoBehaviour
             {
                 Vector2 cameraPos = m_MainCamera.transform.localPosition;
 
-                var moveVector = (Vector2)GRModule.CurrentCategoryVector;
+                var moveVector = GRModule.CurrentCategoryVector;
                 var distanceValue = GRModule.CurrentCategoryDistance;
 
                 if (_isLeftRightActive)
@@ -728,9 +728,9 @@ public class GameManager : MonoBehaviour
     #endregion
 
     #region Enemy
-    public void AddEnemy(ICharacter player)
+    public void AddEnemy(ICharacter enemy)
     {
-        m_CharacterSystem.AddEnemy(player);
+        m_CharacterSystem.AddEnemy(enemy);
     }
 
     public int GetEnemiesCount()
@@ -809,14 +809,14 @@ public class GameManager : MonoBehaviour
         if (m_BattleMoneyAttrCurrent.GetLevelUpMoney() == 0 || CheckMoneyCanLevelUp())
         {
             
-            int tempLv = m_BattleMoneyAttrCurrent.GetLevel();
+            int level = m_BattleMoneyAttrCurrent.GetLevel();
 
-            tempLv++;
+            level++;
             CommonManager.m_AmbientSE.PlaySEAudio(AmbientSE.SE_AudioClip.CharacterCost);
 
             m_Money -= GetMoneyLevelUp();
             // The next level must exist in the attribute table, or the dictionary lookup throws.
-            m_BattleMoneyAttrCurrent = m_BattleMoneyAttr[tempLv];
+            m_BattleMoneyAttrCurrent = m_BattleMoneyAttr[level];
             SetBattleMoneyIncrease();
         }
     }
@@ -968,7 +968,7 @@ public class GameManager : MonoBehaviour
         SetInitCameraPos();
         // Continuing costs 30 of the saved player money, which is saved at once; nothing checks
         // the balance here.
-        PlayerMoneyDecrease(30);
+        PlayerMoneyDecrease(DefineGame.GAME_CONTINUE_COST);
         m_CharacterSystem.GameContinue(m_AfterTownPosX);
         m_PlayerTower.InitParticle();
         m_EnemyTower.InitParticle();
@@ -1048,12 +1048,12 @@ public class GameManager : MonoBehaviour
             }
 
             // One item is picked, weighted by its rate.
-            GameDefinition.ItemKey[] selectItemIndex = CommonRandomResult.GetRandomResult(getItemRate, 1);
+            GameDefinition.ItemKey[] selectItemKeys = CommonRandomResult.GetRandomResult(getItemRate, 1);
 
-            foreach (int keyValue in selectItemIndex)
+            foreach (GameDefinition.ItemKey itemKey in selectItemKeys)
             {
 
-                items.Add((GameDefinition.ItemKey)keyValue, mapSelectNode.m_RandomGetItem[(GameDefinition.ItemKey)keyValue].count);
+                items.Add(itemKey, mapSelectNode.m_RandomGetItem[itemKey].count);
             }
 
         }

@@ -90,11 +90,11 @@ public class GamePauseUI : IGameUISystem
 
         // Covers item keys 0 through 2 only; each used item is returned once, again only within
         // the first 10 s.
-        for (int i = 0; i < 3; ++i)
+        for (int i = 0; i < (int)GameDefinition.ItemKey.Max; ++i)
         {
              GameDefinition.ItemKey itemKey = (GameDefinition.ItemKey)i;
 
-            if (SaveManager.GetBattleItemUsing(itemKey) == true && GameManager.Instance.GetPlayingTime() <= 10f)
+            if (SaveManager.GetBattleItemUsing(itemKey) && GameManager.Instance.GetPlayingTime() <= 10f)
             {
                 SaveManager.AddItemCount(itemKey, 1);
             }

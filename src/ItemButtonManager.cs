@@ -64,16 +64,16 @@ public class ItemButtonManager : MonoBehaviour
     /// </summary>
     void ButtonItemToggle(ItemKey battleItemType, Button button, Sprite spriteOn, Sprite spriteOff)
     {
-        bool using_ = SaveManager.GetBattleItemUsing(battleItemType);
-        using_ = !using_;
+        bool isUsing = SaveManager.GetBattleItemUsing(battleItemType);
+        isUsing = !isUsing;
 
         if (SaveManager.GetItemCount(battleItemType) <= 0)
         {
-            using_ = false;
+            isUsing = false;
         }
 
-        SaveManager.SetBattleItemUsing(battleItemType, using_);
-        button.image.sprite = using_ ? spriteOn : spriteOff;
+        SaveManager.SetBattleItemUsing(battleItemType, isUsing);
+        button.image.sprite = isUsing ? spriteOn : spriteOff;
     }
 
     void InitButton(ItemKey battleItemType, Button button, Sprite spriteOff)

@@ -6,7 +6,7 @@ using UnityEngine;
 public class Player : ICharacter
 {
     /// <summary>
-    /// Stays -1 here; no shown code sets it.
+    /// Stays -1 here; nothing sets it.
     /// </summary>
     private int m_Level = -1;
 

@@ -69,12 +69,12 @@ public class PlayerBaseAttr : BaseAttr
     public float GetAttackFrequency()
     {
         // The stored value is divided by 30; e.g. 60 becomes 2.0.
-        return m_AttackFrequency / 30f;
+        return m_AttackFrequency / DefineGame.FRAME;
     }
 
     public float GetProductColdDown()
     {
         // Same scaling as the attack frequency; e.g. 90 becomes 3.0.
-        return m_ProductColdDown / 30f;
+        return m_ProductColdDown / DefineGame.FRAME;
     }
 }

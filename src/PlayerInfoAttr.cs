@@ -32,8 +32,7 @@ public class PlayerInfoAttr : ICharacterInfoAttr
         // Multiplier from save data, applied on every call; e.g. a base cost of 100 with ratio 1.5
         // gives 150. The result is not rounded.
         float ratio = SaveManager.GetCurrentChCharacterCostMagnification();
-        float cost = ((PlayerBaseInfoAttr)m_BaseInfoAttr).GetCost() * ratio;
-        return cost;
+        return ((PlayerBaseInfoAttr)m_BaseInfoAttr).GetCost() * ratio;
     }
 
     public string GetNotePower()
