@@ -13,7 +13,7 @@ public class ApplicationX
     public static void RestartApplication(bool isDestroyAll)
     {
         //シーン再読込時に全てのオブジェクトを破棄し、徹底的の初期化させる場合。
-        if (isDestroyAll == true)
+        if (isDestroyAll)
         {
             //全オブジェクトの取得
             GameObject[] allObject = GameObject.FindObjectsOfType<GameObject>();

@@ -27,9 +27,9 @@ public class BaseAmbientAudioController : MonoBehaviour
 	/// </summary>
 	public void ToggleMuteAmbientAudio()
 	{
-		bool result = !_audioSource.mute;
-		MuteAudioSource(result);
-		MuteAudioMixerGroup(result);
+		bool isMute = !_audioSource.mute;
+		MuteAudioSource(isMute);
+		MuteAudioMixerGroup(isMute);
 	}
 
 	/// <summary>

@@ -57,7 +57,7 @@ public class CommonManager : MonoBehaviour
 		var data = new GameDefinition.LoginBonusReg();
 		// Stores a target time one hour ahead in UTC, as a culture-formatted string; for example,
 		// 10:00 UTC stores 11:00.
-		data.UTC_DATE_TIME = System.DateTime.UtcNow.AddHours(1).ToString();
+		data.UTC_DATE_TIME = System.DateTime.UtcNow.AddHours(DefineGame.REWARDED_BONUS_TARGET_HOUR_STEP).ToString();
 		data.IS_ENABLE = isEnable;
 
 		PlayerPrefsX.SetClass<GameDefinition.LoginBonusReg>("RewardedBonusTargetDateTimeRecord", data, false);

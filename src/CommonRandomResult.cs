@@ -13,7 +13,7 @@ public static class CommonRandomResult
     /// </summary>
     public static T[] GetRandomResult<T>(Dictionary<T, float> itemRates,int resultCount = 1)
     {
-        Dictionary<T, float> percentType = new Dictionary<T, float>();
+        Dictionary<T, float> cumulativeRates = new Dictionary<T, float>();
         List<T> result = new List<T>();
         float nowRate = 0;
 
@@ -25,15 +25,15 @@ public static class CommonRandomResult
         foreach (KeyValuePair<T, float> item in itemRates)
         {
             nowRate += item.Value;
-            percentType.Add(item.Key, nowRate);
+            cumulativeRates.Add(item.Key, nowRate);
         }
 
         for (int i = 0; i < resultCount; i++)
         {
             // A fresh generator, seeded from a new Guid, is created for each draw.
-            System.Random ra = new System.Random(Guid.NewGuid().GetHashCode());
-            float number = Convert.ToSingle(ra.NextDouble());
-            foreach (KeyValuePair<T, float> item in percentType)
+            System.Random random = new System.Random(Guid.NewGuid().GetHashCode());
+            float number = Convert.ToSingle(random.NextDouble());
+            foreach (KeyValuePair<T, float> item in cumulativeRates)
             {
                 if (item.Value > number)
                 {

@@ -255,14 +255,14 @@ public class GachaController : MonoBehaviour, FrameRule
 
         // Result strings are "<rate>,<id>". Field 0 picks the star display and field 1 is parsed
         // as the character id.
-        string gl = _gachaManager.GetRandomGacha(GameDefinition.GachaLv.None);            
-        string[] gltemp = gl.Split(',');
+        string gachaResult = _gachaManager.GetRandomGacha(GameDefinition.GachaLv.None);            
+        string[] resultFields = gachaResult.Split(',');
         // Unlike BuyGachaByCount, this path leaves expTempIndex as it stands; it is 0 after a
         // finished session.
-        GachaListCollect(gltemp[0], int.Parse(gltemp[1]));
+        GachaListCollect(resultFields[0], int.Parse(resultFields[1]));
 
         //各キャラの説明
-        MainManager._manager._gachaView.SetGachaResultNotePower(int.Parse(gltemp[1]));
+        MainManager._manager._gachaView.SetGachaResultNotePower(int.Parse(resultFields[1]));
 
         //セーブ
         SaveManager.SaveData();
@@ -483,8 +483,8 @@ public class GachaController : MonoBehaviour, FrameRule
     {
         //フリーガチャランダムフラグインデクス
         int freeGachaRateCount;
-        string gl;
-        string[] gltemp;
+        string gachaResult;
+        string[] resultFields;
 
         //実際に使われたコインはガチャ用のコイン
         MainManager._manager._mainController.MinusPlayerMoney(price);
@@ -501,15 +501,15 @@ public class GachaController : MonoBehaviour, FrameRule
 
             if (i >= freeGachaRateCount)
             {
-                gl = _gachaManager.GetRandomGacha(GameDefinition.GachaLv.SR);
+                gachaResult = _gachaManager.GetRandomGacha(GameDefinition.GachaLv.SR);
             }
             else
             {
-                gl = _gachaManager.GetRandomGacha(GameDefinition.GachaLv.None);
+                gachaResult = _gachaManager.GetRandomGacha(GameDefinition.GachaLv.None);
             }
 
-            gltemp = gl.Split(',');
-            GachaListCollect(gltemp[0], int.Parse(gltemp[1]));
+            resultFields = gachaResult.Split(',');
+            GachaListCollect(resultFields[0], int.Parse(resultFields[1]));
         }
 
         //リサイクルのインデクス
@@ -534,16 +534,16 @@ public class GachaController : MonoBehaviour, FrameRule
             case "SR":
             case "SSR":
                 //ガチャ用キャラクター
-                PlayerInfoAttr playerTemp = FactoryManager.GetAttrFactory().GetPlayerInfoAttr(id);
-                gachasName.Add("Char_" + playerTemp.GetAssetName());
+                PlayerInfoAttr playerInfoAttr = FactoryManager.GetAttrFactory().GetPlayerInfoAttr(id);
+                gachasName.Add("Char_" + playerInfoAttr.GetAssetName());
 
                 string noteResult = string.Empty;
                 //キャラクターあるかどうか
-                int count = SaveManager.CheckCharacterGet(id);
-                if (count > 0)
+                int ownedID = SaveManager.CheckCharacterGet(id);
+                if (ownedID > 0)
                 {
                     //重複時の処理
-                    LevelUpOrGetExp(count, gachaLv, out noteResult);
+                    LevelUpOrGetExp(ownedID, gachaLv, out noteResult);
 
                     //キャラクターある
                     hadGachas.Add(true);
@@ -560,8 +560,8 @@ public class GachaController : MonoBehaviour, FrameRule
                 }
 
                 //キャラ名前とノートの表示
-                string noteName = noteResult !=string.Empty ? noteResult : playerTemp.GetName();
-                string note = string.Format("{0},{1}", noteName, playerTemp.GetNotePower());
+                string noteName = noteResult !=string.Empty ? noteResult : playerInfoAttr.GetName();
+                string note = string.Format("{0},{1}", noteName, playerInfoAttr.GetNotePower());
                 gachaNote.Add(note);
 
                 gachaRate.Add(gachaLv);
@@ -634,9 +634,9 @@ public class GachaController : MonoBehaviour, FrameRule
         m_CharacterStar5.SetActive(gachaRate[_gachaIndex] == GameDefinition.GachaLv.SSR.ToString());
 
         //ガチャ結果の表示
-        string[] temp = gachaNote[_gachaIndex].Split(',');
-        MainManager._manager._gachaView._textGachaResultName.text = temp[0];
-        MainManager._manager._gachaView._textGachaResultNote.text = temp[1];
+        string[] noteFields = gachaNote[_gachaIndex].Split(',');
+        MainManager._manager._gachaView._textGachaResultName.text = noteFields[0];
+        MainManager._manager._gachaView._textGachaResultNote.text = noteFields[1];
 
         // worldPositionStays false keeps the prefab's local layout under the result node.
         _tempCharcater.transform.SetParent(MainManager._manager._gachaView._gGachaCharacter.transform, false);            

@@ -15,9 +15,9 @@ public class GachaManager
 
     public string GetRandomGacha(GameDefinition.GachaLv gachaLv = GameDefinition.GachaLv.None)
     {
-        System.Random seed = new System.Random(Guid.NewGuid().GetHashCode());
+        System.Random random = new System.Random(Guid.NewGuid().GetHashCode());
         // The draw falls in [0, _denominator), the sum of all integer ranges.
-        int id = seed.Next(0, _denominator);
+        int draw = random.Next(0, _denominator);
 
         for (int i = 0; i < _gachasData.Length; i++)
         {
@@ -28,13 +28,13 @@ public class GachaManager
             // probability is ignored.
             if (gachaLv.ToString() == gacha.GachaLv) //ガチャ指定
             {
-                int rndId = seed.Next(0, ids.Count);
+                int rndId = random.Next(0, ids.Count);
                 string gachaSelectedCharacter = string.Format("{0},{1}",gacha.GachaLv,ids[rndId]);
                 return gachaSelectedCharacter;
             }
-            else if (gachaLv == 0 && gacha.ProbabilityStartBound <= id && id < gacha.ProbabilityEndBound) // ランダム
+            else if (gachaLv == GameDefinition.GachaLv.None && gacha.ProbabilityStartBound <= draw && draw < gacha.ProbabilityEndBound) // ランダム
             {
-                int rndId = seed.Next(0, ids.Count);
+                int rndId = random.Next(0, ids.Count);
                 string gachaSelectedCharacter = string.Format("{0},{1}",gacha.GachaLv, ids[rndId]);
                 return gachaSelectedCharacter;
             }
@@ -47,11 +47,11 @@ public class GachaManager
     public string GetFirstGachaRandom ( ) 
     {
         List<int> ableGachaIDs = SaveManager.FirstGachaCharacters ( );
-        System.Random seed = new System.Random ( Guid.NewGuid ( ).GetHashCode ( ) );
-        int count = seed.Next ( 0 , ableGachaIDs.Count );
+        System.Random random = new System.Random ( Guid.NewGuid ( ).GetHashCode ( ) );
+        int index = random.Next ( 0 , ableGachaIDs.Count );
 
         // First-draw results are always reported as level N.
-        string gachaSelectedCharacter = string.Format ( "{0},{1}" , GameDefinition.GachaLv.N.ToString ( ) , ableGachaIDs [ count ] );
+        string gachaSelectedCharacter = string.Format ( "{0},{1}" , GameDefinition.GachaLv.N.ToString ( ) , ableGachaIDs [ index ] );
         return gachaSelectedCharacter;
     }
 

@@ -81,12 +81,12 @@ public class IndexController : MonoBehaviour
         AttrFactory attrFactory = FactoryManager.GetAttrFactory();
 
         System.Collections.Generic.List<int> listAllIDs = attrFactory.GetAllPlayerAttrID();
-        foreach (int i in listAllIDs)
+        foreach (int characterID in listAllIDs)
         {
             // Only IDs leaving remainder 1 when divided by 3 are added, e.g. 1, 4, 7.
-            if (i % 3 != 1)
+            if (characterID % 3 != 1)
                 continue;
-            SaveManager.AddPlayerCharacter(i, 1);
+            SaveManager.AddPlayerCharacter(characterID, 1);
         }
 
         // Saved once after the loop, not per character.
@@ -128,9 +128,9 @@ public class IndexController : MonoBehaviour
     }
 
     public void OnButtonMoneyMax() {
-        SaveManager.SetMoney (900000);
+        SaveManager.SetMoney (DefineGame.MoneyLimitMax);
     }
     public void OnButtonGachaTicketMax() {
-        SaveManager.SetGachaTicket (900);
+        SaveManager.SetGachaTicket (DefineGame.GachaTicketMax);
     }
 }

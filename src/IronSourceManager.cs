@@ -119,7 +119,7 @@ public class IronSourceManager : MonoBehaviour
             _onClosedVideoCallback.Invoke();
     }
 
-    void OnRewardedVideoGetRewarded(IronSourcePlacement ssp)
+    void OnRewardedVideoGetRewarded(IronSourcePlacement placement)
     {
         if (_onGetRewardedCallback != null)
             _onGetRewardedCallback.Invoke();

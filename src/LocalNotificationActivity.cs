@@ -36,8 +36,7 @@ public class LocalNotificationActivity : MonoBehaviour
 		if (newDate > DateTime.Now)
 		{
 			// Measured again from Now, so the delay ends up slightly shorter than requested.
-			var timespan = newDate - DateTime.Now;
-			NotificationManager.SendWithAppIcon(timespan, title, message, Color.black,
+			NotificationManager.SendWithAppIcon(newDate - DateTime.Now, title, message, Color.black,
 										NotificationIcon.Event, isRepeat, repeatInterval);
 		}
 	}

@@ -104,7 +104,7 @@ public class MainController : MonoBehaviour
 
             IronSourceManager.OnGetRewardedCallback = delegate 
             {
-                SaveManager.SetMoney(SaveManager.GetMoney() + 10);
+                SaveManager.SetMoney(SaveManager.GetMoney() + DefineGame.REWARDED_BONUS_COIN_COUNT);
                 SaveManager.SaveData();
                 MainManager._manager._mainView.RefreshTextMoney();
                 CommonManager.m_AmbientBGM.MuteAudioSource(false);
@@ -256,9 +256,9 @@ public class MainController : MonoBehaviour
     /// <param name="money">使う数量</param>
     public void MinusPlayerMoney(int money)
     {
-        int temp = SaveManager.GetMoney();
-        temp -= money;
-        SaveManager.SetMoney(temp);
+        int playerMoney = SaveManager.GetMoney();
+        playerMoney -= money;
+        SaveManager.SetMoney(playerMoney);
         SaveManager.SaveData();
 
         MainManager._manager._mainView.RefreshTextMoney();
@@ -270,9 +270,9 @@ public class MainController : MonoBehaviour
     /// <param name="money">金額</param>
     public void AddPlayerMoney(int money)
     {
-        int temp = SaveManager.GetMoney();
-        temp += money;
-        SaveManager.SetMoney(temp);
+        int playerMoney = SaveManager.GetMoney();
+        playerMoney += money;
+        SaveManager.SetMoney(playerMoney);
         SaveManager.SaveData();
         
         RefreshRelativeView();
@@ -299,9 +299,9 @@ public class MainController : MonoBehaviour
     /// <param name="exp">取消ポイント</param>
     public void MinusPlayerExp(int exp)
     {
-        int temp = SaveManager.GetExp();
-        temp -= exp;
-        SaveManager.SetExp(temp);
+        int playerExp = SaveManager.GetExp();
+        playerExp -= exp;
+        SaveManager.SetExp(playerExp);
         SaveManager.SaveData();
 
         MainManager._manager._mainView.RefreshTextExp();
@@ -313,9 +313,9 @@ public class MainController : MonoBehaviour
     /// <param name="exp">入るポイント</param>
     public void AddPlayerExp(int exp)
     {
-        int temp = SaveManager.GetExp();
-        temp += exp;
-        SaveManager.SetExp(temp);
+        int playerExp = SaveManager.GetExp();
+        playerExp += exp;
+        SaveManager.SetExp(playerExp);
         SaveManager.SaveData();
         
         MainManager._manager._mainView.RefreshTextExp();

@@ -139,8 +139,8 @@ public class MainView : MonoBehaviour
     {
         // Parses the shown text, so the text must hold a plain integer such as the one
         // RefreshTextExp writes.
-        int temp = int.Parse(_textPlayerExp.text);
-        _textPlayerExp.text = (temp + exp).ToString();
+        int shownExp = int.Parse(_textPlayerExp.text);
+        _textPlayerExp.text = (shownExp + exp).ToString();
     }
 
     /// <summary>
@@ -157,7 +157,7 @@ public class MainView : MonoBehaviour
     /// </summary>
     private void InitMainView()
     {
-        _textLoginBonus.text = string.Format(UnityMyMultiLanguage.MLManager.Texts.MAIN_LOGIN_BONUS, 10);
+        _textLoginBonus.text = string.Format(UnityMyMultiLanguage.MLManager.Texts.MAIN_LOGIN_BONUS, DefineGame.REWARDED_BONUS_COIN_COUNT);
 
         _frameTitle = new Dictionary<int, string>();
         _frameTitle.Add((int)FrameType.Main, "HOME");

@@ -71,7 +71,7 @@ public class MapController : MonoBehaviour, FrameRule
         {
             // A rewarded video restores 20% of max stamina, truncated; with max 100 that is 20.
             // Music muted for the video is restored here.
-            _staminaManager.RecoverStamina((int)(_staminaManager.GetMaxStamina() * 0.2f));
+            _staminaManager.RecoverStamina((int)(_staminaManager.GetMaxStamina() * DefineGame.REWARDED_POWER_RATE));
             CommonManager.m_AmbientBGM.MuteAudioSource(false);
         };
         IronSourceManager.OnVideoAvailabilityCallback = ShowHideButtonWatchVideo;
@@ -186,7 +186,7 @@ public class MapController : MonoBehaviour, FrameRule
         MainManager._manager._mapView._buttonBattleStart.interactable = false;
 
         // 扣除道具使用次數
-        for (int i = 0; i < 3; ++i)
+        for (int i = 0; i < (int)GameDefinition.ItemKey.Max; ++i)
         {
             if (SaveManager.GetBattleItemUsing(i))
             {
@@ -364,14 +364,14 @@ public class MapController : MonoBehaviour, FrameRule
             return;
         }
 
-        float m_ObjectMoveSpeedTemp = m_ObjectMoveSpeed;
+        float objectMoveSpeed = m_ObjectMoveSpeed;
         // More than two nodes away, the marker moves three times as fast.
         if (Mathf.Abs(m_TargetIndex - m_CurrentMapNodeIndex) > 2)
         {
-            m_ObjectMoveSpeedTemp = m_ObjectMoveSpeed * 3;
+            objectMoveSpeed = m_ObjectMoveSpeed * 3;
         }
 
-        m_MapMoveObject.localPosition = Vector3.MoveTowards(m_MapMoveObject.localPosition, m_MapObjectTargetVector, 50f * m_ObjectMoveSpeedTemp);
+        m_MapMoveObject.localPosition = Vector3.MoveTowards(m_MapMoveObject.localPosition, m_MapObjectTargetVector, 50f * objectMoveSpeed);
     }
 
     #region 體力圖控：檢視體力及恢復體力
@@ -390,7 +390,7 @@ public class MapController : MonoBehaviour, FrameRule
             m_MapView.SetStaminaPowerView(currentStamina, maxStamina, remainTime);
             // Refilling costs 30 coins; the button is enabled only when the player has at least
             // that.
-            m_MapView._buttonRecoverPowerOk.interactable = SaveManager.GetMoney() >= 30;
+            m_MapView._buttonRecoverPowerOk.interactable = SaveManager.GetMoney() >= DefineGame.GAME_RECOVER_POWER_COST;
             m_MapView._objViewRecoverStamina.SetActive(true);
         }
         else
@@ -409,7 +409,7 @@ public class MapController : MonoBehaviour, FrameRule
 
     public void OnButtonStaminaRecoverYes_Click()
     {
-        MainManager._manager._mainController.MinusPlayerMoney(30);
+        MainManager._manager._mainController.MinusPlayerMoney(DefineGame.GAME_RECOVER_POWER_COST);
         // -1 adds a full max of stamina with no clamp, so the total can go over max.
         _staminaManager.RecoverStamina(-1, true);
 

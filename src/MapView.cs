@@ -142,7 +142,7 @@ public class MapView : MonoBehaviour
     public void SetRewardVedioText(int currentStamina, int maxStamina)
     {
         // A video grants 20% of max; with 90 of 100 the text shows "FULL" since 90 + 20 >= 100.
-        var oneTimePercent = maxStamina * 0.2f;
+        var oneTimePercent = maxStamina * DefineGame.REWARDED_POWER_RATE;
 
         var plusText = currentStamina + oneTimePercent >= maxStamina ? "FULL" : "+" + oneTimePercent.ToString();
 
@@ -151,6 +151,6 @@ public class MapView : MonoBehaviour
 
     public void SetStaminaPowerView(int currentStamina, int maxStamina, int seconds)
     {
-        _textPowerRecoverTitle.text = string.Format(UnityMyMultiLanguage.MLManager.Texts.MAIN_MAP_RECOVER_POWER_INFO, 30, currentStamina, maxStamina, seconds);
+        _textPowerRecoverTitle.text = string.Format(UnityMyMultiLanguage.MLManager.Texts.MAIN_MAP_RECOVER_POWER_INFO, DefineGame.GAME_RECOVER_POWER_COST, currentStamina, maxStamina, seconds);
     }
 }

@@ -197,17 +197,17 @@ public class PowerUpController : MonoBehaviour, FrameRule
             _powerUpItemViewData.Add(new ItemCharacter(characterID));
         }
 
-        _powerUpItemViewData.Add(new ItemSpecialAttack(0, texts.POWER_UP_ITEM_EX_SKILL_STR, texts.POWER_UP_ITEM_INFO_EX_SKILL_STR));
-        _powerUpItemViewData.Add(new ItemSpecialRange(1, texts.POWER_UP_ITEM_EX_SKILL_DISTANCE, texts.POWER_UP_ITEM_INFO_EX_SKILL_DISTANCE));
-        _powerUpItemViewData.Add(new ItemSpecialCharge(2, texts.POWER_UP_ITEM_EX_SKILL_CD, texts.POWER_UP_ITEM_INFO_EX_SKILL_CD));
-        _powerUpItemViewData.Add(new ItemBattleCastle(5, texts.POWER_UP_ITEM_PLAYER_CASTLE_HP, texts.POWER_UP_ITEM_INFO_PLAYER_CASTLE_HP));
-        _powerUpItemViewData.Add(new ItemCharacterCreateReduce(3, texts.POWER_UP_ITEM_ADD_MONEY_SPEED_UP, texts.POWER_UP_ITEM_INFO_ADD_MONEY_SPEED_UP));
-        _powerUpItemViewData.Add(new ItemBattleMoney(4, texts.POWER_UP_ITEM_PLAYER_PURSE, texts.POWER_UP_ITEM_INFO_PLAYER_PURSE));
-        _powerUpItemViewData.Add(new ItemEnemyMoneyRate(7, texts.POWER_UP_ITEM_DEFEAT_ENEMY_MONEY, texts.POWER_UP_ITEM_INFO_DEFEAT_ENEMY_MONEY));
-        _powerUpItemViewData.Add(new ItemCharacterCreateReduce(6, texts.POWER_UP_ITEM_CHARACTER_CD, texts.POWER_UP_ITEM_INFO_CHARACTER_CD));
-        _powerUpItemViewData.Add(new ItemBattleExpRate(8, texts.POWER_UP_ITEM_BATTLE_FINISH_EXP, texts.POWER_UP_ITEM_INFO_BATTLE_FINISH_EXP));
-        _powerUpItemViewData.Add(new ItemPlayerStamina(9, texts.POWER_UP_ITEM_PLAYER_STAMINA, texts.POWER_UP_ITEM_INFO_PLAYER_STAMINA));
-        _powerUpItemViewData.Add(new ItemGod(10, texts.POWER_UP_ITEM_GOD, texts.POWER_UP_ITEM_INFO_GOD));
+        _powerUpItemViewData.Add(new ItemSpecialAttack((int)GameDefinition.SkillLevelKey.SPECIAL_ATTACK_POWER, texts.POWER_UP_ITEM_EX_SKILL_STR, texts.POWER_UP_ITEM_INFO_EX_SKILL_STR));
+        _powerUpItemViewData.Add(new ItemSpecialRange((int)GameDefinition.SkillLevelKey.SPECIAL_ATTACK_RANGE, texts.POWER_UP_ITEM_EX_SKILL_DISTANCE, texts.POWER_UP_ITEM_INFO_EX_SKILL_DISTANCE));
+        _powerUpItemViewData.Add(new ItemSpecialCharge((int)GameDefinition.SkillLevelKey.SPECIAL_ATTACK_CHARGE, texts.POWER_UP_ITEM_EX_SKILL_CD, texts.POWER_UP_ITEM_INFO_EX_SKILL_CD));
+        _powerUpItemViewData.Add(new ItemBattleCastle((int)GameDefinition.SkillLevelKey.PLAYER_CASTLE_HP, texts.POWER_UP_ITEM_PLAYER_CASTLE_HP, texts.POWER_UP_ITEM_INFO_PLAYER_CASTLE_HP));
+        _powerUpItemViewData.Add(new ItemCharacterCreateReduce((int)GameDefinition.SkillLevelKey.MONEY_CHARGE_SPEED, texts.POWER_UP_ITEM_ADD_MONEY_SPEED_UP, texts.POWER_UP_ITEM_INFO_ADD_MONEY_SPEED_UP));
+        _powerUpItemViewData.Add(new ItemBattleMoney((int)GameDefinition.SkillLevelKey.MONEY_MAX_SIZE, texts.POWER_UP_ITEM_PLAYER_PURSE, texts.POWER_UP_ITEM_INFO_PLAYER_PURSE));
+        _powerUpItemViewData.Add(new ItemEnemyMoneyRate((int)GameDefinition.SkillLevelKey.DEFEAT_ENEMY_MONEY_RATE, texts.POWER_UP_ITEM_DEFEAT_ENEMY_MONEY, texts.POWER_UP_ITEM_INFO_DEFEAT_ENEMY_MONEY));
+        _powerUpItemViewData.Add(new ItemCharacterCreateReduce((int)GameDefinition.SkillLevelKey.CHARACTER_CD_REDUCE, texts.POWER_UP_ITEM_CHARACTER_CD, texts.POWER_UP_ITEM_INFO_CHARACTER_CD));
+        _powerUpItemViewData.Add(new ItemBattleExpRate((int)GameDefinition.SkillLevelKey.BATTLE_EXP_RATE, texts.POWER_UP_ITEM_BATTLE_FINISH_EXP, texts.POWER_UP_ITEM_INFO_BATTLE_FINISH_EXP));
+        _powerUpItemViewData.Add(new ItemPlayerStamina((int)GameDefinition.SkillLevelKey.PLAYER_MAX_STAMINA, texts.POWER_UP_ITEM_PLAYER_STAMINA, texts.POWER_UP_ITEM_INFO_PLAYER_STAMINA));
+        _powerUpItemViewData.Add(new ItemGod((int)GameDefinition.SkillLevelKey.GOD_POWER, texts.POWER_UP_ITEM_GOD, texts.POWER_UP_ITEM_INFO_GOD));
 
         //Page Object 만들기
         List<GridLayoutGroup> pages = new List<GridLayoutGroup>();

@@ -158,7 +158,7 @@ public class StaminaManager : MonoBehaviour
     public int GetMaxStamina()
     {
         int stepStamina = PlayerPrefs.GetInt("PlayerBaseStepStamina");
-        int skillLv = SaveManager.GetSkillLevel(9);
+        int skillLv = SaveManager.GetSkillLevel((int)GameDefinition.SkillLevelKey.PLAYER_MAX_STAMINA);
         // Base 100 plus a step per skill-9 level above 1; at level 1, or with no step saved, max
         // is 100.
         int staminaMax = 100 + stepStamina * (skillLv - 1);

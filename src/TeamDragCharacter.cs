@@ -78,7 +78,7 @@ public class TeamDragCharacter : MonoBehaviour, IPointerDownHandler, IPointerUpH
     }
 
     void ChangeDragHost () {
-        m_CharacterItemImage.raycastTarget = Time.time - m_TimePressStarted > m_DurationThreshold ? true : false;
+        m_CharacterItemImage.raycastTarget = Time.time - m_TimePressStarted > m_DurationThreshold;
     }
 
     public void OnDrag (PointerEventData eventData) {
@@ -123,15 +123,15 @@ public class TeamDragCharacter : MonoBehaviour, IPointerDownHandler, IPointerUpH
     #endregion
 
     public void ScaleNFadeOutItemUI () {
-        var m_Images = GetComponentsInChildren<Image> ();
-        var m_Texts = GetComponentsInChildren<Text> ();
+        var images = GetComponentsInChildren<Image> ();
+        var texts = GetComponentsInChildren<Text> ();
         var fade = m_DragColor.a;
-        foreach (var v in m_Images) {
-            v.color = new Color (v.color.r, v.color.g, v.color.b, fade);
+        foreach (var image in images) {
+            image.color = new Color (image.color.r, image.color.g, image.color.b, fade);
         }
 
-        foreach (var v in m_Texts) {
-            v.color = new Color (v.color.r, v.color.g, v.color.b, fade);
+        foreach (var text in texts) {
+            text.color = new Color (text.color.r, text.color.g, text.color.b, fade);
         }
         transform.localScale = m_MaxDragScale;
 
@@ -172,7 +172,7 @@ public class TeamDragCharacter : MonoBehaviour, IPointerDownHandler, IPointerUpH
     }
 
     IEnumerator ScaleLarge () {
-        while (m_ScaleLarge == true) {
+        while (m_ScaleLarge) {
             transform.localScale = Vector3.MoveTowards (transform.localScale, m_MaxDragScale, 30);
             if (transform.localScale == m_MaxDragScale) {
                 m_ScaleLarge = false;

@@ -217,8 +217,7 @@ public class TeamView : MonoBehaviour
             m_CharacterIdSelectList.Add(id);
         }
 
-        int currentIndex = horizontalScrollController.GetCurrentIndex();
-        RenewSelectItem(currentIndex);
+        RenewSelectItem(horizontalScrollController.GetCurrentIndex());
     }
 
     private void SetPlayerInfoAttr(int id, out int cost, out string infoName, out string infoSprite, out string spriteMultiName)
@@ -237,12 +236,12 @@ public class TeamView : MonoBehaviour
         positionIndex = positionIndex >= m_CharacterListNode.Length ? m_CharacterListNode.Length - 1 : positionIndex;
       
         GameObject localObject = Instantiate(m_CharacterIcon.gameObject, m_CharacterListNode[positionIndex].position, Quaternion.identity, m_CharacterIcon_Parent);
-        TeamDragItem newImage = localObject.GetComponent<TeamDragItem>();
-        newImage.OnDragHandler = ArrangeDragSmallItemHandler;
-        newImage.OnPointerEnterHandler = ArrangePointerEnterHandler;
-        newImage.OnPointerDownHandler = ArrangePointerDownHandler;
-        newImage.OnPointerUpHandler = ArrangePointerUpHandler;
-        newImage.OnDropHandler = ArrangeDropSmallItemHandler;
+        TeamDragItem dragItem = localObject.GetComponent<TeamDragItem>();
+        dragItem.OnDragHandler = ArrangeDragSmallItemHandler;
+        dragItem.OnPointerEnterHandler = ArrangePointerEnterHandler;
+        dragItem.OnPointerDownHandler = ArrangePointerDownHandler;
+        dragItem.OnPointerUpHandler = ArrangePointerUpHandler;
+        dragItem.OnDropHandler = ArrangeDropSmallItemHandler;
         return localObject;
     }
 
@@ -290,13 +289,13 @@ public class TeamView : MonoBehaviour
             return;
         }
 
-        int currentID = m_CharacterIconList.IndexOf(gObject);
+        int hoveredIndex = m_CharacterIconList.IndexOf(gObject);
 
         // With 10 entries and no gap yet, the lineup counts as full; the hovered slot is only
         // remembered so the drop replaces it.
         if (m_CharacterIdArrangeList.Count != 10 || m_IsTemp)
         {
-            if (m_CurrentIconListIndex == currentID)
+            if (m_CurrentIconListIndex == hoveredIndex)
             {
                 return;
             }
@@ -308,12 +307,12 @@ public class TeamView : MonoBehaviour
                 m_CharacterIdArrangeList.RemoveAt(m_CurrentIconListIndex);
             }
 
-            m_CharacterIconList.Insert(currentID, null);
-            m_CharacterIdArrangeList.Insert(currentID, -1);
+            m_CharacterIconList.Insert(hoveredIndex, null);
+            m_CharacterIdArrangeList.Insert(hoveredIndex, -1);
 
             m_IsTemp = true;
         }
-        m_CurrentIconListIndex = currentID;
+        m_CurrentIconListIndex = hoveredIndex;
     }
 
     /// <summary>
@@ -326,9 +325,9 @@ public class TeamView : MonoBehaviour
             return;
         }
 
-        int currentID = m_CharacterIconList.IndexOf(gObject);
+        int hoveredIndex = m_CharacterIconList.IndexOf(gObject);
 
-        if (m_CurrentIconListIndex == currentID)
+        if (m_CurrentIconListIndex == hoveredIndex)
         {
             return;
         }
@@ -339,10 +338,10 @@ public class TeamView : MonoBehaviour
         m_CharacterIconList.RemoveAt(m_CurrentIconListIndex);
         m_CharacterIdArrangeList.RemoveAt(m_CurrentIconListIndex);
 
-        m_CharacterIconList.Insert(currentID, m_HoldObject);
-        m_CharacterIdArrangeList.Insert(currentID, m_CurrentId);
+        m_CharacterIconList.Insert(hoveredIndex, m_HoldObject);
+        m_CharacterIdArrangeList.Insert(hoveredIndex, m_CurrentId);
 
-        m_CurrentIconListIndex = currentID;
+        m_CurrentIconListIndex = hoveredIndex;
     }
 
     public void ArrangePointerDownHandler(GameObject gObject)
@@ -509,23 +508,23 @@ public class TeamView : MonoBehaviour
             m_CharacterIconList[m_HighlightIndex].GetComponent<TeamDragItem>().m_CharacterCircle.SetActive(false);
         }
 
-        foreach (Button i in horizontalScrollController._viewType._buttons)
+        foreach (Button pageButton in horizontalScrollController._viewType._buttons)
         {
-            bool columnEqual = i == horizontalScrollController._viewType._buttons[currentIndex];
+            bool isCurrentPage = pageButton == horizontalScrollController._viewType._buttons[currentIndex];
             m_HighlightIndex = -1;
-            bool rowEqual = false;
+            bool isPlaced = false;
 
             if (m_CharacterIdSelectList.Count != 0 && m_CharacterIdArrangeList.Contains(m_CharacterIdSelectList[currentIndex]))
             {
                 m_HighlightIndex = m_CharacterIdArrangeList.IndexOf(m_CharacterIdSelectList[currentIndex]);
-                rowEqual = true;
+                isPlaced = true;
                 m_CharacterIconList[m_HighlightIndex].GetComponent<TeamDragItem>().m_CharacterCircle.SetActive(true);
             }
-            Image icon = i.GetComponent<TeamDragCharacter>().m_CharacterItemImage;
+            Image icon = pageButton.GetComponent<TeamDragCharacter>().m_CharacterItemImage;
             // Only the centered roster page is draggable, and only when its character isn't
             // already placed.
-            icon.raycastTarget = columnEqual && !rowEqual;
-            i.GetComponent<TeamDragCharacter>().m_CharacterCircle.SetActive(columnEqual);
+            icon.raycastTarget = isCurrentPage && !isPlaced;
+            pageButton.GetComponent<TeamDragCharacter>().m_CharacterCircle.SetActive(isCurrentPage);
         }
         m_CurrentSelectCharacterPageIndex = currentIndex;
 
