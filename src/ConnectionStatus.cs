@@ -21,8 +21,7 @@ public class ConnectionStatus
             using (HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse())
             {                                              
                 // HTTPステータスを確認して、httpのステータスコードが200～299であれば接続ありとする
-                bool isResult = ((int)webResponse.StatusCode <= 299 && (int)webResponse.StatusCode >= 200) ? true : false;
-                return isResult;
+                return (int)webResponse.StatusCode <= 299 && (int)webResponse.StatusCode >= 200;
             }
         }
         catch

@@ -20,15 +20,15 @@ public static class GameObjectExtension
     {
         Queue<Transform> toCheck = new Queue<Transform>();
 
-        var l = new List<T>();
+        var results = new List<T>();
 
-        var p = c.transform;
+        var current = c.transform;
         if (includeSelf)
-            l.AddRange(p.GetComponents<T>());
+            results.AddRange(current.GetComponents<T>());
 
         do
         {
-            foreach (Transform child in p)
+            foreach (Transform child in current)
             {
                 // activeSelf is checked, so an inactive child is skipped together with its whole
                 // subtree unless includeInactive is true.
@@ -40,10 +40,10 @@ public static class GameObjectExtension
             if (toCheck.Count == 0)
                 break;
 
-            p = toCheck.Dequeue();
-            l.AddRange(p.GetComponents<T>());
+            current = toCheck.Dequeue();
+            results.AddRange(current.GetComponents<T>());
         } while (true);
 
-        return l.ToArray();
+        return results.ToArray();
     }
 }

@@ -152,32 +152,32 @@ public abstract class HorizontalScrollController : MonoBehaviour, IDragHandler
         {
             float currPosX = _scrollRect.horizontalNormalizedPosition;
 
-            int startIndex = 0;
-            float distance = Mathf.Abs(PageNormalizedPositionX[startIndex] - currPosX);
+            int nearestIndex = 0;
+            float distance = Mathf.Abs(PageNormalizedPositionX[nearestIndex] - currPosX);
 
             for ( int i = 1; i < PageNormalizedPositionX.Count; i++)
             {
-                float tmpDistance = Mathf.Abs(PageNormalizedPositionX[i] - currPosX);
-                if (tmpDistance < distance)
+                float pageDistance = Mathf.Abs(PageNormalizedPositionX[i] - currPosX);
+                if (pageDistance < distance)
                 {
-                    startIndex = i;
-                    distance = tmpDistance;
+                    nearestIndex = i;
+                    distance = pageDistance;
                 }
             }
 
-            if (_currentPageIndex != startIndex)
+            if (_currentPageIndex != nearestIndex)
             {
                 // The sound plays only when the nearest page actually changes.
                 CommonManager.m_AmbientSE.PlaySEAudio(AmbientSE.SE_AudioClip.SideScroll);
             }
-            _currentPageIndex = startIndex;
+            _currentPageIndex = nearestIndex;
             
             // Snapping waits until the scroll slows below _minVelocity. RadioButtonEvent then sets
             // the target and returns to Auto mode.
             if (Mathf.Abs(_scrollRect.velocity.x) < _minVelocity)
             {
                 _scrollRect.StopMovement();
-                _scrollView.RadioButtonEvent(startIndex);
+                _scrollView.RadioButtonEvent(nearestIndex);
             }
         }
     }

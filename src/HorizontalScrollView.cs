@@ -85,10 +85,10 @@ public abstract class HorizontalScrollView : MonoBehaviour{
 
     private void ReNewRadioButtons()
     {
-        foreach (Button bt in _listRadioButtons)
+        foreach (Button radioButton in _listRadioButtons)
         {
-            bt.interactable = true;
-            bt.gameObject.transform.localScale = _originRadioScale;
+            radioButton.interactable = true;
+            radioButton.gameObject.transform.localScale = _originRadioScale;
         }
     }
 }

@@ -17,8 +17,8 @@ public class HorizontalScrollViewType2 : HorizontalScrollView {
 
             GameObject instanceButtonPrefab = Instantiate(_radioButtonPrefab, _transformRadioButtonNode, false);
             Button button = instanceButtonPrefab.GetComponent<Button>();
-            int tempInt = i;
-            button.onClick.AddListener(() => RadioButtonEvent(tempInt));
+            int pageIndex = i;
+            button.onClick.AddListener(() => RadioButtonEvent(pageIndex));
             _listRadioButtons.Add(instanceButtonPrefab.GetComponent<Button>());
         }
         _listRadioButtons[0].interactable = false;

@@ -33,15 +33,15 @@ public class HorizontalScrollView_InstanceButtonType : HorizontalScrollView {
             GridLayoutGroup layer = instanceMenuLayerPrefab.GetComponent<GridLayoutGroup>();
             _listMenuPages.Add(layer);
 
-            var but = instanceMenuLayerPrefab.GetComponentInChildren<Button>();            
-            but.interactable = false;
-            _buttons.Add(but);
+            var pageButton = instanceMenuLayerPrefab.GetComponentInChildren<Button>();            
+            pageButton.interactable = false;
+            _buttons.Add(pageButton);
 
             GameObject instanceButtonPrefab = Instantiate(_radioButtonPrefab, _transformRadioButtonNode, false);
             Button button = instanceButtonPrefab.GetComponent<Button>();
             // Keeps a copy per loop so each dot's listener keeps its own index.
-            int tempInt = i;
-            button.onClick.AddListener(() => RadioButtonEvent(tempInt));
+            int pageIndex = i;
+            button.onClick.AddListener(() => RadioButtonEvent(pageIndex));
             _listRadioButtons.Add(instanceButtonPrefab.GetComponent<Button>());
         }        
         _pages = _listMenuPages.ToArray();
@@ -67,9 +67,9 @@ public class HorizontalScrollView_InstanceButtonType : HorizontalScrollView {
 
     private void ReNewButton()
     {
-        foreach (Button bt in _buttons)
+        foreach (Button button in _buttons)
         {
-            bt.interactable = false;
+            button.interactable = false;
         }
     }
 }

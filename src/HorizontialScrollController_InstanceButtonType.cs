@@ -49,7 +49,7 @@ public class HorizontialScrollController_InstanceButtonType : HorizontalScrollCo
         base.Update();
     }
 
-    public void Refresh(Vector2 ve2)
+    public void Refresh(Vector2 value)
     {
         if (_viewType._pages.Length > 1)
         {

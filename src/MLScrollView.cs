@@ -13,10 +13,10 @@ public class MLScrollView : MonoBehaviour {
 	void Start() {
 		MLManager.Init();
 
-		List<string> datas = MLManager.GetLanguagesType();
+		List<string> languages = MLManager.GetLanguagesType();
 
 		// Toggles follow keyword order, so the active toggle index is the language index.
-		foreach (string item in datas) {
+		foreach (string item in languages) {
 			CustomToggle toggle = Instantiate(_languageTogglePrefab);
 			_customToggleGroup.Add(toggle);
 			toggle._label.text = item;
@@ -33,7 +33,6 @@ public class MLScrollView : MonoBehaviour {
 		}
 
 	public void ShowHideScrollView() {
-		var bodyStatus = _scrollView.activeInHierarchy;
-		_scrollView.SetActive(!bodyStatus);
+		_scrollView.SetActive(!_scrollView.activeInHierarchy);
 		}
 	}

@@ -40,8 +40,7 @@ public class ResourceAssetFactory : IAssetFactory
 
     public override GameObject LoadPlayer(string assetName)
     {
-        string path = PlayerPath + assetName;
-        return Resources.Load(path) as GameObject;
+        return Resources.Load(PlayerPath + assetName) as GameObject;
     }
 
     public override List<PlayerBaseInfoAttr> LoadPlayerInfo(string assetName)

@@ -56,8 +56,7 @@ public class ResourceAssetProxyFactory : IAssetFactory
     {
         if (!m_Players.ContainsKey(assetName))
         {
-            GameObject asset = m_Factory.LoadPlayer(assetName);
-            m_Players.Add(assetName, asset);
+            m_Players.Add(assetName, m_Factory.LoadPlayer(assetName));
         }
 
         return GameObject.Instantiate(m_Players[assetName]);
@@ -78,8 +77,7 @@ public class ResourceAssetProxyFactory : IAssetFactory
     {
         if (!m_Enemies.ContainsKey(assetName))
         {
-            GameObject asset = m_Factory.LoadEnemy(assetName);
-            m_Enemies.Add(assetName, asset);
+            m_Enemies.Add(assetName, m_Factory.LoadEnemy(assetName));
         }
 
         return GameObject.Instantiate(m_Enemies[assetName]);
@@ -142,8 +140,7 @@ public class ResourceAssetProxyFactory : IAssetFactory
     {
         // The language folder is put before the asset name, so the path becomes
         // "story/MapSelects/en/name1".
-        MapSelectNodeNameGroup nameGroup = m_Factory.LoadMapSelectDataInfo(storyName, chapter, LanguageName + assetName);
-        return nameGroup;
+        return m_Factory.LoadMapSelectDataInfo(storyName, chapter, LanguageName + assetName);
     }
 
     public override StageDatas LoadStageData(string storyName, string chapter, string assetName)
@@ -151,8 +148,7 @@ public class ResourceAssetProxyFactory : IAssetFactory
         // Keyed by story, chapter and asset name, so each chapter's Stage_001 is its own entry.
         if(!m_Stages.ContainsKey(storyName + chapter + assetName))
         {
-            StageDatas data = m_Factory.LoadStageData(storyName, chapter, assetName);
-            m_Stages.Add(storyName + chapter + assetName, data);
+            m_Stages.Add(storyName + chapter + assetName, m_Factory.LoadStageData(storyName, chapter, assetName));
         }
 
         return m_Stages[storyName + chapter + assetName];
@@ -165,8 +161,7 @@ public class ResourceAssetProxyFactory : IAssetFactory
         string key = spriteName + (multiSpriteName == null ? string.Empty : "_" + multiSpriteName);
         if (!m_Sprites.ContainsKey(key))
         {
-            Sprite data = m_Factory.LoadSprite(spriteName, multiSpriteName);
-            m_Sprites.Add(key, data);
+            m_Sprites.Add(key, m_Factory.LoadSprite(spriteName, multiSpriteName));
         }
         return m_Sprites[key];
     }

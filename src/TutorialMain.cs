@@ -96,8 +96,8 @@ public class TutorialMain : MonoBehaviour {
     }
 
     private void SetFrameShop() {
-        UnityMyMultiLanguage.MLTexts enText = UnityMyMultiLanguage.MLManager.Texts;
-        _levels.Add(new TutorialLevel(enText.TUTORIAL_MAIN_SHOP_OPEN, true,
+        UnityMyMultiLanguage.MLTexts texts = UnityMyMultiLanguage.MLManager.Texts;
+        _levels.Add(new TutorialLevel(texts.TUTORIAL_MAIN_SHOP_OPEN, true,
                                 new TutorialLevel.TutorialTarget(() => {
                                     // Index 0 of _buttonsSpecialAction is the plain message-box
                                     // step; the other indices point at specific menu buttons.
@@ -107,8 +107,8 @@ public class TutorialMain : MonoBehaviour {
     }
 
     private void SetFrameTeam() {
-        UnityMyMultiLanguage.MLTexts enText = UnityMyMultiLanguage.MLManager.Texts;
-        _levels.Add(new TutorialLevel(enText.TUTORIAL_MAIN_TEAM_TIP, true,
+        UnityMyMultiLanguage.MLTexts texts = UnityMyMultiLanguage.MLManager.Texts;
+        _levels.Add(new TutorialLevel(texts.TUTORIAL_MAIN_TEAM_TIP, true,
                                 new TutorialLevel.TutorialTarget(() => {
                                     SetCurrentMaskButton(_buttonsSpecialAction[0]);
                                     return true;
@@ -132,8 +132,8 @@ public class TutorialMain : MonoBehaviour {
     }
 
     private void SetFramePowerUp() {
-        UnityMyMultiLanguage.MLTexts enText = UnityMyMultiLanguage.MLManager.Texts;
-        _levels.Add(new TutorialLevel(enText.TUTORIAL_MAIN_TO_CUSTOM, true,
+        UnityMyMultiLanguage.MLTexts texts = UnityMyMultiLanguage.MLManager.Texts;
+        _levels.Add(new TutorialLevel(texts.TUTORIAL_MAIN_TO_CUSTOM, true,
                                new TutorialLevel.TutorialTarget(() => {
                                    SetCurrentMaskButton(_buttonsSpecialAction[0]);
                                    return true;
@@ -172,7 +172,7 @@ public class TutorialMain : MonoBehaviour {
     }
 
     private void SetFrameMap() {
-        UnityMyMultiLanguage.MLTexts enText = UnityMyMultiLanguage.MLManager.Texts;
+        UnityMyMultiLanguage.MLTexts texts = UnityMyMultiLanguage.MLManager.Texts;
         _levels.Add(new TutorialLevel(string.Empty, false,
                                 new TutorialLevel.TutorialTarget(() => {
                                     SetCurrentMaskButton(_buttonsSpecialAction[5]);
@@ -185,7 +185,7 @@ public class TutorialMain : MonoBehaviour {
                                     _buttonToMap.onClick.Invoke();
                                 }));
 
-        _levels.Add(new TutorialLevel(enText.TUTORIAL_MAIN_STAGE_AND_POWER_TIP, true,
+        _levels.Add(new TutorialLevel(texts.TUTORIAL_MAIN_STAGE_AND_POWER_TIP, true,
                                 new TutorialLevel.TutorialTarget(() => {
                                     SetCurrentMaskButton(_buttonsSpecialAction[0]);
                                     // Waits until the map view is active in the hierarchy, because
@@ -193,7 +193,7 @@ public class TutorialMain : MonoBehaviour {
                                     return MainManager._manager._mapView.gameObject.activeInHierarchy;
                                 })));
 
-        _levels.Add(new TutorialLevel(enText.TUTORIAL_MAIN_ALLOW_USE_ITEMS, true,
+        _levels.Add(new TutorialLevel(texts.TUTORIAL_MAIN_ALLOW_USE_ITEMS, true,
                                 new TutorialLevel.TutorialTarget(() => {
                                     SetCurrentMaskButton(_buttonsSpecialAction[0]);
                                     return true;
@@ -227,8 +227,8 @@ public class TutorialMain : MonoBehaviour {
     }
 
     private void SetFrameGacha() {
-        UnityMyMultiLanguage.MLTexts enText = UnityMyMultiLanguage.MLManager.Texts;
-        _levels.Add(new TutorialLevel(enText.TUTORIAL_MAIN_GACHA_TIP, true,
+        UnityMyMultiLanguage.MLTexts texts = UnityMyMultiLanguage.MLManager.Texts;
+        _levels.Add(new TutorialLevel(texts.TUTORIAL_MAIN_GACHA_TIP, true,
                                 new TutorialLevel.TutorialTarget(() => {
                                     SetCurrentMaskButton(_buttonsSpecialAction[0]);
                                     return true;
@@ -240,7 +240,7 @@ public class TutorialMain : MonoBehaviour {
                                 }), () => {
                                     _buttonToGacha.onClick.Invoke();
                                 }));
-        _levels.Add(new TutorialLevel(enText.TUTORIAL_MAIN_GACHA_TIP2, true,
+        _levels.Add(new TutorialLevel(texts.TUTORIAL_MAIN_GACHA_TIP2, true,
                                 new TutorialLevel.TutorialTarget(() => {
                                     SetCurrentMaskButton(_buttonsSpecialAction[0]);
                                     return true;
@@ -252,7 +252,7 @@ public class TutorialMain : MonoBehaviour {
                                 }), () => {
                                     _buttonDrawGacha1.onClick.Invoke();
                                 }));
-        _levels.Add(new TutorialLevel(enText.TUTORIAL_MAIN_GACHA_TIP3, true,
+        _levels.Add(new TutorialLevel(texts.TUTORIAL_MAIN_GACHA_TIP3, true,
                                 new TutorialLevel.TutorialTarget(() => {
                                     SetCurrentMaskButton(_buttonsSpecialAction[0]);
                                     // Holds the final tip until the gacha animation has finished.

@@ -64,10 +64,10 @@ public class UiTutorialMask : MonoBehaviour {
         ResetArea();
     }
 
-    private Vector2 WorldToUI(RectTransform r, Vector3 pos) {
+    private Vector2 WorldToUI(RectTransform canvasRect, Vector3 pos) {
         Vector2 normalizedPos = Camera.main.WorldToViewportPoint(pos);
         // A viewport point of (0.5, 0.5) on a canvas with its pivot at the center maps to (0, 0).
-        Vector2 offsetPos = normalizedPos - r.pivot;
-        return new Vector2(offsetPos.x * r.rect.width, offsetPos.y * r.rect.height);
+        Vector2 offsetPos = normalizedPos - canvasRect.pivot;
+        return new Vector2(offsetPos.x * canvasRect.rect.width, offsetPos.y * canvasRect.rect.height);
     }
 }

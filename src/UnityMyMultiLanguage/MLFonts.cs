@@ -12,8 +12,8 @@ namespace UnityMyMultiLanguage {
 		private Font _fontItalic;
 
 		public MLFonts(MLLoader loader, int languageIndex) {
-			List<string> loadLG = loader.GetLanguageFontData(languageIndex);
-			foreach (string item in loadLG) {
+			List<string> fontNames = loader.GetLanguageFontData(languageIndex);
+			foreach (string item in fontNames) {
 				// Order matters: a name holding both "-Normal" and "-Bold" counts as Normal. A
 				// later entry with the same suffix replaces an earlier one.
 				if (item.Contains("-Normal")) {

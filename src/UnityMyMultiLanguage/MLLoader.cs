@@ -26,8 +26,8 @@ namespace UnityMyMultiLanguage {
 			_keyword = new List<string>();
 
 			foreach (string item in _pathKeyword) {
-				TextAsset datas2 = Resources.Load<TextAsset>($"{MLDefinition.basePathSimple}/{item}{MLDefinition.keywordFileName}");
-				_keyword.Add(datas2.text.Split(MLDefinition.mlSplitPatterns, System.StringSplitOptions.RemoveEmptyEntries)[0]);
+				TextAsset keywordAsset = Resources.Load<TextAsset>($"{MLDefinition.basePathSimple}/{item}{MLDefinition.keywordFileName}");
+				_keyword.Add(keywordAsset.text.Split(MLDefinition.mlSplitPatterns, System.StringSplitOptions.RemoveEmptyEntries)[0]);
 				}
 			}
 
@@ -37,11 +37,11 @@ namespace UnityMyMultiLanguage {
 		public Dictionary<string, string> GetLanguageTextData(int languageIndex) {
 			
 			TextAsset datas = Resources.Load<TextAsset>($"{MLDefinition.basePathSimple}/{_pathKeyword[languageIndex]}{MLDefinition.languageTextFileName}");
-			List<string> loadLG = this.SerializeData(datas.text);
+			List<string> lines = this.SerializeData(datas.text);
 
 			Dictionary<string, string> data = new Dictionary<string, string>();
 
-			foreach (string item in loadLG) {
+			foreach (string item in lines) {
 				// Lines holding brackets or "//" are headers or comments.
 				if (item.Contains("[") || item.Contains("]") || item.Contains("//") || item.Contains("\n") || item.Contains("\r\n")) continue;
 				string clearItems = this.ClearLanguageDataInvalidSpace(item);
@@ -59,11 +59,11 @@ namespace UnityMyMultiLanguage {
 		public Dictionary<string, string> GetLanguageImageData(int languageIndex) {
 
 			TextAsset datas = Resources.Load<TextAsset>($"{MLDefinition.basePathSimple}/{_pathKeyword[languageIndex]}{MLDefinition.languageImageFileName}");
-			List<string> loadLG = this.SerializeData(datas.text);
+			List<string> lines = this.SerializeData(datas.text);
 
 			Dictionary<string, string> data = new Dictionary<string, string>();
 
-			foreach (string item in loadLG) {
+			foreach (string item in lines) {
 				if (item.Contains("\n") || item.Contains("\r\n") || item.Contains("//")) continue;  //It's comment break!
 				string clearItems = this.ClearLanguageDataInvalidSpace(item);
 				// Each cleaned name is both key and value, so a repeated name throws.
@@ -76,11 +76,11 @@ namespace UnityMyMultiLanguage {
 		public List<string> GetLanguageFontData(int languageIndex) {
 
 			TextAsset datas = Resources.Load<TextAsset>($"{MLDefinition.basePathSimple}/{_pathKeyword[languageIndex]}/{MLDefinition.basePathFontSimple}{MLDefinition.languageFontFileName}");
-			List<string> loadLG = this.SerializeData(datas.text);
+			List<string> lines = this.SerializeData(datas.text);
 
 			List<string> data = new List<string>();
 
-			foreach (string item in loadLG) {
+			foreach (string item in lines) {
 				if (item.Contains("\n") || item.Contains("\r\n") || item.Contains("//")) continue;  //It's comment break!
 				string clearItems = this.ClearLanguageDataInvalidSpace(item);
 				data.Add(clearItems);
@@ -100,19 +100,19 @@ namespace UnityMyMultiLanguage {
 		/// Hello World" becomes "key=Hello World", and spaces inside the value stay.
 		/// </summary>
 		private string ClearLanguageDataInvalidSpace(string item) {
-			bool sfs = true;
+			bool beforeSeparator = true;
 			int offset = 0;
 			StringBuilder clearItem = new StringBuilder(item);
 
 			for (int i = 0; i < item.Length; i++) {
-				if (item[i] != ' ' && !sfs) break;
+				if (item[i] != ' ' && !beforeSeparator) break;
 
 				if (item[i] == ' ') {
 					clearItem.Remove(i - offset, 1);
 					offset++;
 					}
 				else if (item[i] == '=') {
-					sfs = false;
+					beforeSeparator = false;
 					}
 				}
 			return clearItem.ToString();
