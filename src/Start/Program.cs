@@ -29,32 +29,32 @@ public static class Program
     // Performs one command: tap NAME, drag FROM TO, type NAME TEXT, swipe DX DY, pinch SCALE, wait SECONDS, pause, resume, show, quit.
     public static void Run(string line)
     {
-        var a = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-        if (a.Length == 0)
+        var words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
         {
             return;
         }
-        Array.Resize(ref a, 3);
+        Array.Resize(ref words, 3);
         string refused = null;
-        switch (a[0])
+        switch (words[0])
         {
             case "tap":
-                refused = Host.Tap(a[1]);
+                refused = Host.Tap(words[1]);
                 break;
             case "drag":
-                refused = Host.Drag(a[1], a[2]);
+                refused = Host.Drag(words[1], words[2]);
                 break;
             case "type":
-                refused = Host.Type(a[1], a[2] ?? "") ? null : "no active " + a[1];
+                refused = Host.Type(words[1], words[2] ?? "") ? null : "no active " + words[1];
                 break;
             case "swipe":
-                Host.Swipe(Num(a[1]), Num(a[2]));
+                Host.Swipe(Num(words[1]), Num(words[2]));
                 break;
             case "pinch":
-                Host.Pinch(Num(a[1]));
+                Host.Pinch(Num(words[1]));
                 break;
             case "wait":
-                Host.Wait(Num(a[1]));
+                Host.Wait(Num(words[1]));
                 break;
             case "pause":
                 Host.Pause();

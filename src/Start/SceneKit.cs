@@ -14,10 +14,10 @@ public static class SceneKit
     public static GameObject Make(string name, UnityEngine.Object parent, params Type[] components)
     {
         var go = new GameObject(name);
-        var p = parent as Transform ?? (parent as Component)?.transform ?? (parent as GameObject)?.transform;
-        if (p != null)
+        var parentTransform = parent as Transform ?? (parent as Component)?.transform ?? (parent as GameObject)?.transform;
+        if (parentTransform != null)
         {
-            go.transform.SetParent(p, false);
+            go.transform.SetParent(parentTransform, false);
         }
         foreach (var t in components)
         {
@@ -55,26 +55,26 @@ public static class SceneKit
                 {
                     continue;
                 }
-                object v;
+                object value;
                 if (ft == typeof(GameObject))
                 {
-                    v = Make(f.Name, component);
+                    value = Make(f.Name, component);
                 }
                 else if (ft == typeof(Transform))
                 {
-                    v = Make(f.Name, component).transform;
+                    value = Make(f.Name, component).transform;
                 }
                 else if (typeof(Component).IsAssignableFrom(ft))
                 {
-                    v = Make(f.Name, component, ft).GetComponent(ft);
+                    value = Make(f.Name, component, ft).GetComponent(ft);
                 }
                 else
                 {
-                    var o = (UnityEngine.Object)Activator.CreateInstance(ft, true);
-                    o.name = f.Name;
-                    v = o;
+                    var placeholder = (UnityEngine.Object)Activator.CreateInstance(ft, true);
+                    placeholder.name = f.Name;
+                    value = placeholder;
                 }
-                f.SetValue(component, v);
+                f.SetValue(component, value);
             }
         }
         return component;
@@ -108,9 +108,9 @@ public static class SceneKit
     // An animator on go whose one clip (entered when go becomes active) sends method to go's components at its end.
     public static Animator EndsIn(GameObject go, string method, float length = 1f)
     {
-        var a = go.GetComponent<Animator>() ?? go.AddComponent<Animator>();
-        a.AddState("Show", length).Event(length, method);
-        return a;
+        var animator = go.GetComponent<Animator>() ?? go.AddComponent<Animator>();
+        animator.AddState("Show", length).Event(length, method);
+        return animator;
     }
 
     // The EventSystem and the MainCamera-tagged orthographic camera each scene holds; the camera under cameraParent if given.

@@ -1,4 +1,4 @@
-// The network the map's stamina rests on (issue 6): the time of day and the connectivity check fail with no server listening.
+// The network the map's stamina rests on: the time of day and the connectivity check fail with no server listening.
 using System;
 using System.Net;
 using System.Net.Sockets;
